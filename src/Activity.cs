@@ -1,0 +1,85 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for a screen. Escape, the Android back key, is polled each frame and passed to
+/// CatchBackPressed.
+/// </summary>
+public abstract class Activity : MonoBehaviour
+{
+	public GameObject DlgMgr;
+
+	protected virtual void OnCreate()
+	{
+	}
+
+	public void AddDlg(UIDialog dlg)
+	{
+		// SetParent keeps the dialog's world position. DlgMgr itself is reset to origin and unit
+		// scale.
+		dlg.transform.SetParent(this.DlgMgr.transform);
+		Vector3 zero = Vector3.zero;
+		this.DlgMgr.GetComponent<RectTransform>().localPosition = zero;
+		this.DlgMgr.GetComponent<RectTransform>().localScale = Vector3.one;
+	}
+
+	public virtual void CatchBackPressed()
+	{
+	}
+
+	public virtual void OnBackPressed(bool sound = true)
+	{
+	}
+
+	protected virtual void OnAppPause()
+	{
+	}
+
+	protected virtual void OnAppResume()
+	{
+	}
+
+	protected virtual void OnAppFocus()
+	{
+	}
+
+	protected virtual void OnAppUnFocus()
+	{
+	}
+
+	private void Start()
+	{
+		this.OnCreate();
+	}
+
+	public virtual void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			this.CatchBackPressed();
+		}
+	}
+
+	public void OnApplicationFocus(bool hasFocus)
+	{
+		if (hasFocus)
+		{
+			this.OnAppResume();
+		}
+		else
+		{
+			this.OnAppPause();
+		}
+	}
+
+	private void OnApplicationPause(bool pauseStatus)
+	{
+		if (pauseStatus)
+		{
+			this.OnAppUnFocus();
+		}
+		else
+		{
+			this.OnAppFocus();
+		}
+	}
+}

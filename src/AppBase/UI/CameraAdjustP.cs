@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace AppBase.UI;
+
+public class CameraAdjustP : MonoBehaviour
+{
+	public float ManualWidth;
+
+	public float ManualHeight;
+
+	/// <summary>
+	/// Unity calls Start once, before the first frame update, and only while the component is
+	/// enabled.
+	/// </summary>
+	private void Start()
+	{
+	}
+}

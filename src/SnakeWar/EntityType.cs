@@ -1,0 +1,7 @@
+namespace SnakeWar;
+
+public enum EntityType
+{
+  Food,
+  Snake,
+}

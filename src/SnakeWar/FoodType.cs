@@ -1,0 +1,9 @@
+namespace SnakeWar;
+
+public enum FoodType
+{
+  Candy,
+  DieBody,
+  Bottle,
+  Coin,
+}

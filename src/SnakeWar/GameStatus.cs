@@ -1,0 +1,9 @@
+namespace SnakeWar;
+
+public enum GameStatus
+{
+  Waiting,
+  Playing,
+  Reviving,
+  GameOver,
+}

@@ -1,0 +1,7 @@
+namespace SnakeWar;
+
+public interface IObjPool
+{
+  void OnDeSpawn();
+  void OnSpawn();
+}

@@ -1,0 +1,7 @@
+namespace SnakeWar;
+
+public class LangData
+{
+  public string lang;
+  public string text;
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace SnakeWar
+{
+    public class ObjectPool<T> where T : class, IObjPool, new()
+    {
+        private readonly LinkedList<T> objList = new LinkedList<T>();
+
+
+        public T Spawn()
+        {
+            if (objList.First == null)
+            {
+                var t = new T();
+                t.OnCreate();
+                return t;
+            }
+
+            var obj = objList.First.Value;
+            obj.OnHandleEvent();
+            objList.RemoveFirst();
+            return obj;
+        }
+
+        public void DeSpawn(T obj)
+        {
+            if (obj == null)
+                return;
+            objList.AddLast(obj);
+        }
+    }
+
+    public interface IObjPool
+    {
+        void OnCreate();
+        void OnHandleEvent();
+    }
+
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using SnakeWar.Config;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace SnakeWar
+{
+    public class OnlineChest : MonoBehaviour
+    {
+        public static readonly int[] DataTime = {10, 20, 30, 40, 50, 60};
+        public static readonly int[] DataReward = {123, 457, 867, 1234, 2350, 4250};
+        private static int dataIndex = -1;
+        public Button button;
+        public Text lblTimer;
+        public GameObject reward;
+        private float timerTime;
+
+        public static long RewardTime = 0;
+
+        private int timer
+        {
+            get
+            {
+                int curIndex = GetDataTime();
+                if (dataIndex != curIndex)
+                {
+                    dataIndex = curIndex;
+                    Clock.Unregister($"{nameof(OnlineChest)}.{nameof(OnTimerStart)}");
+
+                    RewardTime = 0;
+                    if (GameSystem.UIMgr != null)
+                        GameSystem.UIMgr.OnValChange(UIKey.Coin,
+                            StaticConfig.I.GetInt(GameConst.OnlineChestSum) + DataReward[GetDataReward()]);
+                }
+
+                return int.Parse(DataTime[dataIndex].ToString());
+            }
+        }
+
+        private void Awake()
+        {
+            if (dataIndex == -1) dataIndex = GetDataTime();
+        }
+
+        private void OnEnable()
+        {
+            CheckRewardTime();
+            OnTimerStart();
+        }
+
+        private static int GetDataTime()
+        {
+            var o = 0;
+            while (o < DataTime.Length)
+            {
+                if (StaticConfig.I.GetInt(GameConst.OnlineChestNum) == DataReward[o])
+                    return o;
+                ++o;
+            }
+
+            return 0;
+        }
+
+        public static int GetDataReward()
+        {
+            var o = 0;
+            while (o < DataTime.Length)
+            {
+                if (StaticConfig.I.GetInt(GameConst.OnlineChestNum) == DataReward[o])
+                    return o;
+                ++o;
+            }
+
+            return 0;
+        }
+
+        public void OnRewardDismiss()
+        {
+            if (RewardTime != 0)
+            {
+                var upDateIndex = GetDataTime();
+                if (upDateIndex + 1 >= DataReward.Length)
+                    upDateIndex -= 1;
+                else
+                    upDateIndex += 1;
+                StaticConfig.I.Set(GameConst.OnlineChestNum, DataReward[upDateIndex]);
+                StaticConfig.I.Set(GameConst.OnlineChestId, String.Empty);
+                OnTimerStart();
+            }
+        }
+
+        public void CheckRewardTime()
+        {
+            if (RewardTime > 0)
+            {
+                var timer = new TimeSpan((DateTime.Now - new DateTime(RewardTime)).Ticks).TotalSeconds;
+                if (timer > DataTime[GetDataReward()])
+                {
+                    OnBtnChest();
+                }
+            }
+        }
+
+        private void Update()
+        {
+            if (timerTime > 0)
+            {
+                lblTimer.text = timerTime.DsTimeFmt();
+                timerTime -= Time.deltaTime;
+                if (timerTime < 0)
+                    OnTimerOver();
+            }
+        }
+
+        private void OnTimerStart()
+        {
+            OnRewardDismiss();
+            if (RewardTime > 0)
+                timerTime = timer;
+        }
+
+        public void OnTimerOver()
+        {
+            lblTimer.text = String.Empty;
+
+            if (RewardTime == 0)
+            {
+                RewardTime = DateTime.Now.Ticks;
+            }
+        }
+
+        public void OnBtnChest()
+        {
+            if (RewardTime > 0)
+            {
+                var rewardList = UIReward.I.rewardsUI.ToList();
+                rewardList.Add(new RewardUI
+                {
+                    icon = UIHome.I.icon.sprite,
+                    num = DataReward[GetDataReward()],
+                    type = RewardUI.kCoin,
+                    anim = 0
+                });
+                UIReward.I.rewardsUI = rewardList.ToArray();
+                var reward = ObjectLoader.CreateInstance(this.reward);
+                UIReward.I.Show();
+                reward.SetActive(true);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace SnakeWar;
+
+public enum PlayMold
+{
+  Endless,
+  Timing,
+  Battle,
+  Bluetooth,
+  Online,
+}

@@ -1,0 +1,49 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using DG.Tweening;
+
+namespace SnakeWar
+{
+	public class RenderHead : RenderBody
+	{
+		public override void Renderer(SnakeBody body)
+		{
+			this.body = body;
+			base.Renderer(body);
+		}
+
+		public override void RenderUpdate(SnakeBody body)
+		{
+		}
+
+		/// <summary>
+		/// While breathing, eases the scale towards the shared breathyScale at a rate of
+		/// level.delta * 5 per frame.
+		/// </summary>
+		private void Update()
+		{
+			if (this.isMoveBreath && this.body != null)
+			{
+				this.transform.localScale = Vector3.Lerp(this.transform.localScale, BreathyController.Instance.breathyScale, SnakeLevel.level.delta * 5f);
+			}
+		}
+
+		/// <summary>
+		/// Clears the breath flag and kills tweens so a pooled head does not resume an old
+		/// animation.
+		/// </summary>
+		private void OnDisable()
+		{
+			this.isMoveBreath = false;
+			this.transform.DOKill(false);
+		}
+
+		public SpriteRenderer eye;
+
+		public SpriteRenderer mouth;
+
+		public bool isMoveBreath;
+
+		private SnakeBody body;
+	}
+}

@@ -1,0 +1,48 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace SnakeWar
+{
+	public class RenderShield : MonoBehaviour
+	{
+		public void OnInCamera(SnakeObj follower)
+		{
+			this.follower = follower;
+		}
+
+		public void OnOutCamera()
+		{
+			this.follower = null;
+		}
+
+		/// <summary>
+		/// Snaps to the first walk node. During a die walk or with an empty walk, it keeps its last
+		/// position.
+		/// </summary>
+		private void NodeSync()
+		{
+			if (this.follower.inDieWalk || this.follower.walk.Count == 0)
+			{
+				return;
+			}
+			Vector3 position = this.follower.walk[0].position;
+			this.transform.position = position;
+		}
+
+		/// <summary>
+		/// LateUpdate follows the node after the snake has moved this frame, and only while a
+		/// follower is set.
+		/// </summary>
+		private void LateUpdate()
+		{
+			if (this.follower != null)
+			{
+				this.NodeSync();
+			}
+		}
+
+		public SpriteRenderer render;
+
+		private SnakeObj follower;
+	}
+}

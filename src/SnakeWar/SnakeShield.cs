@@ -1,0 +1,40 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+namespace SnakeWar
+{
+	public class SnakeShield
+	{
+		public void OnShowHide(bool isVisible)
+		{
+			if (isVisible)
+			{
+				this.render.OnInCamera(this.snake);
+			}
+			else
+			{
+				this.render.OnOutCamera();
+			}
+		}
+
+		/// <summary>
+		/// Returns the render to the shield pool and resets the snake's outStack. It does nothing
+		/// once already despawned.
+		/// </summary>
+		public void DeSpawn()
+		{
+			if (this.render != null)
+			{
+				this.snake.outStack = 0;
+				this.render.transform.parent = MonoPools.pools.transform;
+				MonoPools.pools.spawnShield.Enqueue(this.render);
+				this.snake = null;
+				this.render = null;
+			}
+		}
+
+		private SnakeObj snake;
+
+		public RenderShield render;
+	}
+}
