@@ -24,6 +24,33 @@ public abstract class Activity : MonoBehaviour
 
 	public virtual void CatchBackPressed()
 	{
+		UIDialog dlg = this.TopDialog();
+		if (dlg != null)
+		{
+			dlg.OnBackPressed();
+		}
+	}
+
+	public UIDialog TopDialog()
+	{
+		for (int i = this.DlgMgr.transform.childCount - 1; i >= 0; i--)
+		{
+			UIDialog dlg = this.DlgMgr.transform.GetChild(i).GetComponent<UIDialog>();
+			if (dlg != null && dlg.gameObject.activeSelf)
+			{
+				return dlg;
+			}
+		}
+		return null;
+	}
+
+	public UIDialog PopUpUI(GameObject prefab)
+	{
+		UIDialog dlg = Object.Instantiate(prefab).GetComponent<UIDialog>();
+		this.AddDlg(dlg);
+		dlg.Create(this);
+		dlg.Show();
+		return dlg;
 	}
 
 	public virtual void OnBackPressed(bool sound = true)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class CoinEnglish : CoinCountry
@@ -9,6 +10,6 @@ public class CoinEnglish : CoinCountry
 
     public override string GetBankCoin(long coin)
     {
-        return "";
+        return coin.ToString("N0", CultureInfo.InvariantCulture);
     }
 }

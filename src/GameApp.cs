@@ -72,20 +72,22 @@ public class GameApp : GameAppBase
 
 	public static string GetLangText(string msg, string replace1)
 	{
-		return "";
+		return string.Format(I2.Loc.LocalizationManager.GetTermTranslation(msg) ?? msg, replace1);
 	}
 
 	public static string GetLangText(string msg, string replace1, string replace2)
 	{
-		return "";
+		return string.Format(I2.Loc.LocalizationManager.GetTermTranslation(msg) ?? msg, replace1, replace2);
 	}
 
 	public static string GetLangText(string msg, string replace1, string replace2, string replace3)
 	{
-		return "";
+		return string.Format(I2.Loc.LocalizationManager.GetTermTranslation(msg) ?? msg, replace1, replace2, replace3);
 	}
 
 	public static void SetLanguage(string LangName)
 	{
+		I2.Loc.LocalizationManager.CurrentLanguage = LangName;
+		SnakeWar.ResLang.currentLang = I2.Loc.LocalizationManager.CurrentLanguage;
 	}
 }

@@ -110,5 +110,80 @@ public class MonoPools : MonoSingleton<MonoPools>
     {
         obj.transform.SetParent(transform);
         obj.SetActive(false);
+        // Objects made elsewhere (objList) join the cache of their name, so Spawn reuses them.
+        if (!objCache.TryGetValue(obj.name, out var objs))
+        {
+            objCache[obj.name] = objs = new List<GameObject>();
+        }
+        if (!objs.Contains(obj))
+        {
+            objs.Add(obj);
+        }
+    }
+
+    public static MonoPools pools => Ins;
+
+    // The game's pieces, one prefab each (by resource name); the numbered families share one.
+    public readonly Pool spawnFood = new Pool("Food");
+    public readonly Pool spawnBody = new Pool("Body");
+    public readonly Pool spawnHead = new Pool("Head");
+    public readonly Pool spawnShield = new Pool("Shield");
+    public readonly Pool spawnDieBreath = new Pool("DieBreath");
+    public readonly Pool spawnFlyScore = new Pool("FlyScore");
+    public readonly Pool spawnFlySubScore = new Pool("FlySubScore");
+    public readonly Pool spawnDieFlyScore = new Pool("DieFlyScore");
+    public readonly Pool spawnBottle = new Pool("Bottle");
+    public readonly Pool spawnFxCoin = new Pool("FxCoin");
+    public readonly Pool spawnClout = new Pool("Clout");
+    public Pool spawnFood1 => spawnFood;
+    public Pool spawnFood2 => spawnFood;
+    public Pool spawnFood3 => spawnFood;
+    public Pool spawnFood4 => spawnFood;
+    public Pool spawnFood5 => spawnFood;
+    public Pool spawnFood6 => spawnFood;
+    public Pool spawnFood7 => spawnFood;
+    public Pool spawnFood8 => spawnFood;
+    public Pool spawnBottle1 => spawnBottle;
+    public Pool spawnBottle2 => spawnBottle;
+    public Pool spawnBottle3 => spawnBottle;
+    public Pool spawnBottle4 => spawnBottle;
+    public Pool spawnBottle5 => spawnBottle;
+    public Pool spawnBottle6 => spawnBottle;
+    public Pool spawnBottle7 => spawnBottle;
+    public Pool spawnBody0 => spawnBody;
+    public Pool spawnBody1 => spawnBody;
+    public Pool spawnBody2 => spawnBody;
+    public Pool spawnBody3 => spawnBody;
+    public Pool spawnBody4 => spawnBody;
+    public Pool spawnBody5 => spawnBody;
+    public Pool spawnBody6 => spawnBody;
+
+    /// <summary>
+    /// The objects of one prefab: SpawnX takes a parked one (or a new one), parents and activates it;
+    /// Enqueue parks it under the pool.
+    /// </summary>
+    public class Pool
+    {
+        private readonly string res;
+
+        public Pool(string res)
+        {
+            this.res = res;
+        }
+
+        public GameObject SpawnX(Transform parent)
+        {
+            return Ins.Spawn(res, parent);
+        }
+
+        public void Enqueue(GameObject go)
+        {
+            Ins.DeSpawn(go);
+        }
+
+        public void Enqueue(Component c)
+        {
+            Ins.DeSpawn(c.gameObject);
+        }
     }
 }

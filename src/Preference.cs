@@ -160,4 +160,43 @@ public class Preference
     {
         return PlayerPrefs.GetFloat(key, dv);
     }
+
+    // Each Set returns the value stored, each Add the new total.
+    public static int Set(string key, int v)
+    {
+        PutInt(key, v);
+        return v;
+    }
+
+    public static string Set(string key, string v)
+    {
+        PutString(key, v);
+        return v;
+    }
+
+    public static bool Set(string key, bool v)
+    {
+        PutBool(key, v);
+        return v;
+    }
+
+    public static int Get(string key, int dv)
+    {
+        return GetInt(key, dv);
+    }
+
+    public static string Get(string key, string dv = "")
+    {
+        return GetString(key, dv);
+    }
+
+    public static bool Get(string key, bool dv)
+    {
+        return GetBool(key, dv);
+    }
+
+    public static int Add(string key, int delta = 1)
+    {
+        return Set(key, GetInt(key) + delta);
+    }
 }

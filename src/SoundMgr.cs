@@ -51,6 +51,10 @@ public class SoundMgr : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        var go = new GameObject("music");
+        go.transform.SetParent(transform);
+        sMusic2D = go.AddComponent<AudioSource>();
+        sMusic2D.loop = true;
     }
 
     /// <summary>
@@ -99,7 +103,7 @@ public class SoundMgr : MonoBehaviour
     /// </summary>
     public static void MusicPlay2D(AudioClip audio, bool isLoop, float volMul = 1)
     {
-        var source = GetAudioSource2D(SoundType.Back);
+        var source = GetAudioSource2D(SoundType.Music);
         source.volume = GlobalVol * volMul;
         source.loop = isLoop;
         source.pitch = 1;
@@ -152,7 +156,7 @@ public class SoundMgr : MonoBehaviour
 
     private static IEnumerator DelayPlay(AudioClip clip, float delay)
     {
-        yield return Yielders.Get(delay);
+        yield return new WaitForSeconds(delay);
         if (clip != null)
         {
             var source = GetAudioSource2D(SoundType.Sound);
@@ -211,7 +215,7 @@ public class SoundMgr : MonoBehaviour
     /// </summary>
     private static void OnMusicVolumeChange()
     {
-        OnVolChange(SoundType.Back);
+        OnVolChange(SoundType.Music);
     }
 
     /// <summary>
@@ -229,7 +233,7 @@ public class SoundMgr : MonoBehaviour
     /// <returns></returns>
     public static AudioClip GetAudioClip(string sResName)
     {
-        return null;
+        return Resources.Load<AudioClip>(sResName);
     }
 
     /// <summary>
@@ -240,7 +244,7 @@ public class SoundMgr : MonoBehaviour
     public static AudioSource GetAudioSource2D(SoundType l_SoundType)
     {
         var l_AudioSource = default(AudioSource);
-        if (l_SoundType == SoundType.Back)
+        if (l_SoundType == SoundType.Music)
         {
             sMusic2D.loop = true;
             l_AudioSource = sMusic2D;
@@ -276,12 +280,12 @@ public class SoundMgr : MonoBehaviour
     /// <param name="soundType"></param>
     private static void OnVolChange(SoundType soundType)
     {
-        if (soundType == SoundType.Back)
+        if (soundType == SoundType.Music)
         {
             sMusic2D.mute = MusicVol <= 0.01f;
             if (sMusic2D.isPlaying)
                 sMusic2D.volume = GlobalVol * MusicVol;
-            OnMusicVolChangeCB?.Invoke();
+            OnMusicVolChangeCB?.Invoke(soundType);
         }
         else
         {
@@ -293,7 +297,7 @@ public class SoundMgr : MonoBehaviour
                     sPlayer2D[i].volume = GlobalVol * SoundVol;
                 }
             }
-            OnSoundVolChangeCB?.Invoke();
+            OnSoundVolChangeCB?.Invoke(soundType);
         }
     }
 

@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
+using LanviVia;
+using SnakeWar;
 
 public class UIDialog : MonoBehaviour
 {
@@ -27,6 +29,11 @@ public class UIDialog : MonoBehaviour
 		private set;
 	}
 
+	internal void Create(Activity context)
+	{
+		this.OnCreate(context);
+	}
+
 	protected virtual void OnCreate(Activity context)
 	{
 		this.Context = context;
@@ -44,6 +51,7 @@ public class UIDialog : MonoBehaviour
 	public void Show()
 	{
 		base.gameObject.SetActive(true);
+		this.IsShowing = true;
 		if (this.animator != null)
 		{
 			this.animator.Play(this.AnimEnter, 0, 0f);
@@ -111,8 +119,44 @@ public class UIDialog : MonoBehaviour
 		}
 		else
 		{
-			GameApp.Instance.onNextFrame.Add(this, value);
+			GameApp.Instance.Post(value.Invoke);
 		}
 		base.gameObject.SetActive(false);
 	}
+
+	protected void ClickDismiss(Action dismiss)
+	{
+		if (this.IsShowing)
+		{
+			this.IsShowing = false;
+			dismiss();
+		}
+	}
+
+	protected void ShowInter(int portal)
+	{
+		if (!StorageSnake.GetNoAd())
+		{
+			ValneniaBridge.AdvertInterstitialShow(portal.ToString());
+		}
+	}
+
+	protected void DismissAll()
+	{
+		foreach (UIDialog dlg in this.Context.DlgMgr.transform.GetComponentsInChildren<UIDialog>(true))
+		{
+			dlg.gameObject.SetActive(false);
+			UnityEngine.Object.Destroy(dlg.gameObject);
+		}
+		this.Context.OnBackPressed(true);
+	}
+
+	protected void Shake()
+	{
+		base.transform.DOShakePosition(ShakeTime, ShakeStrength);
+	}
+
+	private const float ShakeTime = 0.3f;
+
+	private const float ShakeStrength = 10f;
 }

@@ -35,7 +35,7 @@ public class UIToast : MonoBehaviour
     private void Start()
     {
         transform.DOLocalMove(new Vector3(0, 200, 0), 1f);
-        canvas.DOFade(0, 2.0f)
+        tween = canvas.DOFade(0, 2.0f)
            .OnComplete(() => Destroy());
     }
 

@@ -24,6 +24,8 @@ namespace LanviVia
 
 		public static ValneniaBridge Instance { get; private set; }
 
+		private static ValneniaBridgePlatform NativeHost => ValneniaBridge.Instance.plat;
+
 		private void Awake()
 		{
 			ValneniaBridge.Instance = this;
@@ -42,30 +44,7 @@ namespace LanviVia
 					return;
 				}
 			}
-			ValneniaBridgePlatform valneniaBridgePlatform = this.plat;
-			if (valneniaBridgePlatform != ValneniaBridgePlatform.Online)
-			{
-				if (valneniaBridgePlatform != ValneniaBridgePlatform.UCWEB)
-				{
-					if (valneniaBridgePlatform != ValneniaBridgePlatform.Whatsapp)
-					{
-						this.plat = ValneniaBridgePlatform.Online;
-						NativeHost.SelectPlatOnline();
-					}
-					else
-					{
-						NativeHost.SelectPlatWhatsapp();
-					}
-				}
-				else
-				{
-					NativeHost.SelectPlatUCWEB();
-				}
-			}
-			else
-			{
-				NativeHost.SelectPlatOnline();
-			}
+			this.plat = new ValneniaPlatAndroid();
 		}
 
 		public static void InitSdk()
@@ -84,7 +63,7 @@ namespace LanviVia
 			}
 			else
 			{
-				Canvas instance = Singleton<UIManager>.Instance._Canvas;
+				Canvas instance = UnityEngine.Object.FindObjectOfType<Canvas>();
 				instance.referencePixelsPerUnit = 0.01f;
 			}
 		}
@@ -115,7 +94,6 @@ namespace LanviVia
 			}
 			else
 			{
-				Singleton<UIManager>.Instance._Adverts.advertInterstitialIsExist = true;
 				if (cb != null)
 				{
 					cb();
@@ -139,7 +117,8 @@ namespace LanviVia
 			}
 			else
 			{
-				Singleton<UIManager>.Instance._Adverts.adVideoOverCallback(OnRewardOK, OnRewardClose);
+				OnRewardOK();
+				OnRewardClose?.Invoke();
 			}
 		}
 
@@ -174,7 +153,7 @@ namespace LanviVia
 			}
 			else
 			{
-				Singleton<UIManager>.Instance.QuitGame();
+				GameApp.Instance.ExitGame();
 			}
 		}
 
@@ -208,7 +187,7 @@ namespace LanviVia
 
 		public static int AppOSVersion()
 		{
-			return int.Parse(NativeHost.AppOSVersion());
+			return NativeHost.AppOSVersion();
 		}
 
 		public static void PayBuyItem(string sku)
@@ -251,14 +230,14 @@ namespace LanviVia
 			{
 				ValneniaBridge.HomeResumeCB = delegate()
 				{
-					Singleton<TaskManager>.Instance.resumeGameFromHome();
+					GameApp.Instance.OnApplicationFocus(true);
 				};
 			}
 			if (ValneniaBridge.AdvertRewardNoFill == null)
 			{
 				ValneniaBridge.AdvertRewardNoFill = delegate()
 				{
-					Singleton<Advertisement>.Instance.ReceiveEmptyResponse();
+					ValneniaBridge.AdvertRewardCloseCB?.Invoke();
 				};
 			}
 		}

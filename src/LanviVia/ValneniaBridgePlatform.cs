@@ -43,4 +43,8 @@ public abstract class ValneniaBridgePlatform
 	public abstract bool SocialRankOpen(string board);
 
 	public abstract bool PayBuyItem(string sku);
+
+	public abstract void AppOrientation(int orientation);
+
+	public abstract void EventLog(string name, bool once);
 }

@@ -84,4 +84,12 @@ public class ValneniaPlatAndroid : ValneniaBridgePlatform
 	{
 		return default(bool);
 	}
+
+	public override void AppOrientation(int orientation)
+	{
+	}
+
+	public override void EventLog(string name, bool once)
+	{
+	}
 }

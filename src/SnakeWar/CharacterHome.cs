@@ -23,7 +23,7 @@ namespace SnakeWar
         {
             for (var i = 0; i < 20; i++)
             {
-                var go = ObjectLoader.CreateInstance(GameConfig.I.skinConfigs[0].body);
+                var go = Instantiate(GameConfig.I.skinConfigs[0].body);
                 go.transform.SetParent(transform);
                 go.SetActive(true);
                 bodies.Add(go.transform);
@@ -55,7 +55,7 @@ namespace SnakeWar
 
         public void SetSkin()
         {
-            var color = GlobalData.GetCurBodySkin().color;
+            var color = ResSnake.Ins.colors[SnakeGame.mySkin.currentColorIndex];
             foreach (var r in GetComponentsInChildren<Renderer>())
             {
                 r.material.color = color;
@@ -115,6 +115,7 @@ namespace SnakeWar
             var a = targetAngle * Time.fixedDeltaTime * rotSpeed;
             transform.Rotate(0, a, 0);
             transform.position += direction * Time.fixedDeltaTime;
+            transform.position = GameConfig.I.mapMinMax.ClosestPoint(transform.position);
 
             var dis = Mathf.Abs(targetP.z - transform.position.z);
             targetAngle = Vector3.SignedAngle(Vector3.right,

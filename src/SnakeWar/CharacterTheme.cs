@@ -12,43 +12,48 @@ public class CharacterTheme : MonoBehaviour
 	private void Awake()
 	{
 		this.skin = new SnakeSkin();
+		for (int i = 0; i < base.transform.childCount; i++)
+		{
+			this.bodies.Add(base.transform.GetChild(i).GetComponent<Image>());
+		}
 	}
 
 	public void SetSkin(SnakeSkin skin)
 	{
 		this.skin = skin;
 		this.chargeBody = skin.currentColorIndex;
-		this.chargeEye = skin.currentEyeColorIndex;
-		this.chargeMouth = skin.currentMouthType;
+		this.chargeEye = skin.eye;
+		this.chargeMouth = skin.mouth;
 	}
 
 	public void AddColor(int index)
 	{
-		int num = this.skin.colors[index];
+		int num = index;
+		this.chargeBody = index;
 		this.deltaColor.Add(Random.value < 0.5f ? 0 : 1);
 		this.bodies[num].gameObject.SetActive(true);
 	}
 
 	public void AddEyeMouth(int index)
 	{
-		int num = this.skin.eyeColors[index];
+		int num = index;
+		this.chargeEye = index;
 		int alpha = (int)Mathf.Floor(Random.value * 1f);
 		this.deltaEyeMouth.Add(alpha);
-		this.eye.sprite = global::SkinInfo.eyeInfo.faces[num].alphaIcons[alpha];
+		this.eye.sprite = ResSnake.Ins.eyes[num];
 		if (index == 0)
 		{
-			int num2 = this.skin.mouthType;
+			int num2 = this.skin.mouth;
 			int alpha2 = (int)Mathf.Floor(Random.value * 1f);
 			this.deltaEyeMouth.Add(alpha2);
-			this.mouth.sprite = global::SkinInfo.mouthInfo.faces[num2].alphaIcons[alpha2];
+			this.mouth.sprite = ResSnake.Ins.mouths[num2];
 		}
 	}
 
 	private void SetTheme()
 	{
-		int num = this.skin.colors[this.chargeBody];
-		Color color = global::SkinInfo.colorInfo.themes[num].color;
-		Color value = global::SkinInfo.colorInfo.themes[num].mask;
+		int num = this.chargeBody;
+		Color color = ResSnake.Ins.colors[num];
 		this.bodies[num].gameObject.SetActive(true);
 		this.bodies[num].color = color;
 		foreach (Image image in this.bodies)
@@ -56,17 +61,16 @@ public class CharacterTheme : MonoBehaviour
 			image.transform.GetChild(0).gameObject.SetActive(false);
 		}
 		this.bodies[num].transform.GetChild(0).gameObject.SetActive(true);
-		this.bodies[num].transform.GetChild(0).GetComponent<Image>().color = value;
 	}
 
 	public void BuyTheme()
 	{
 		this.skin.currentColorIndex = this.chargeBody;
-		this.skin.currentEyeColorIndex = this.chargeEye;
-		this.skin.currentMouthType = this.chargeMouth;
-		int num = this.skin.colors[this.chargeBody];
-		int num2 = this.skin.eyeColors[this.chargeEye];
-		int num3 = this.skin.mouthType;
+		this.skin.eye = this.chargeEye;
+		this.skin.mouth = this.chargeMouth;
+		int num = this.chargeBody;
+		int num2 = this.chargeEye;
+		int num3 = this.skin.mouth;
 		this.SetTheme();
 		this.deltaColor.Clear();
 		this.deltaEyeMouth.Clear();
@@ -84,8 +88,8 @@ public class CharacterTheme : MonoBehaviour
 			}
 			this.bodies[num].gameObject.SetActive(false);
 		});
-		this.eye.sprite = global::SkinInfo.eyeInfo.faces[num2].icons[0];
-		this.mouth.sprite = global::SkinInfo.mouthInfo.faces[num3].icons[0];
+		this.eye.sprite = ResSnake.Ins.eyes[num2];
+		this.mouth.sprite = ResSnake.Ins.mouths[num3];
 	}
 
 	public void RevokeColor()
@@ -153,7 +157,7 @@ public class CharacterTheme : MonoBehaviour
 
 	private void TurnDir()
 	{
-		float num = this.skin.speed / 45f;
+		float num = this.speed / 45f;
 		this.hmDir = Mathf.Lerp(this.hmDir, this.targetAngle, 0.2f);
 		Vector3 a = new Vector3(Mathf.Cos(this.hmDir) * 1f, Mathf.Sin(this.hmDir));
 		this.direction = Vector3.Lerp(this.direction, a.normalized, 0.2f).normalized;

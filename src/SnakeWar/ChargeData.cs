@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LanviVia;
 using UnityEngine;
 
 namespace SnakeWar
@@ -19,6 +20,28 @@ namespace SnakeWar
 
 		static ChargeData()
 		{
+			ChargeData.SkuRemoveAd = "remove_ad";
+			ChargeData.Rewards = new Dictionary<string, int>
+			{
+				{ "coin_small", 1000 },
+				{ "coin_middle", 5000 },
+				{ "coin_large", 12000 }
+			};
+		}
+
+		// Registered as ValneniaBridge.PaySuccessCB: gives what the bought sku holds.
+		public static void PaySuccess(string sku)
+		{
+			if (sku == ChargeData.SkuRemoveAd)
+			{
+				StorageSnake.SetNoAd();
+				ValneniaBridge.AdvertBannerHide();
+				SnakeAct.Ins.home.btnNoAd.SetActive(false);
+			}
+			else if (ChargeData.Rewards.TryGetValue(sku, out int coin))
+			{
+				StorageSnake.AddCoin(coin);
+			}
 		}
 	}
 }

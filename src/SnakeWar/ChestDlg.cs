@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using LanviVia;
 
 namespace SnakeWar
 {
@@ -16,13 +17,13 @@ namespace SnakeWar
 		
 		public static void ShowDlg(OnlineChest online)
 		{
-			_dlg = (ChestDlg)ShowEffect<ChestDlg>("dlg_chest");
+			_dlg = (ChestDlg)SnakeAct.Ins.PopUpUI(ResSnake.Ins.layChest);
 			_dlg.online = online;
 		}
 
 		public override void OnShown()
 		{
-			RefreshData();
+			ShowOpened(false);
 		}
 
 		private void ShowOpened(bool isOpened)
@@ -30,13 +31,11 @@ namespace SnakeWar
 			btnOpen.gameObject.SetActive(!isOpened);
 			btnMul2.gameObject.SetActive(!isOpened);
 			btnSkip.gameObject.SetActive(!isOpened);
-			chest.sprite = CommIconManager.Instance.GetChestSprite(online.color);
 			if (isOpened)
 			{
 				int coin = online.GetCoin();
 				int length = coin.ToString().Length;
 				lblOpen.text = coin.ToString();
-				UIUtility.ShowTextFix(lblOpen);
 				if (length > 4)
 				{
 					lblOpen.transform.DOScale(0.6f, 0f);
@@ -45,8 +44,6 @@ namespace SnakeWar
 				{
 					lblOpen.transform.DOScale(1f, 0f);
 				}
-				lblTop.text = SeTools.GetPlat(online.color, 1);
-				lblBottom.text = SeTools.GetPlat(online.color, 2);
 				flash.DOFade(1f, 0f);
 				flash.DOFade(0f, 0.618f);
 			}
@@ -54,15 +51,28 @@ namespace SnakeWar
 
 		public void OnBtnOpen()
 		{
-			Sound.PlayEff("eff_time_cd");
+			SoundMgr.SoundPlay(ResSnake.Ins.sCoins);
 			ShowOpened(true);
-			OnlineManager.Instance.ClaimChest(online.transID);
-			Client.Instance.send_timebox_open(online.ID);
+			Claim(1);
+			AnaLog.OnlineChestOpen();
 		}
 
 		public void OnBtnMul2()
 		{
-			Client.Instance.send_timebox_doublebox(online.ID);
+			AnaLog.OnlineChestMul2();
+			ValneniaBridge.AdvertRewardShow("OnlineChest", "Mul2", delegate
+			{
+				ShowOpened(true);
+				Claim(2);
+			});
+		}
+
+		private void Claim(int mul)
+		{
+			int coin = online.GetCoin() * mul;
+			StorageSnake.AddCoin(coin);
+			online.OnRewardDismiss();
+			CollectDlg.ShowDlg(coin, lblOpen.transform.position, lblOpen);
 		}
 
 		public void OnBtnSkip()

@@ -16,7 +16,7 @@ namespace SnakeWar
 		
 		public static void ShowDlg(int coinAdd, Vector3 startPos, Text animLbl, int unit = 10)
 		{
-			_dlg = (CollectDlg)ShowEffect<CollectDlg>("dlg_coin");
+			_dlg = (CollectDlg)SnakeAct.Ins.PopUpUI(ResSnake.Ins.layCollect);
 			_dlg.coinAdd = coinAdd;
 			_dlg.startPos = startPos;
 			_dlg.animLbl = animLbl;
@@ -25,8 +25,8 @@ namespace SnakeWar
 
 		public override void OnShown()
 		{
-			Sound.PlayEff("get_bonus");
-			int coinHave = StorageManager.Instance.GetCoin();
+			SoundMgr.SoundPlay(ResSnake.Ins.sCoins);
+			int coinHave = StorageSnake.GetCoin();
 			int coinBase = coinHave - coinAdd;
 
 			UpdateCoin(coinBase);
@@ -37,17 +37,35 @@ namespace SnakeWar
 			// 金币飞到终点
 			int fuli = (int)(unit * Mathf.Sqrt(coinAdd / unit));
 
-			UIManager.Instance.SpawnCoinFloat(startPos, 0.4f, () =>
+			SpawnCoinFloat(startPos, 0.4f, () =>
             {
                 UpdateCoin(coinHave);
-                UIUtility.ShowRed(lblCoin.transform);
+                lblCoin.transform.localScale = Vector3.one * 1.25f;
+                lblCoin.transform.DOScale(1f, 0.45f).SetEase(Ease.OutElastic);
                 Shake();
             });
 
             for (int i = 10; i < fuli; i++)
 			{
-                UIManager.Instance.SpawnCoinFloat(startPos, 0.4f);
+                SpawnCoinFloat(startPos, 0.4f);
             }
+		}
+
+		private void UpdateCoin(int coin)
+		{
+			lblCoin.text = CoinEnglish.Ins.GetBankCoin(coin);
+		}
+
+		// One coin effect flies from pos to the coin label in t seconds.
+		private void SpawnCoinFloat(Vector3 pos, float t, TweenCallback cb = null)
+		{
+			Transform fx = MonoPools.Ins.SpawnFxCoin();
+			fx.position = pos;
+			fx.DOMove(lblCoin.transform.position, t).OnComplete(() =>
+			{
+				MonoPools.Ins.DeSpawn(fx.gameObject);
+				cb?.Invoke();
+			});
 		}
 
 		public override void Dismiss()

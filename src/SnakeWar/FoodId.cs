@@ -24,4 +24,17 @@ public enum FoodId
   BotAccelerate,
   BotAgility,
   BotEnlarge,
+  // Prefab families of MonoPoolSnake's pools (appended: the values above are stored and index sprites)
+  ClassicMinBottle1, ClassicMinBottle2, ClassicMinBottle3, ClassicMinBottle4, ClassicMinBottle5, ClassicMinBottle6, ClassicMinBottle7,
+  DigestiveMinBottle1, DigestiveMinBottle2, DigestiveMinBottle3, DigestiveMinBottle4, DigestiveMinBottle5, DigestiveMinBottle6, DigestiveMinBottle7,
+  Classic1_Green, Classic2_Pink, Classic3_Blue, Classic4_Orange,
+  Fruits1_Melon, Fruits3_Peach, Fruits4_Pear, Fruits5_Grape, Fruits6_Avocado, Fruits7_Banana,
+  Digestive1_Green, Digestive2_Red, Digestive3_Blue, Digestive4_Orange,
+  UFO1_Yellow, UFO2_Magenta, UFO3_Green, UFO4_Orange,
+  Meteorite1_Brown, Meteorite2_Stone1, Meteorite3_Stone2, Meteorite4_Ice1, Meteorite5_Ice2, Meteorite6_Ice3, Meteorite7_Rock,
+  Balloon1_Red, Balloon2_Yellow, Balloon3_Blue, Balloon4_Green,
+  Football1_Orange, Football2_Red, Football3_Yellow, Football4_Green,
+  Planet1_Sun, Planet2_Jupiter, Planet3_Neptune, Planet4_Mars,
+  Cube1_Cube, Cube2_Ball, Cube3_Cone, Cube4_Pyramid, Cube5_Cylinder,
+  Lolipop1_YR, Lolipop2_RP, Lolipop3_PB, Lolipop4_BG, Lolipop5_GY,
 }

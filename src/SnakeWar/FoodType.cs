@@ -6,4 +6,17 @@ public enum FoodType
   DieBody,
   Bottle,
   Coin,
+  // Named by the food and body switches; the world never makes them
+  LUCKY,
+  NEW,
+  COMPENSATION,
+  FoodExtra0,
+  FoodExtra1,
+  Element0,
+  Element1,
+  Element2,
+  Element3,
+  Element4,
+  Element5,
+  Element6,
 }

@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SnakeWar
 {
@@ -12,8 +13,7 @@ namespace SnakeWar
 		public static GameObject SpawnFlyScore(this MonoPools pools, int score)
 		{
 			GameObject go = pools.spawnFlyScore.SpawnX(pools.transform);
-			// The label shows GameCoin.GetGold(score), not the raw score.
-			InteractiveHUD.AssetBundleGo(go, "Score").GetComponent<UIText>().text = GameCoin.GetGold(score).ToString();
+			go.transform.Find("Score").GetComponent<Text>().text = CoinEnglish.Ins.GetBankCoin(score);
 			return go;
 		}
 
@@ -25,7 +25,7 @@ namespace SnakeWar
 		public static GameObject SpawnDieFlyScore(this MonoPools pools, int score)
 		{
 			GameObject go = pools.spawnDieFlyScore.SpawnX(pools.transform);
-			go.GetComponentInChildren<UIText>().text = GameCoin.GetGold(score).ToString();
+			go.GetComponentInChildren<Text>().text = CoinEnglish.Ins.GetBankCoin(score);
 			return go;
 		}
 
@@ -102,7 +102,7 @@ namespace SnakeWar
 			case FoodId.Classic3_Blue:
 			case FoodId.Classic4_Orange:
 			case FoodId.Fruits1_Melon:
-			case FoodId.Fruits2_Apple:
+			case FoodId.Apple:
 			case FoodId.Fruits3_Peach:
 			case FoodId.Fruits4_Pear:
 			case FoodId.Fruits5_Grape:
@@ -192,13 +192,14 @@ namespace SnakeWar
 		public static RenderDieBreath SpawnDieBreath(this MonoPools pools, RenderFood food)
 		{
 			RenderDieBreath component = pools.spawnDieBreath.SpawnX(pools.transform).GetComponent<RenderDieBreath>();
+			component.enabled = true;
 			component.food = food;
 			component.transform.position = food.transform.position;
 			return component;
 		}
 
 		/// <summary>
-		/// Element0 to Element6 map to their own body pools, and any other type uses spawnBody0.
+		/// Element0 to Element6 map to their own body pools, and any other type uses spawnBody0 (a head, spawnHead).
 		/// Renderer runs before the skin is applied; the skin is read only when body.hasSkin is
 		/// set.
 		/// </summary>
@@ -229,7 +230,7 @@ namespace SnakeWar
 				gameObject = pools.spawnBody6.SpawnX(pools.transform);
 				break;
 			default:
-				gameObject = pools.spawnBody0.SpawnX(pools.transform);
+				gameObject = (body.isHead ? pools.spawnHead : pools.spawnBody0).SpawnX(pools.transform);
 				break;
 			}
 			RenderBody component = gameObject.GetComponent<RenderBody>();

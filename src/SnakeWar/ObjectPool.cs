@@ -14,12 +14,12 @@ namespace SnakeWar
             if (objList.First == null)
             {
                 var t = new T();
-                t.OnCreate();
+                t.OnSpawn();
                 return t;
             }
 
             var obj = objList.First.Value;
-            obj.OnHandleEvent();
+            obj.OnSpawn();
             objList.RemoveFirst();
             return obj;
         }
@@ -28,14 +28,9 @@ namespace SnakeWar
         {
             if (obj == null)
                 return;
+            obj.OnDeSpawn();
             objList.AddLast(obj);
         }
-    }
-
-    public interface IObjPool
-    {
-        void OnCreate();
-        void OnHandleEvent();
     }
 
 }

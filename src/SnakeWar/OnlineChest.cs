@@ -26,12 +26,10 @@ namespace SnakeWar
                 if (dataIndex != curIndex)
                 {
                     dataIndex = curIndex;
-                    Clock.Unregister($"{nameof(OnlineChest)}.{nameof(OnTimerStart)}");
 
                     RewardTime = 0;
-                    if (GameSystem.UIMgr != null)
-                        GameSystem.UIMgr.OnValChange(UIKey.Coin,
-                            StaticConfig.I.GetInt(GameConst.OnlineChestSum) + DataReward[GetDataReward()]);
+                    if (SnakeAct.Ins != null)
+                        SnakeAct.Ins.home.InfoUpdate();
                 }
 
                 return int.Parse(DataTime[dataIndex].ToString());
@@ -54,7 +52,7 @@ namespace SnakeWar
             var o = 0;
             while (o < DataTime.Length)
             {
-                if (StaticConfig.I.GetInt(GameConst.OnlineChestNum) == DataReward[o])
+                if (StorageSnake.GetOnlineChest() == DataReward[o])
                     return o;
                 ++o;
             }
@@ -67,7 +65,7 @@ namespace SnakeWar
             var o = 0;
             while (o < DataTime.Length)
             {
-                if (StaticConfig.I.GetInt(GameConst.OnlineChestNum) == DataReward[o])
+                if (StorageSnake.GetOnlineChest() == DataReward[o])
                     return o;
                 ++o;
             }
@@ -84,8 +82,8 @@ namespace SnakeWar
                     upDateIndex -= 1;
                 else
                     upDateIndex += 1;
-                StaticConfig.I.Set(GameConst.OnlineChestNum, DataReward[upDateIndex]);
-                StaticConfig.I.Set(GameConst.OnlineChestId, String.Empty);
+                StorageSnake.SetOnlineChest(DataReward[upDateIndex]);
+                RewardTime = 0;
                 OnTimerStart();
             }
         }
@@ -106,7 +104,7 @@ namespace SnakeWar
         {
             if (timerTime > 0)
             {
-                lblTimer.text = timerTime.DsTimeFmt();
+                lblTimer.text = ((int)timerTime).TimerToMMSS();
                 timerTime -= Time.deltaTime;
                 if (timerTime < 0)
                     OnTimerOver();
@@ -116,7 +114,7 @@ namespace SnakeWar
         private void OnTimerStart()
         {
             OnRewardDismiss();
-            if (RewardTime > 0)
+            if (RewardTime == 0)
                 timerTime = timer;
         }
 
@@ -134,19 +132,14 @@ namespace SnakeWar
         {
             if (RewardTime > 0)
             {
-                var rewardList = UIReward.I.rewardsUI.ToList();
-                rewardList.Add(new RewardUI
-                {
-                    icon = UIHome.I.icon.sprite,
-                    num = DataReward[GetDataReward()],
-                    type = RewardUI.kCoin,
-                    anim = 0
-                });
-                UIReward.I.rewardsUI = rewardList.ToArray();
-                var reward = ObjectLoader.CreateInstance(this.reward);
-                UIReward.I.Show();
-                reward.SetActive(true);
+                AnaLog.HomeBtnOnlineChest();
+                ChestDlg.ShowDlg(this);
             }
+        }
+
+        public int GetCoin()
+        {
+            return DataReward[GetDataReward()];
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SnakeWar.Config;
-using UniSwitch;
 using UnityEngine;
 using UnityEngine.iOS;
 using UnityEngine.UI;
@@ -49,8 +48,8 @@ namespace SnakeWar
 
         public void OnBtn1()
         {
-            AnalyticsDo.I.RateBtn(1);
-            if (OSTool.IsIOS())
+            AnaLog.AppRate(1);
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 Device.RequestStoreReview();
                 rate = 4;
@@ -65,8 +64,8 @@ namespace SnakeWar
 
         public void OnBtn2()
         {
-            AnalyticsDo.I.RateBtn(2);
-            if (OSTool.IsIOS())
+            AnaLog.AppRate(2);
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 Device.RequestStoreReview();
                 rate = 4;
@@ -82,8 +81,8 @@ namespace SnakeWar
 
         public void OnBtn3()
         {
-            AnalyticsDo.I.RateBtn(3);
-            if (OSTool.IsIOS())
+            AnaLog.AppRate(3);
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 Device.RequestStoreReview();
                 rate = 4;
@@ -103,8 +102,8 @@ namespace SnakeWar
 
         public void OnBtn4()
         {
-            AnalyticsDo.I.RateBtn(4);
-            if (OSTool.IsIOS())
+            AnaLog.AppRate(4);
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 Device.RequestStoreReview();
                 rate = 4;
@@ -119,7 +118,7 @@ namespace SnakeWar
 
         public void OnBtn5()
         {
-            AnalyticsDo.I.RateBtn(5);
+            AnaLog.AppRate(5);
             rate = 5;
             ShowAll();
             gameObject.SetActive(!gameObject.activeSelf);

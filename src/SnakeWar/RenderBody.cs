@@ -15,6 +15,7 @@ namespace SnakeWar
 
 		public virtual void RenderUpdate(SnakeBody body)
 		{
+			this.transform.position = body.position;
 		}
 
 		public SpriteRenderer render;

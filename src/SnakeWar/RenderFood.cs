@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.UI;
 using DG.Tweening;
 
 namespace SnakeWar
@@ -16,7 +17,7 @@ namespace SnakeWar
 			this.food = food;
 			this.moveOnDieHead = food.moveHead;
 			this.isBeEat = false;
-			this.moveOnDieTime = food.moveOnDieLeft;
+			this.moveOnDieTime = (float)food.moveOnDieLeft;
 			this.Breathing();
 		}
 
@@ -51,7 +52,7 @@ namespace SnakeWar
 			if (isCharacter)
 			{
 				num = this.food.CalculScore(true, true);
-				if (num > 5 && AttachController.Instance.isRampage && !BattleRoyaleModel.Instance.isPause && BattleRoyaleModel.Instance.isPlayerEnd && !BattleRoyaleModel.Instance.isTimeLimit && !BattleRoyaleModel.Instance.isPushFever)
+				if (num > 5 && AttachController.Instance.isRampage && SnakeGame.Ins.status == GameStatus.Playing && SnakeGame.Ins.character.isDie && SnakeData.Ins.mold != PlayMold.Timing)
 				{
 					AttachController.Instance.isPlayerRampage = true;
 					// Only the part of the score above 5 feeds rampage. For example, score 9 with
@@ -62,7 +63,7 @@ namespace SnakeWar
 			else
 			{
 				num = this.food.CalculScore(false, true);
-				if (num > 5 && AttachController.Instance.isRampage && !BattleRoyaleModel.Instance.isPause && !BattleRoyaleModel.Instance.isPushFever)
+				if (num > 5 && AttachController.Instance.isRampage && SnakeGame.Ins.status == GameStatus.Playing)
 				{
 					// isRampage is cleared first so the excess is pushed only once.
 					AttachController.Instance.isRampage = false;
@@ -87,9 +88,9 @@ namespace SnakeWar
 				go = MonoPools.pools.SpawnFlySubScore();
 			}
 			go.transform.position = this.food.moveHead;
-			if (BattleRoyaleModel.Instance.isPause)
+			if (SnakeGame.Ins.status != GameStatus.Playing)
 			{
-				go.transform.GetComponent<UIText>().enabled = false;
+				go.GetComponentInChildren<Text>().enabled = false;
 			}
 		}
 
@@ -202,7 +203,7 @@ namespace SnakeWar
 
 		private float scaleDelta;
 
-		private const int BornTime = 300;
+		public const int BornTime = 300;
 
 		private float _scaleCenter;
 

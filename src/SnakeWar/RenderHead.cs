@@ -14,17 +14,18 @@ namespace SnakeWar
 
 		public override void RenderUpdate(SnakeBody body)
 		{
+			base.RenderUpdate(body);
 		}
 
 		/// <summary>
 		/// While breathing, eases the scale towards the shared breathyScale at a rate of
-		/// level.delta * 5 per frame.
+		/// deltaTime * 5 per frame.
 		/// </summary>
 		private void Update()
 		{
 			if (this.isMoveBreath && this.body != null)
 			{
-				this.transform.localScale = Vector3.Lerp(this.transform.localScale, BreathyController.Instance.breathyScale, SnakeLevel.level.delta * 5f);
+				this.transform.localScale = Vector3.Lerp(this.transform.localScale, BreathyController.Instance.breathyScale, Time.deltaTime * 5f);
 			}
 		}
 

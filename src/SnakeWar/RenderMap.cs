@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -12,6 +13,7 @@ namespace SnakeWar
 		/// </summary>
 		public void Init(float radius)
 		{
+			this.mapSize = new Vector2(radius, radius);
 			radius += 5f;
 			float num = (-radius - 5f) * 2f;
 			this.bg.transform.localScale = new Vector3(num, num);
@@ -34,5 +36,27 @@ namespace SnakeWar
 		public SpriteRenderer top;
 
 		public SpriteRenderer bottom;
+
+		public static RenderMap Ins => SnakeAct.Ins.map;
+
+		// Half the map's width and height, before the edges' padding.
+		public Vector2 mapSize;
+
+		public List<List<string>> RegionName => SnakeMap.RegionName;
+
+		public int RegionCount => SnakeMap.MapGrid.x;
+
+		public float CellWidth => (SnakeMap.MapRight - SnakeMap.MapLeft) / (float)SnakeMap.MapGrid.x;
+
+		public float CellHeight => (SnakeMap.MapTop - SnakeMap.MapBottom) / (float)SnakeMap.MapGrid.y;
+
+		/// <summary>
+		/// 0-based column and row of the region holding (x, y), clamped to the grid; row 0 is at the top.
+		/// </summary>
+		public void GetRegionKey(float x, float y, out int gx, out int gy, int entityId = 0)
+		{
+			gx = Mathf.Clamp(Mathf.FloorToInt((x - SnakeMap.MapLeft) / this.CellWidth), 0, SnakeMap.MapGrid.x - 1);
+			gy = Mathf.Clamp(Mathf.FloorToInt((SnakeMap.MapTop - y) / this.CellHeight), 0, SnakeMap.MapGrid.y - 1);
+		}
 	}
 }

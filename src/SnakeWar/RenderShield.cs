@@ -16,16 +16,15 @@ namespace SnakeWar
 		}
 
 		/// <summary>
-		/// Snaps to the first walk node. During a die walk or with an empty walk, it keeps its last
-		/// position.
+		/// Snaps to the head. Once the snake is dead, it keeps its last position.
 		/// </summary>
 		private void NodeSync()
 		{
-			if (this.follower.inDieWalk || this.follower.walk.Count == 0)
+			if (this.follower.isDie)
 			{
 				return;
 			}
-			Vector3 position = this.follower.walk[0].position;
+			Vector3 position = this.follower.head.position;
 			this.transform.position = position;
 		}
 

@@ -114,4 +114,10 @@ public class ResSnake : MonoBehaviour
 	public string[] nicks { get; private set; }
 
 	public static ResSnake Ins { get; private set; }
+
+	private void Awake()
+	{
+		ResSnake.Ins = this;
+		this.nicks = this.nickAsset.text.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+	}
 }

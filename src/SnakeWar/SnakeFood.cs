@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -19,7 +20,7 @@ namespace SnakeWar
 
         public RenderFood render;
 
-        public FoodType foodType = FoodType.COMMON;
+        public FoodType foodType = FoodType.Candy;
 
         public bool isBeEat;
 
@@ -49,14 +50,14 @@ namespace SnakeWar
         /// Takes an item from the region's pool and resets all per-use state. Every field is
         /// rewritten, because a reused item still holds the values from its last use.
         /// </summary>
-        public SnakeFood Init(SnakeRegion region, FoodId fid, FoodType foodType, Vector3 position, bool isDieBreath = false, int dieObj = 0, float dieScale = 1f)
+        public static SnakeFood Init(SnakeRegion region, FoodId fid, FoodType foodType, Vector3 position, bool isDieBreath = false, int dieObj = 0, float dieScale = 1f)
         {
             // Captured before the pool is created, so OnSpawn runs here only on the call that
             // creates this region's pool.
             var isObjNew = region.snakeFoodPool == null;
             if (region.snakeFoodPool == null)
             {
-                region.snakeFoodPool = new SimplePool<SnakeFood>();
+                region.snakeFoodPool = new ObjectPool<SnakeFood>();
             }
             var food = region.snakeFoodPool.Spawn();
             if (isObjNew)
@@ -84,7 +85,9 @@ namespace SnakeWar
 
             food.isDead = false;
 
-            food.timerScaleBreath = StrongRef<float>.Create(0f);
+            food.breathRandom = 0f;
+
+            food.bornScaleLeft = RenderFood.BornTime;
 
             food.size = 1f;
 
@@ -93,16 +96,6 @@ namespace SnakeWar
 
             food.timeFlush = food.time;
 
-            food.render.Init(fid, foodType, dieObj, dieScale, region.terrainId);
-
-            // Resets the shadow and sprite root before OnFoodBuild, so a reused item does not keep
-            // a BOX or NEW look. OnFoodBuild then applies the final look.
-            food.render.DisableFoodShadow();
-
-            food.render.SwitchSpriteRoot(0);
-
-            food.render.Show();
-
             food.OnFoodBuild();
 
             return food;
@@ -110,7 +103,7 @@ namespace SnakeWar
 
         /// <summary>
         /// Death-breath food keeps the type passed to Init. All other food re-reads its type from
-        /// FoodEatCtrl, which overrides that argument.
+        /// its id (SnakeConfig), which overrides that argument.
         /// </summary>
         public void OnFoodBuild()
         {
@@ -118,33 +111,18 @@ namespace SnakeWar
             {
                 return;
             }
-            foodType = FoodEatCtrl.Ins.GetFoodType(fid);
-            render.DisableFoodShadow();
-            render.SwitchSpriteRoot(0);
+            foodType = SnakeConfig.FoodBot.Contains(fid) ? FoodType.Bottle : fid == FoodId.Coin ? FoodType.Coin : FoodType.Candy;
             switch (foodType)
             {
                 case FoodType.LUCKY:
                     break;
-                case FoodType.GOLD:
+                case FoodType.Coin:
                     break;
-                case FoodType.BOX:
-                    // Metal box type 2 and above uses sprite root 1 with a shadow. Lower types
-                    // fall back to the plain root.
-                    if (FoodEatCtrl.Ins.GetMetalBoxType(fid) >= 2)
-                    {
-                        render.SwitchSpriteRoot(1);
-                        render.EnableFoodShadow();
-                    }
-                    else
-                    {
-                        render.SwitchSpriteRoot(0);
-                        render.DisableFoodShadow();
-                    }
+                case FoodType.Bottle:
                     break;
                 case FoodType.NEW:
-                    render.SwitchSpriteRoot(2);
                     break;
-                case FoodType.COMMON:
+                case FoodType.Candy:
                     break;
                 case FoodType.COMPENSATION:
                     break;
@@ -158,13 +136,23 @@ namespace SnakeWar
         {
             if (isVisible)
             {
-                render.Show();
+                render ??= MonoPools.pools.SpawnFood(fid, foodType);
+                render.OnInCamera(this);
+                // Corpse food glows while it is drawn.
+                if (isDieBreath && dieBreath == null)
+                {
+                    dieBreath = MonoPools.pools.SpawnDieBreath(render);
+                }
             }
             else
             {
-                render.Hide();
-                // Scale is reset on hide so the next show does not start from the last scale.
-                render.root.localScale = Vector3.one;
+                render?.OnOutCamera();
+                render = null;
+                if (dieBreath != null)
+                {
+                    dieBreath.food = null;
+                    dieBreath = null;
+                }
             }
         }
 
@@ -176,18 +164,8 @@ namespace SnakeWar
 
         public void OnSpawn()
         {
-            // The prefab variant is chosen by the low-efficiency flag. Example: with Index 7 after
-            // the increment, the name is food_7 and the sort order is 57.
-            render = RenderFood.Create(
-                GamePool.Ins.PopObject(
-                    $"Assets/Res/Prefabs/FoodItem_{StrongRef<bool>.Get(SnakeGameEnvInfo.Ins.IsLowEff)}.prefab"), RenderMap.Ins);
-            render.shadowTrans.SetParent(RenderMap.Ins.overFoodRoot);
-            render.shadowTrans.SetAsFirstSibling();
-            render.shadowTrans.localPosition = new Vector3(0f, 0f, 10f);
             Index++;
-            render.root.name = $"food_{Index}";
             RenderSort = Index + 50;
-            render.SetRenderSortingOrder(RenderSort);
         }
 
         /// <summary>
@@ -197,7 +175,7 @@ namespace SnakeWar
         {
             // The auto-vacuum slowdown sits before the isBeEat guard, so it applies on every call,
             // including repeats.
-            if (isCharacter && SnakeGameData.Ins.IsAutoVacuum)
+            if (isCharacter && SnakeData.Ins.propMagic)
             {
                 if (!SnakeGameEnv.Ins.isRealPlayer)
                 {
@@ -209,18 +187,15 @@ namespace SnakeWar
                 return;
             }
             isBeEat = true;
-            // Lifts the eaten item 10000 sorting orders so it draws above uneaten food.
-            render.SetRenderSortingOrder(RenderSort + 10000);
-            render.eatRoot.SetParent(RenderMap.Ins.overFoodRoot);
+            render?.OnBeEat(head, isCharacter);
             if (isCharacter)
             {
-                render.eatRoot.gameObject.SetActive(true);
-                var networkTime = GameLogic.Ins.GetNetSyncTime();
+                var networkTime = SnakeGame.Now;
                 // A 200 ms death time, which matches the 0.2 s timeout started below.
                 DieTime = networkTime + 200L;
                 if (foodType == FoodType.COMPENSATION)
                 {
-                    // Breath gain by type: compensation 15, lucky 12, metal box 8, death-breath
+                    // Breath gain by type: compensation 15, lucky 12, bottle 8, death-breath
                     // 0.5, everything else 1. Each value is clamped to 0..15.
                     head.DieBreathDelta = Mathf.Clamp(15f, 0, 15f);
                 }
@@ -228,7 +203,7 @@ namespace SnakeWar
                 {
                     head.DieBreathDelta = Mathf.Clamp(12f, 0, 15f);
                 }
-                else if (foodType == FoodType.BOX && FoodEatCtrl.Ins.GetMetalBoxType(fid) >= 2)
+                else if (foodType == FoodType.Bottle)
                 {
                     head.DieBreathDelta = Mathf.Clamp(8f, 0, 15f);
                 }
@@ -240,13 +215,13 @@ namespace SnakeWar
                 {
                     head.DieBreathDelta = Mathf.Clamp(1f, 0, 15f);
                 }
-                GameTimer.Ins.StartTimer(0.2f, OnTimeout);
+                DOVirtual.DelayedCall(0.2f, OnTimeout);
             }
             else
             {
-                var networkTime = GameLogic.Ins.GetNetSyncTime();
+                var networkTime = SnakeGame.Now;
                 DieTime = networkTime + 200L;
-                GameTimer.Ins.StartTimer(0.2f, OnTimeout);
+                DOVirtual.DelayedCall(0.2f, OnTimeout);
             }
 
             if (isCharacter)
@@ -267,8 +242,8 @@ namespace SnakeWar
                 return;
             }
             isDead = true;
-            entityMap.RemoveSnakeFromRegion(this);
-            entityMap.mapFood.Remove(entityId);
+            SnakeMap.Ins.RemoveSnakeFromRegion(this);
+            SnakeMap.Ins.mapFood.Remove(entityId);
             EntityReset();
 
             // 100000 is above the 30 threshold, so the item is despawned unless the check below
@@ -279,21 +254,20 @@ namespace SnakeWar
                 // Death-breath food is always despawned and never respawns. When it belongs to the
                 // scene head's die object, the player's death-breath is marked done.
                 region.snakeFoodPool.DeSpawn(this);
-                render.transform.localScale = Vector3.one;
-                render.Hide();
-                var mapInfoScene = GameLogic.Ins.MapInfoScene;
+                OnShowHide(false);
+                var mapInfoScene = SnakeGame.Ins == null ? null : SnakeGame.Ins.character;
                 if (mapInfoScene != null && mapInfoScene.head != null && mapInfoScene.head.dieObjId == dieObj)
                 {
-                    GameLogic.Ins.isPlayerFoodDieBreathDone = true;
+                    SnakeMap.Ins.isPlayerFoodDieBreathDone = true;
                     return;
                 }
             }
-            render.Hide();
+            OnShowHide(false);
             if (isDieBreath)
             {
                 return;
             }
-            if (SnakeAIManager.Ins.IsCharacterInSnake(this))
+            if (!SnakeGame.Ins.IsOutCamera(this, eatRadius))
             {
                 healthPoint = 2L;
             }
@@ -312,17 +286,17 @@ namespace SnakeWar
         }
 
         /// <summary>
-        /// Only the main head's eats show a fly-score, and the same food id never triggers it twice
+        /// Only the main head's eats place the fly-score, and the same food never triggers it twice
         /// in a row.
         /// </summary>
         private static void PlayFlyScore(SnakeFood food, SnakeHead head)
         {
-            if (GameLogic.Ins.ScoreEffect == null)
+            if (SnakeGame.Ins.flyScore == null)
             {
                 return;
             }
-            var foodId = food.fid;
-            if (head.entityId == GameLogic.Ins.mainHeadId && foodId != lastFlyScore)
+            var foodId = food.entityId;
+            if (head.entityId == SnakeGame.Ins.character.head.entityId && foodId != lastFlyScore)
             {
                 lastFlyScore = foodId;
                 // After a flush the last time is zeroed, so the next eat passes the 100 ms check.
@@ -332,56 +306,105 @@ namespace SnakeWar
                 }
                 // Plays when more than 100 ms have passed, or when the accumulated die scale
                 // reaches 2. Otherwise the scale keeps accumulating.
-                tmpDieScore += food.dieScale.ToInt();
-                var networkTime = GameLogic.Ins.GetNetSyncTime();
+                tmpDieScore += (int)food.dieScale;
+                var networkTime = SnakeGame.Now;
                 if (Camera.main != null && (networkTime - lastDieScoreTime > 100L || tmpDieScore >= 2))
                 {
                     tmpDieScore = 0;
                     lastDieScoreTime = networkTime;
                     var ts = Camera.main.WorldToScreenPoint(food.position);
-                    // Maps the screen position to a 1600x900 reference. Example: x 540 on a
-                    // 1080-wide screen becomes 800.
-                    var pos2 = new Vector2(ts.x / SnakeEngine.Ins.ScreenWidth * 1600f, 900f * (ts.y / SnakeEngine.Ins.ScreenHeigth));
-                    GameLogic.Ins.ScoreEffect.PlayFlyScore(pos2);
+                    // The eater's score pop-up (SnakeObj.EatScore) plays where the food was.
+                    SnakeGame.Ins.flyScore.transform.position = ts;
                 }
             }
         }
 
         /// <summary>
-        /// Only for an authorised, non-phantom client. All food types share one 100 ms throttle, so
+        /// All food types share one 100 ms throttle, so
         /// at most one eat sound plays per 100 ms.
         /// </summary>
         private static void PlayFoodSound(FoodType ft)
         {
-            if (!GameLogic.Ins.IsAuth || GameLogic.Ins.IsPhantom)
-            {
-                return;
-            }
-            var num = GameLogic.Ins.GetNetSyncTime();
+            var num = SnakeGame.Now;
             if (num - lastAudioCandy < 100L)
             {
                 return;
             }
             lastAudioCandy = num;
 
-            Define.IGameSound sound = Platform.Ins.GetSoundMgr();
+            var res = ResSnake.Ins;
 
             switch (ft)
             {
-                case FoodType.BOX:
-                    sound.PlayPlaySFX("EaZZZ");
+                case FoodType.Bottle:
+                    SoundMgr.SoundPlay(res.sFoodBottle);
                     break;
                 case FoodType.LUCKY:
-                    sound.PlayPlaySFX("ea_coin_lucky");
+                case FoodType.Coin:
+                    SoundMgr.SoundPlay(res.sCoins);
                     break;
                 case FoodType.NEW:
-                    sound.PlayPlaySFX("ea_coin_big");
+                    SoundMgr.SoundPlay(res.sCoinDui);
                     break;
                 default:
-                    sound.PlayPlaySFX("ea_coin");
+                    SoundMgr.SoundPlay(res.sFoodCandy);
                     break;
             }
 
+        }
+
+        // Times five while the eater's Multiply5 bottle is on.
+        private const int Multiply5Mul = 5;
+
+        public RenderDieBreath dieBreath;
+
+        public Vector3 moveHead => position;
+
+        public float scale => size * dieScale;
+
+        // When the bound render leaves (RenderFood.OnTimeout); never while unset.
+        public double moveOnDieLeft = double.MaxValue;
+
+        public FoodSkillType skill;
+
+        public bool isDestroyRectUpdate;
+
+        // Magnet fly: start time and target.
+        public long toFlyTime;
+
+        public Vector3 head;
+
+        public float breathRandom;
+
+        public long bornScaleLeft;
+
+        public bool isImmediateKill;
+
+        public float rdmAngle = Random.Range(0f, 360f);
+
+        public float speed, speedLimit, beattracterDelta;
+
+        public int beAttracterId;
+
+        public bool alreadySleep;
+
+        public void SetSpeed(float speed) => this.speed = speed;
+
+        public void SwimNodes(List<Vector3> nodes)
+        {
+        }
+
+        public int CalculScore(bool isCharacter, bool isEat)
+        {
+            var score = SnakeConfig.FoodScore.Get(fid);
+            return isCharacter && SnakeGame.Ins.character.botMultiply5 ? score * Multiply5Mul : score;
+        }
+
+        public void OnFixedUpdate()
+        {
+            if (isStopUpdate)
+                return;
+            breathRandom += Time.deltaTime * 2f * Mathf.PI / RenderFood.scaleTime;
         }
     }
 }

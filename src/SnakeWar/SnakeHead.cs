@@ -10,5 +10,14 @@ namespace SnakeWar
         public float moveBreathDelta;
 
         public Color color;
+
+        // Breath gained by the last eat (0.5..15 by the food's kind).
+        public float DieBreathDelta;
+
+        // Stamped by the owner at death on the head and its corpse pieces (SnakeFood.dieObj).
+        public int dieObjId;
+
+        // Back to the normal speed.
+        public void DecreaseSpeed() => snake.ChangeSpeed(1);
     }
 }

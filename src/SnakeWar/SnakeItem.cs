@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 namespace SnakeWar;
@@ -18,4 +20,24 @@ public struct SnakeItem
   public List<Vector2>    avoidParam;  //对于躲避行为进行的参数
   public float          attackProb;    //被攻击的概率
   public float          attackCD;      //攻击反击的CD
+
+  // Columns in field order; a Vector2Int is "x|y", a list is "x|y" pairs joined by ';'.
+  public void FromCsv(string[] row)
+  {
+    float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    Vector2Int V(string s) { List<int> l = SeTools.GetCsvList(s); return new Vector2Int(l[0], l[1]); }
+    name = int.Parse(row[0]);
+    nutrition = int.Parse(row[1]);
+    maxBody = int.Parse(row[2]);
+    safeRadius = F(row[3]);
+    judgeRadius = F(row[4]);
+    born = V(row[5]);
+    minMove = V(row[6]);
+    maxMove = V(row[7]);
+    style = int.Parse(row[8]);
+    avoidWeight = row[9].Split(';').Select(V).ToList();
+    avoidParam = row[10].Split(';').Select(s => s.Split('|')).Select(p => new Vector2(F(p[0]), F(p[1]))).ToList();
+    attackProb = F(row[11]);
+    attackCD = F(row[12]);
+  }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace SnakeWar
@@ -32,7 +33,7 @@ namespace SnakeWar
 				string[] row = grid[i];
 				SnakeItem item = new SnakeItem();
 				item.FromCsv(row);
-				items[item.id] = item;
+				items[item.name] = item;
 			}
 		}
 
@@ -67,7 +68,7 @@ namespace SnakeWar
 
 		public static string[][] ReadCsv(TextAsset binAsset)
 		{
-			return null;
+			return binAsset.text.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Trim().Length > 0).Select(l => l.Split(',')).ToArray();
 		}
 	}
 }

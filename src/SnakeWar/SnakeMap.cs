@@ -87,10 +87,11 @@ namespace SnakeWar
         {
             EntityReset();
             this.render = render;
-            MapLeft = SnakeGameEnvInfo.Ins.mapSize.x * -1f;
-            MapRight = SnakeGameEnvInfo.Ins.mapSize.x;
-            MapTop = SnakeGameEnvInfo.Ins.mapSize.y;
-            MapBottom = SnakeGameEnvInfo.Ins.mapSize.y * -1f;
+            MapLeft = render.mapSize.x * -1f;
+            MapRight = render.mapSize.x;
+            MapTop = render.mapSize.y;
+            MapBottom = render.mapSize.y * -1f;
+            GridWarn = MapRight * GridWarnPerRadius;
             InitMapInfo();
         }
 
@@ -108,19 +109,19 @@ namespace SnakeWar
         /// isUpdateMap are registered in the scene but not placed in a region. obj must be a
         /// SnakeBody, or the cast throws.
         /// </summary>
-        public void AddSnakeFood(SnakeObj obj)
+        public void AddSnakeFood(SnakeBody obj)
         {
             if (mapSnake.ContainsKey(obj.entityId))
             {
                 Debug.LogError($"id相同:{obj.entityId}");
                 return;
             }
-            if (GameLogic.Ins.MapInfoScene == null)
+            if (SnakeGame.Ins == null)
             {
                 throw new Exception("xx");
             }
 
-            GameLogic.Ins.MapInfoScene.playerList.Add(obj.entityId, obj);
+            mapSnake.Add(obj.entityId, obj);
             if (obj.isUpdateMap)
             {
                 return;
@@ -144,11 +145,8 @@ namespace SnakeWar
         {
             foreach (string key in RegionName.SelectMany(v => v))
             {
-                var structHandle = LuaBridge.Ins.NewStruct();
-                LuaBridge.Ins.Put(structHandle, "RGridFoodList", foods[key]);
-                LuaBridge.Ins.Put(structHandle, "RGridHeadList", snakes[key]);
-                var snakeRegion = new SnakeRegion().Init(structHandle, gridintWidth: 4);
-                regions.Add(snakeRegion.key, snakeRegion);
+                var snakeRegion = new SnakeRegion(key);
+                regions.Add(key, snakeRegion);
             }
             // Links each region to its right, bottom and bottom-right neighbours. On the last
             // column or row the key is an empty string, so TryGetValue leaves that neighbour null.
@@ -171,26 +169,26 @@ namespace SnakeWar
         public void AddFoodToRegion(SnakeFood food)
         {
             // Timed-out food is never indexed.
-            if (food.isTimeOut)
+            if (food.isDead)
             {
                 return;
             }
-            RenderMap.Ins.GetRegionKey(food.position.x, food.position.z, out var regionKeyX, out var regionKeyZ);
-            var regionKey = $"{regionKeyX}_{regionKeyZ}";
+            RenderMap.Ins.GetRegionKey(food.position.x, food.position.y, out var regionKeyX, out var regionKeyZ);
+            var regionKey = $"{regionKeyX + 1}_{regionKeyZ + 1}";
             regions[regionKey].AddFood(food);
         }
 
         public void AddBodyToRegion(SnakeBody body)
         {
-            RenderMap.Ins.GetRegionKey(body.position.x, body.position.z, out var regionKeyX, out var regionKeyZ, body.entityId);
-            var regionKey = $"{regionKeyX}_{regionKeyZ}";
+            RenderMap.Ins.GetRegionKey(body.position.x, body.position.y, out var regionKeyX, out var regionKeyZ, body.entityId);
+            var regionKey = $"{regionKeyX + 1}_{regionKeyZ + 1}";
             regions[regionKey].AddBody(body);
         }
 
         public void RemoveSnakeFromRegion(SnakeEntity node)
         {
-            RenderMap.Ins.GetRegionKey(node.position.x, node.position.z, out var regionKeyX, out var regionKeyZ);
-            var regionKey = $"{regionKeyX}_{regionKeyZ}";
+            RenderMap.Ins.GetRegionKey(node.position.x, node.position.y, out var regionKeyX, out var regionKeyZ);
+            var regionKey = $"{regionKeyX + 1}_{regionKeyZ + 1}";
             regions[regionKey].RemoveEntityFromCurrentRegion(node);
         }
 
@@ -208,7 +206,7 @@ namespace SnakeWar
         /// </summary>
         public void RefreshBodyRegion(SnakeBody body)
         {
-            RenderMap.Ins.GetRegionKey(body.position.x, body.position.z, out var num, out var num2, body.entityId);
+            RenderMap.Ins.GetRegionKey(body.position.x, body.position.y, out var num, out var num2, body.entityId);
             if (body.currentRegion.gridX != num || body.currentRegion.gridY != num2)
             {
                 RemoveSnakeFromRegion(body);
@@ -218,7 +216,7 @@ namespace SnakeWar
 
         /// <summary>
         /// Appends to result without clearing it. Region keys for a rectangle around center, where
-        /// the y argument is the world z.
+        /// the y argument is the world y.
         /// </summary>
         public void GetCoverRegion(Vector2 center, List<string> result, float width, float height)
         {
@@ -263,7 +261,7 @@ namespace SnakeWar
             {
                 for (var j = num2; j <= num4; j++)
                 {
-                    result.Add($"{i}_{j}");
+                    result.Add($"{i + 1}_{j + 1}");
                 }
             }
         }
@@ -282,10 +280,21 @@ namespace SnakeWar
             {
                 keyValuePair.Value.Clear();
             }
+            foreach (var region in regions.Values)
+            {
+                region.Reset();
+            }
             nodes.Clear();
             mapFood.Clear();
             mapSnake.Clear();
             regions.Clear();
+            isPlayerFoodDieBreathDone = false;
         }
+
+        // GridWarn was 250 on a map of radius 5000.
+        private const float GridWarnPerRadius = 0.05f;
+
+        // Set when a piece of the player's own corpse is eaten.
+        public bool isPlayerFoodDieBreathDone;
     }
 }

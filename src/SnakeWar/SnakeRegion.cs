@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SnakeWar
 {
@@ -66,7 +67,8 @@ namespace SnakeWar
 		/// </summary>
 		public void OnUpdate()
 		{
-			if (this.foods.Count < this.targetFoodNum)
+			// Food built out of view becomes a dead body, which never counts towards the target.
+			if (this.render.isVisible && this.foods.Count < this.targetFoodNum)
 			{
 				this.BuildCheck();
 			}
@@ -77,17 +79,17 @@ namespace SnakeWar
 				// Focus follows render.isVisible, not this region's own isVisible.
 				if (this.render.isVisible && snakeFood.render == null)
 				{
-					snakeFood.OnFocus(this);
+					snakeFood.OnShowHide(true);
 				}
 				else if (!this.render.isVisible && snakeFood.render != null)
 				{
-					snakeFood.OnLostFocus();
+					snakeFood.OnShowHide(false);
 				}
 			}
 			for (int j = 0; j < this.bodies.Count; j++)
 			{
-				SnakeDieBody snakeDieBody = this.bodies[j];
-				snakeDieBody.Update();
+				SnakeFood snakeDieBody = this.bodies[j];
+				snakeDieBody.OnFixedUpdate();
 				if (snakeDieBody.isImmediateKill)
 				{
 					// The flag is cleared before queuing so a reused body is not killed again.
@@ -95,18 +97,18 @@ namespace SnakeWar
 					this.tmpList.Add(snakeDieBody);
 					this.OnFoodBeEat();
 				}
-				else if (snakeDieBody.life <= 0)
+				else if (snakeDieBody.isDead)
 				{
 					this.tmpList.Add(snakeDieBody);
 					this.OnFoodBeEat();
 				}
 				else if (this.render.isVisible && snakeDieBody.render == null)
 				{
-					snakeDieBody.OnFocus(this);
+					snakeDieBody.OnShowHide(true);
 				}
 				else if (!this.render.isVisible && snakeDieBody.render != null)
 				{
-					snakeDieBody.OnLostFocus();
+					snakeDieBody.OnShowHide(false);
 				}
 			}
 			for (int k = 0; k < this.tmpList.Count; k++)
@@ -117,7 +119,7 @@ namespace SnakeWar
 		}
 
 		/// <summary>
-		/// Acts only on a change. It expects every food and body to hold a render at this point.
+		/// Acts only on a change. Food takes a render when shown and gives it back when hidden.
 		/// </summary>
 		public void SetVisible(bool isVisible)
 		{
@@ -125,11 +127,11 @@ namespace SnakeWar
 			{
 				for (int i = 0; i < this.foods.Count; i++)
 				{
-					this.foods[i].render.sprite.enabled = isVisible;
+					this.foods[i].OnShowHide(isVisible);
 				}
 				for (int j = 0; j < this.bodies.Count; j++)
 				{
-					this.bodies[j].render.sprite.enabled = isVisible;
+					this.bodies[j].OnShowHide(isVisible);
 				}
 				this.render.gameObject.SetActive(isVisible);
 				this.isVisible = isVisible;
@@ -184,7 +186,7 @@ namespace SnakeWar
 			{
 				this.targetFoodNum = 25;
 			}
-			if (GameInterface.GameHUD.IsNull())
+			if (SnakeGame.Ins == null)
 			{
 				this.targetFoodNum = SnakeLevel.level.food + this.border;
 			}
@@ -198,7 +200,7 @@ namespace SnakeWar
 			for (int j = 0; j < SnakeLevel.level.foods.Count; j++)
 			{
 				SnakeFood snakeFood = SnakeLevel.level.foods[j];
-				snakeFood.render = MonoPools.pools.SpawnFood(snakeFood.fid, snakeFood.type);
+				snakeFood.OnShowHide(true);
 				snakeFood.render.transform.eulerAngles = new Vector3(0f, 0f, snakeFood.rdmAngle + snakeFood.speed);
 				snakeFood.render.transform.SetParent(this.render.transform);
 				this.foods.Add(snakeFood);
@@ -207,8 +209,8 @@ namespace SnakeWar
 			}
 			for (int k = 0; k < SnakeLevel.level.bodies.Count; k++)
 			{
-				SnakeDieBody snakeDieBody = SnakeLevel.level.bodies[k];
-				snakeDieBody.render = MonoPools.pools.SpawnFood(snakeDieBody.fid, snakeDieBody.type);
+				SnakeFood snakeDieBody = SnakeLevel.level.bodies[k];
+				snakeDieBody.OnShowHide(true);
 				snakeDieBody.render.transform.eulerAngles = new Vector3(0f, 0f, snakeDieBody.rdmAngle + snakeDieBody.speed);
 				snakeDieBody.render.transform.SetParent(this.render.transform);
 				this.bodies.Add(snakeDieBody);
@@ -242,10 +244,9 @@ namespace SnakeWar
 			{
 				return -1;
 			}
-			FoodId fid = (body == null) ? SnakeFoodUtils.GetDieFoodLabel(null) : body.fid;
-			FoodType foodType = (body == null) ? SnakeFoodUtils.GetDieFoodType(0) : body.type;
-			SnakeFood snakeFood = SnakeFoodUtils.CreateFood(fid, this.render.transform.position + SnakeRegion.Block[dd - 1], foodType, objId);
-			snakeFood.radius = SnakeFoodUtils.GetSnakeFoodRadius(foodType);
+			FoodId fid = (body == null) ? SnakeConfig.FoodFood.Random() : body.fid;
+			FoodType foodType = (body == null) ? FoodType.Candy : body.type;
+			SnakeFood snakeFood = SnakeFood.Init(this, fid, foodType, this.render.transform.position + SnakeRegion.Block[dd - 1], body != null, objId);
 			if (body != null)
 			{
 				snakeFood.alreadySleep = true;
@@ -260,16 +261,15 @@ namespace SnakeWar
 			}
 			else if (this.render.isVisible)
 			{
-				snakeFood.render = MonoPools.pools.SpawnFood(fid, foodType);
+				snakeFood.OnShowHide(true);
 				snakeFood.render.transform.position = snakeFood.moveHead;
 				snakeFood.render.transform.eulerAngles = new Vector3(0f, 0f, snakeFood.rdmAngle + snakeFood.speed);
-				snakeFood.OnInCamera();
 				snakeFood.render.transform.SetParent(this.render.transform);
 				this.foods.Add(snakeFood);
 				return 0;
 			}
-			SnakeDieBody snakeDieBody = new SnakeDieBody(snakeFood);
-			snakeDieBody.render = MonoPools.pools.SpawnFood(fid, foodType);
+			SnakeFood snakeDieBody = snakeFood;
+			snakeDieBody.OnShowHide(true);
 			snakeDieBody.render.transform.position = snakeDieBody.moveHead;
 			snakeDieBody.render.transform.eulerAngles = new Vector3(0f, 0f, snakeDieBody.rdmAngle + snakeDieBody.speed);
 			snakeDieBody.render.transform.SetParent(this.render.transform);
@@ -283,9 +283,9 @@ namespace SnakeWar
 
 		public readonly List<SnakeFood> foods = new List<SnakeFood>();
 
-		public readonly List<SnakeDieBody> bodies = new List<SnakeDieBody>();
+		public readonly List<SnakeFood> bodies = new List<SnakeFood>();
 
-		private readonly List<SnakeDieBody> tmpList = new List<SnakeDieBody>();
+		private readonly List<SnakeFood> tmpList = new List<SnakeFood>();
 
 		private readonly List<int> rdmBlock = new List<int>();
 
@@ -298,5 +298,105 @@ namespace SnakeWar
 		public readonly List<long> beEatList = new List<long>();
 
 		private float lastBuildDelta;
+
+		/// <summary>
+		/// name is the 1-based "column_row" key; the render sits at the region's bottom-left corner,
+		/// which the Block offsets are relative to.
+		/// </summary>
+		public SnakeRegion(string name)
+		{
+			this.name = name;
+			string[] xy = name.Split('_');
+			this.gridX = int.Parse(xy[0]) - 1;
+			this.gridY = int.Parse(xy[1]) - 1;
+			RenderMap map = RenderMap.Ins;
+			this.render = new GameObject(name).AddComponent<RenderRegion>();
+			this.render.transform.SetParent(map.transform);
+			this.render.transform.position = new Vector3(SnakeMap.MapLeft + (float)this.gridX * map.CellWidth, SnakeMap.MapTop - (float)(this.gridY + 1) * map.CellHeight);
+		}
+
+		public readonly int gridX;
+
+		public readonly int gridY;
+
+		public readonly List<SnakeBody> snakes = new List<SnakeBody>();
+
+		public ObjectPool<SnakeFood> snakeFoodPool = SnakeAct.Ins.foodPool;
+
+		public SnakeRegion right;
+
+		public SnakeRegion bottom;
+
+		public SnakeRegion bottomRight;
+
+		public void Init(SnakeRegion right, SnakeRegion bottom, SnakeRegion bottomRight)
+		{
+			this.right = right;
+			this.bottom = bottom;
+			this.bottomRight = bottomRight;
+		}
+
+		/// <summary>
+		/// Gives every food back to the pool and removes the region's render.
+		/// </summary>
+		public void Reset()
+		{
+			foreach (SnakeFood food in this.foods.Concat(this.bodies))
+			{
+				food.OnShowHide(false);
+				food.isDead = true;
+				this.snakeFoodPool.DeSpawn(food);
+			}
+			this.foods.Clear();
+			this.bodies.Clear();
+			this.snakes.Clear();
+			UnityEngine.Object.Destroy(this.render.gameObject);
+		}
+
+		public void AddFood(SnakeFood food)
+		{
+			(food.isDieBreath ? this.bodies : this.foods).Add(food);
+			food.region = this;
+			SnakeMap.Ins.mapFood[food.entityId] = food;
+		}
+
+		public void AddBody(SnakeBody body)
+		{
+			this.snakes.Add(body);
+			body.currentRegion = this;
+		}
+
+		/// <summary>
+		/// Removes the node from the region it was recorded in, which may differ from the region of
+		/// its position.
+		/// </summary>
+		public void RemoveEntityFromCurrentRegion(SnakeEntity node)
+		{
+			if (node is SnakeFood food)
+			{
+				food.region.RemoveFoodFromRegionKey(food);
+			}
+			else if (node is SnakeBody body && body.currentRegion != null)
+			{
+				body.currentRegion.snakes.Remove(body);
+				body.currentRegion = null;
+			}
+		}
+
+		public void RemoveFoodFromRegionKey(SnakeFood food)
+		{
+			this.foods.Remove(food);
+			this.bodies.Remove(food);
+		}
+
+		/// <summary>
+		/// Builds a food and files it in the region of its position.
+		/// </summary>
+		public SnakeFood NewFoodFromPool(FoodId fid, FoodType type, Vector3 position, bool isDieBreath = false, int dieObj = 0, float dieScale = 1f)
+		{
+			SnakeFood food = SnakeFood.Init(this, fid, type, position, isDieBreath, dieObj, dieScale);
+			SnakeMap.Ins.AddFoodToRegion(food);
+			return food;
+		}
 	}
 }

@@ -5,6 +5,12 @@ namespace SnakeWar
 {
 	public class SnakeShield
 	{
+		public SnakeShield(SnakeObj snake)
+		{
+			this.snake = snake;
+			this.render = MonoPools.pools.SpawnShield();
+		}
+
 		public void OnShowHide(bool isVisible)
 		{
 			if (isVisible)
@@ -18,14 +24,14 @@ namespace SnakeWar
 		}
 
 		/// <summary>
-		/// Returns the render to the shield pool and resets the snake's outStack. It does nothing
+		/// Returns the render to the shield pool and ends the snake's shield. It does nothing
 		/// once already despawned.
 		/// </summary>
 		public void DeSpawn()
 		{
 			if (this.render != null)
 			{
-				this.snake.outStack = 0;
+				this.snake.isShield = false;
 				this.render.transform.parent = MonoPools.pools.transform;
 				MonoPools.pools.spawnShield.Enqueue(this.render);
 				this.snake = null;

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
+using UnityEngine;
 
 namespace SnakeWar
 {
@@ -10,10 +11,29 @@ namespace SnakeWar
 		public int eye, mouth;
 		public List<int> colors;
 		public List<string> nodes;
+		// Index of the chosen colour in ResSnake.colors (the theme's colour toggles and preview bodies).
+		public int currentColorIndex;
+		[System.NonSerialized]
+		public Sprite sprite;
+		public Vector3 scale = Vector3.one;
+
+		public SnakeSkin Clone()
+		{
+			SnakeSkin skin = (SnakeSkin)MemberwiseClone();
+			skin.colors = colors == null ? null : new List<int>(colors);
+			skin.nodes = nodes == null ? null : new List<string>(nodes);
+			return skin;
+		}
 
 		public static SnakeSkin FromJson(JsonData data)
 		{
 			SnakeSkin skin = new SnakeSkin();
+			// The stored default character is a bare colour list.
+			if (data.IsArray)
+			{
+				skin.colors = SeTools.JsonToIntArray(data);
+				return skin;
+			}
 
 			IDictionary dict = (IDictionary)data;
 
@@ -23,6 +43,8 @@ namespace SnakeWar
 				skin.eye = (int)data["eye"];
 			if (dict.Contains("mouth"))
 				skin.mouth = (int)data["mouth"];
+			if (dict.Contains("color"))
+				skin.currentColorIndex = (int)data["color"];
 
 			if (dict.Contains("colors"))
 				skin.colors = SeTools.JsonToIntArray(data["colors"]);
@@ -36,6 +58,7 @@ namespace SnakeWar
 		public string ToJson()
 		{
 			JsonData data = new JsonData();
+			data.SetJsonType(JsonType.Object);
 			if (level != 0)
 			{
 				data["level"] = level;
@@ -48,10 +71,15 @@ namespace SnakeWar
 			{
 				data["mouth"] = mouth;
 			}
+			if (currentColorIndex != 0)
+			{
+				data["color"] = currentColorIndex;
+			}
 
 			if (colors != null)
 			{
 				JsonData _colors = new JsonData();
+				_colors.SetJsonType(JsonType.Array);
 				foreach (int color in colors)
 				{
 					_colors.Add(color);
@@ -62,6 +90,7 @@ namespace SnakeWar
 			if (nodes != null)
 			{
 				JsonData _nodes = new JsonData();
+				_nodes.SetJsonType(JsonType.Array);
 				foreach (string node in nodes)
 				{
 					_nodes.Add(node);

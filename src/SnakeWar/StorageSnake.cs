@@ -318,7 +318,7 @@ namespace SnakeWar
 		public static int GetWheelTap()
 		{
 			int lastSeedTime = GetPlayTime();
-			int currSeedTime = BattleManager.Instance.GetBattleUtc();
+			int currSeedTime = (int)DateUtil.CurrentSecondsI();
 			int deltaSeed = currSeedTime - lastSeedTime;
 			if (deltaSeed >= 90)
 			{
@@ -329,8 +329,19 @@ namespace SnakeWar
 
 		public static void SetWheelTap()
 		{
-			int currSeedTime = BattleManager.Instance.GetBattleUtc();
+			int currSeedTime = (int)DateUtil.CurrentSecondsI();
 			Set("play_time", currSeedTime);
+		}
+
+		// The online chest's current reward (OnlineChest.DataReward entry).
+		public static int GetOnlineChest()
+		{
+			return Get("online_chest", 0);
+		}
+
+		public static void SetOnlineChest(int value)
+		{
+			Set("online_chest", value);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using LanviVia;
 using SnakeWar.Config;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,48 +26,42 @@ namespace SnakeWar
         public Image taskRedP;
 
         public static string RankKey = "2022_02";
+        private const int TaskCount = 5;
+        private const string TaskDone = "-1";
 
         public void OnCreate(SnakeAct ctx)
         {
             this.ctx = ctx;
 
-            lblCoin.text = StaticConfig.I.GetInt(GameConst.Coin).ToString();
+            lblCoin.text = StorageSnake.GetCoin().ToString();
+            CheckTaskRedP();
         }
 
         public void Show(bool fromSkin = false)
         {
             if (gameObject.activeSelf || fromSkin) InfoUpdate();
 
-            btnWheel.SetActive(!StaticConfig.I.GetBool(GameConst.WheelRed));
+            btnWheel.SetActive(StorageSnake.GetWheelTap() > 0);
+            btnNoAd.SetActive(!StorageSnake.GetNoAd());
+            GiftPkgLogic.Ins.OnEnterHome();
 
             if (GlobalData.tmpSign)
             {
                 GlobalData.tmpSign = false;
-                EventManager.Dispatch(SnakeCmd.Tmp.ToString(), null);
+                CheckTaskRedP();
             }
             else
             {
-                var seq = SfxComposite.OnDoShowUIDefault(gameObject);
-                seq?.AppendCallback(() => { });
-
-                if (UIBg.I.tweenCoin.isActiveAndEnabled == false)
-                    UIBg.I.tweenCoin.enabled = true;
-                UIBg.I.tweenCoin.GetComponentInChildren<Text>().text =
-                    StaticConfig.I.GetInt(GameConst.Coin).ToString("N0");
-                UIBg.I.tweenCoin.PlayForward();
+                gameObject.SetActive(true);
             }
         }
 
         public void InfoUpdate()
         {
-            lblCoin.text = GameSystem.UITool.FormatToUI(StaticConfig.I.GetInt(GameConst.Coin));
-            if (PlayerCpt.I.tweenCoin.isActiveAndEnabled == false)
-                PlayerCpt.I.tweenCoin.enabled = true;
-            PlayerCpt.I.tweenCoin.GetComponentInChildren<Text>().text =
-                StaticConfig.I.GetInt(GameConst.Coin).ToString("N0");
-            PlayerCpt.I.tweenCoin.PlayForward();
+            lblCoin.text = CoinEnglish.Ins.GetBankCoin(StorageSnake.GetCoin());
+            lblNick.text = StorageSnake.GetNick();
 
-            var exp = StaticConfig.I.GetInt(GameConst.Exp);
+            var exp = StorageSnake.GetGameExp();
             nowLvl = GetLvl(exp);
             lblLvl.text = nowLvl.ToString();
             var lvlPercent = GetLvlProgress(nowLvl, exp);
@@ -81,7 +76,7 @@ namespace SnakeWar
             while (exp >= expMax)
             {
                 lvl++;
-                expMax += GameConfig.I.levelExp;
+                expMax += LvlCost(lvl);
             }
 
             return lvl;
@@ -89,51 +84,48 @@ namespace SnakeWar
 
         public static float GetLvlProgress(int lvl, int exp)
         {
-            var expMax = GameConfig.I.levelExp * lvl;
+            var expMax = LvlCost(lvl);
             var expMin = 0;
             for (var i = lvl - 1; i >= 1; i--)
             {
-                expMin += GameConfig.I.levelExp * i;
+                expMin += LvlCost(i);
             }
 
+            expMax += expMin;
             var lvP = (exp - expMin) / (float) (expMax - expMin);
             return lvP;
         }
 
+        // Exp cost of level lvl; levels past the table cost its last entry.
+        private static int LvlCost(int lvl)
+        {
+            return SnakeConfig.LvlExp[Mathf.Min(lvl, SnakeConfig.LvlExp.Length) - 1];
+        }
+
         public void PlayGame(PlayMold mold)
         {
-            if (LevelConfig.I.levelId < 11 &&
-                (mold == PlayMold.Battle || mold == PlayMold.Track ||
+            if (nowLvl < 11 &&
+                (mold == PlayMold.Battle ||
                  mold == PlayMold.Timing))
             {
-                UIToast.I.ShowOnMiddle("You need level 11 " + mold + " mode unlocking.");
+                ToastUtil.Show("You need level 11 " + mold + " mode unlocking.");
                 return;
             }
 
-            UIProgress.I.Show(LoadingComposite.OnLoadLevel, name, "Enter Level",
+            ctx.transition.Show(
                 () =>
                 {
-                    UIReward.I.OnClose();
-                    var lvCfg = LevelConfig.I.GetBean();
-                    var map = GlobalData.GetCurMap();
-                    var level = ctx.Instance<LevelGame>();
-
-                    level.Init(lvCfg.contents.ToArray(), map);
-                    Destroy(gameObject);
-                    if (mold is PlayMold.Battle) Destroy(PlayerCpt.I.gameObject);
-                });
+                    gameObject.SetActive(false);
+                    ctx.game.GameStart(mold);
+                }, null);
         }
 
         public void CheckTaskRedP()
         {
-            if (StaticConfig.I.GetString(GameConst.Tasks).Equals(""))
-                GameUtil.AddDefaultTaskIns();
-            var taskIns = GameUtil.GetTaskIns();
             var red = false;
-            foreach (var detail in taskIns.taskIns.SelectMany(detailsList => detailsList.details))
+            for (var id = 1; id <= TaskCount; id++)
             {
-                if (detail == null) continue;
-                if (detail.state != State.finish) continue;
+                if (StorageSnake.GetTaskItem(id).Split('|')[0] != TaskDone) continue;
                 red = true;
             }
 
@@ -143,115 +135,108 @@ namespace SnakeWar
         public void OnBtnEndless()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InEndlessMode)) return;
-            AnalyticsDo.I.ClickStartGame(AnalyticsDo.ModeIndex.Endless);
-            GlobalData.playMold = PlayMold.Endless;
-            GlobalData.eventDic = new Dictionary<string, object>();
-            var type = StaticConfig.I.GetInt(GameConst.ModeEndless);
-            GlobalData.eventDic.Add("touchStartGame", type == 0 ? "Mode1" : "Mode2");
+            AnaLog.GameStart();
+            SnakeData.Ins.mold = PlayMold.Endless;
             PlayGame(PlayMold.Endless);
         }
 
         public void OnBtnBattle()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InBattleMode)) return;
-            AnalyticsDo.I.ClickStartGame(AnalyticsDo.ModeIndex.Battle);
-            GlobalData.playMold = PlayMold.Battle;
-            GlobalData.eventDic = new Dictionary<string, object>();
-            GlobalData.eventDic.Add("touchStartGame", "Mode1");
+            AnaLog.GameStart();
+            SnakeData.Ins.mold = PlayMold.Battle;
             PlayGame(PlayMold.Battle);
         }
 
         public void OnBtnTiming()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InTimingMode)) return;
-            AnalyticsDo.I.ClickStartGame(AnalyticsDo.ModeIndex.Timing);
-            GlobalData.playMold = PlayMold.Timing;
-            GlobalData.eventDic = new Dictionary<string, object>();
-            GlobalData.eventDic.Add("touchStartGame", "Mode1");
+            AnaLog.GameStart();
+            SnakeData.Ins.mold = PlayMold.Timing;
             PlayGame(PlayMold.Timing);
         }
 
         public void OnBtnTheme()
         {
-            var go = ObjectLoader.CreateInstance(UIMold.UIMap.GetSelectGameObject());
+            var go = ctx.theme.gameObject;
             go.SetActive(true);
+            ctx.theme.Show();
+            AnaLog.HomeBtnTheme();
         }
 
         public void OnBtnCoin()
         {
-            ctx.PopUpUI(UIMold.UIGetCoin);
-            AnalyticsDo.I.OtherUiAcAdd("1_8 gameHome_clickGetRmbBtn");
+            ctx.PopUpUI(ResSnake.Ins.layMarket);
+            AnaLog.HomeBtnCoinAdd();
         }
 
         public void OnBtnRemove()
         {
-            ctx.PopUpUI(UIMold.UINoAd);
-            AnalyticsDo.I.OtherUiAcAdd("1_9 GameHome_ClickNoADBtn", false);
+            ValneniaBridge.PayBuyItem(ChargeData.SkuRemoveAd);
+            AnaLog.HomeBtnRemoveAds();
         }
 
         public void OnBtnGiftPkg()
         {
-            if (!GlobalData.CheckCanOpenGiftPackage()) return;
+            if (!GiftPkgLogic.Ins.isOpen) return;
 
-            GiftPackagePopUp.I.Show((int) GiftPackagePopUp.BuyMode.Normal, false);
+            ctx.PopUpUI(ResSnake.Ins.layGPkg);
         }
 
         public void OnBtnVideo()
         {
-            if (!GlobalData.CheckCanOpenGift())
-            {
-                UICountDown.I.label.gameObject.SetActive(true);
-                return;
-            }
-
-            GlobalData.adSource = GlobalData.AdSource.FreeCoin;
-            ctx.PopUpUI(UIMold.UIWatchAdGetCoin);
+            ctx.PopUpUI(ResSnake.Ins.layVideoCoin);
+            AnaLog.HomeBtnVideoCoins();
         }
 
         public void OnBtnInfo()
         {
-            ctx.PopUpUI(UIMold.UIInfo);
+            ctx.PopUpUI(ResSnake.Ins.layOwnInfo);
+            AnaLog.HomeBtnInfo();
         }
 
         public void OnBtnSet()
         {
-            ctx.PopUpUI(UIMold.UISet);
+            ctx.PopUpUI(ResSnake.Ins.laySetting);
+            AnaLog.HomeBtnSetting();
         }
 
         public void OnBtnMarket()
         {
-            ctx.PopUpUI(UIMold.UIMarket);
+            ctx.PopUpUI(ResSnake.Ins.layMarket);
+            AnaLog.HomeBtnMarket();
         }
 
         public void OnBtnSignIn()
         {
             GlobalData.tmpSign = true;
-            ctx.PopUpUI(UIMold.UISignIn);
-            AnalyticsDo.I.OtherUiAcAdd("1_10 gameHome_clickDailyBtn");
+            ctx.PopUpUI(ResSnake.Ins.laySignIn);
+            AnaLog.HomeBtnSignIn();
         }
 
         public void OnBtnTask()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InTaskMode)) return;
             GlobalData.tmpSign = true;
-            ctx.PopUpUI(UIMold.UITaskMain);
-            AnalyticsDo.I.OtherUiAcAdd("1_11 operation_clickTaskBtn", false);
+            ctx.PopUpUI(ResSnake.Ins.layTask);
+            AnaLog.HomeBtnTask();
         }
 
         public void OnBtnWheel()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InWheelMode)) return;
             GlobalData.tmpSign = true;
-            ctx.PopUpUI(UIMold.UINewWheel);
+            ctx.PopUpUI(ResSnake.Ins.layWheel);
         }
 
         public void OnBtnRank()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InRankMode)) return;
             GlobalData.tmpSign = true;
-            LeaderboadDataController.Instance.UploadMyScoreTotal();
+            ValneniaBridge.SocialRankUpload(RankKey, StorageSnake.GetMaxScore());
 
-            ctx.PopUpUI(UIMold.UIRank);
+            ValneniaBridge.SocialRankOpen(RankKey);
+            AnaLog.HomeBtnRank();
         }
     }
 }

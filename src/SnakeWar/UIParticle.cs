@@ -11,18 +11,18 @@ namespace SnakeWar
         public static void OnVideoReward(int coinAdd, Vector3 startPos, Text animLbl,
             int unit = 10)
         {
-            InstanceFxCoins(startPos, UIMold.UIHP.lblCoin.transform.position, coinAdd, animLbl, unit);
+            InstanceFxCoins(startPos, SnakeAct.Ins.home.lblCoin.transform.position, coinAdd, animLbl, unit);
         }
 
 
         public static void InstanceFxCoins(Vector3 startPos, Vector3 endPos, int coins, Text animLbl,
             int unit = 10)
         {
-            var preCoin = StaticConfig.I.GetInt(GameConst.Coin);
-            var fx = Object.NewSpawn(GameMap.I.fxCoin, 5).transform;
+            var preCoin = StorageSnake.GetCoin();
+            var fx = MonoPools.Ins.SpawnFxCoin();
             fx.localScale = Vector3.one * 15f;
-            fx.SetParent(GameSystem.UIModule.UIRoot.transform);
-            fx.localPosition = GameSystem.UIModule.UIRoot.transform.InverseTransformPoint(startPos);
+            fx.SetParent(SnakeAct.Ins.uiParticle);
+            fx.localPosition = SnakeAct.Ins.uiParticle.InverseTransformPoint(startPos);
             DOTween.Sequence().Append(fx.DOScale(1, 0.3f)).AppendCallback(() =>
             {
                 // 投掷金币
@@ -31,7 +31,7 @@ namespace SnakeWar
                     new[]
                     {
                         pos,
-                        GameSystem.UIModule.UIRoot.transform.InverseTransformPoint(endPos),
+                        SnakeAct.Ins.uiParticle.InverseTransformPoint(endPos),
                     },
                     1f);
 
@@ -39,11 +39,11 @@ namespace SnakeWar
 
                 DOTween.Sequence().Append(fx.DOScale(0.6f, 1f)).AppendCallback(() =>
                 {
-                    fx.gameObject.DespawnWatch(2);
+                    MonoPools.Ins.DeSpawn(fx.gameObject, 2);
                     var now = preCoin + coins * unit;
-                    UIMold.UIHP.lblCoin.text = $"{now:N0}";
-                    UIMold.UIHP.lblCoin.transform.localScale = Vector3.one * 1.25f;
-                    var tw = UIMold.UIHP.lblCoin.transform.DOScale(1f, 0.45f);
+                    SnakeAct.Ins.home.lblCoin.text = $"{now:N0}";
+                    SnakeAct.Ins.home.lblCoin.transform.localScale = Vector3.one * 1.25f;
+                    var tw = SnakeAct.Ins.home.lblCoin.transform.DOScale(1f, 0.45f);
                     tw.SetEase(Ease.OutElastic); //设置动画曲线
                     if (animLbl == null) return;
                     animLbl.text = $"{now:N0}";

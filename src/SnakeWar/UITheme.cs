@@ -1,4 +1,6 @@
+using System;
 using DG.Tweening;
+using LanviVia;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -39,13 +41,15 @@ public class UITheme : MonoBehaviour
 
 	private SnakeSkin skin;
 
+	private const int VideoCoin = 100;
+
 	public void OnCreate(SnakeAct ctx)
 	{
 		this.ctx = ctx;
-		ctx.playerSkin = ctx.cacheSkin;
-		this.skin = ctx.cacheSkin;
+		SnakeGame.mySkin = ctx.cacheSkin;
+		this.skin = ctx.cacheSkin.Clone();
 		this.colors[this.skin.currentColorIndex].isOn = true;
-		this.faces[this.skin.currentEyeColorIndex].isOn = true;
+		this.faces[this.skin.eye].isOn = true;
 		this.character.SetSkin(this.skin);
 		for (int i = 0; i < 10; i++)
 		{
@@ -61,7 +65,7 @@ public class UITheme : MonoBehaviour
 
 	public void InfoUpdate()
 	{
-		base.transform.Find("buttons/cion/text").GetComponent<UICoin>().UpdateCoin();
+		this.lblCoin.SetText(CoinEnglish.Ins.GetBankCoin(StorageSnake.GetCoin()));
 	}
 
 	public void OnToggleChange(bool value)
@@ -77,44 +81,66 @@ public class UITheme : MonoBehaviour
 		if (this.ctx)
 		{
 			this.ctx.cacheSkin = this.skin.Clone();
+			StorageSnake.SetCharacter(this.ctx.cacheSkin.ToJson());
+			SnakeGame.mySkin = this.ctx.cacheSkin;
 		}
-		this.ctx.PlayOutStage(delegate
+		this.ctx.transition.Show(delegate
 		{
-			SceneManager.LoadScene("SnakeWar");
-		});
+			base.gameObject.SetActive(false);
+			this.ctx.home.Show(true);
+		}, null);
 	}
 
 	public void OnBtnCoin()
 	{
 		this.layModel.gameObject.SetActive(true);
+		AnaLog.ThemeBtnCoinAdd();
 	}
 
 	public void OnBtnVideo()
 	{
-		VideoSwitcher.ShowReward(new global::VideoSwitcher.ShowRewardParams
-		{
-			onSuccess = delegate(object value)
+		ValneniaBridge.AdvertRewardShow("theme", "coin",
+			delegate
 			{
-				GameData.DirectlyAddCoin(DataManager.Config.coinWithVideoCount);
+				StorageSnake.AddCoin(UITheme.VideoCoin);
 				if (this.ctx != null)
 				{
-					this.ctx.coinController.ShowCoins(base.transform.position, "numText");
+					CollectDlg.ShowDlg(UITheme.VideoCoin, base.transform.position, this.lblCoin.label);
 				}
 				this.InfoUpdate();
 			}
-		});
+		);
 	}
 
 	public void OnBtnLeft()
 	{
+		this.SwitchPage(-1);
 	}
 
 	public void OnBtnRight()
 	{
+		this.SwitchPage(1);
+	}
+
+	private void SwitchPage(int step)
+	{
+		Toggle[] tgs = new Toggle[] { this.tg1, this.tg2, this.tg3 };
+		Transform[] pages = new Transform[] { this.page1, this.page2, this.page3 };
+		int index = Array.FindIndex(tgs, (Toggle t) => t.isOn) + step;
+		if (index < 0 || index >= tgs.Length)
+		{
+			return;
+		}
+		tgs[index].isOn = true;
+		for (int i = 0; i < pages.Length; i++)
+		{
+			pages[i].gameObject.SetActive(i == index);
+		}
 	}
 
 	public void OnBtnBuy()
 	{
+		AnaLog.ThemeBtnBuy();
 		this.OnBtnBack();
 		this.character.BuyTheme();
 	}
@@ -123,7 +149,9 @@ public class UITheme : MonoBehaviour
 	{
 		if (value)
 		{
+			this.character.AddColor(Array.FindIndex(this.colors, (Toggle t) => t.isOn));
 			this.character.BuyTheme();
+			this.ShowBuy();
 		}
 		this.InfoUpdate();
 	}
@@ -132,22 +160,32 @@ public class UITheme : MonoBehaviour
 	{
 		if (value)
 		{
+			this.character.AddEyeMouth(Array.FindIndex(this.faces, (Toggle t) => t.isOn));
 			this.character.BuyTheme();
+			this.ShowBuy();
 		}
 		this.InfoUpdate();
 	}
 
+	private void ShowBuy()
+	{
+		this.btnBuy.gameObject.SetActive(this.skin.currentColorIndex != this.ctx.cacheSkin.currentColorIndex || this.skin.eye != this.ctx.cacheSkin.eye);
+	}
+
 	public void OnBtnRevoke()
 	{
+		AnaLog.ThemeBtnRevoke();
 		if (this.page3.gameObject.activeSelf)
 		{
+			this.skin.currentColorIndex = this.ctx.cacheSkin.currentColorIndex;
 			this.character.RevokeColor();
 			this.colors[this.skin.currentColorIndex].isOn = true;
 		}
 		else
 		{
+			this.skin.eye = this.ctx.cacheSkin.eye;
 			this.character.RevokeEyeMouth();
-			this.faces[this.skin.currentEyeColorIndex].isOn = true;
+			this.faces[this.skin.eye].isOn = true;
 		}
 		this.btnBuy.gameObject.SetActive(false);
 	}

@@ -21,5 +21,12 @@ public class CameraAdjustO : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
+		Camera camera = base.GetComponent<Camera>();
+		float aspect = (float)Screen.width / (float)Screen.height;
+		// A screen narrower than the design one keeps expectedFieldWidth in view.
+		if (aspect < this.ManualWidth / this.ManualHeight)
+		{
+			camera.orthographicSize = this.expectedFieldWidth / (2f * aspect);
+		}
 	}
 }

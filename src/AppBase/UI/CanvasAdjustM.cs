@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace AppBase.UI;
 
@@ -10,5 +11,9 @@ public class CanvasAdjustM : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
+		CanvasScaler scaler = base.GetComponent<CanvasScaler>();
+		Vector2 design = scaler.referenceResolution;
+		// Wider than the design: fit the height; narrower: fit the width.
+		scaler.matchWidthOrHeight = ((float)Screen.width / (float)Screen.height > design.x / design.y) ? 1f : 0f;
 	}
 }

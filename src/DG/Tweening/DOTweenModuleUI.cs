@@ -26,6 +26,14 @@ namespace DG.Tweening
 			}, endValue, duration).SetTarget(target);
 		}
 
+		public static Tweener DOColor(this Graphic target, Color endValue, float duration)
+		{
+			return DOTween.To(() => target.color, delegate(Color x)
+			{
+				target.color = x;
+			}, endValue, duration).SetTarget(target);
+		}
+
 		public static Tweener DOFillAmount(this Image target, float endValue, float duration)
 		{
 			return DOTween.To(() => target.fillAmount, delegate(float x)

@@ -12,7 +12,7 @@ namespace I2.Loc
 		[UnityEngine.RuntimeInitializeOnLoadMethod]
 		static void AutoRegister()
 		{
-			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Child() { Name = "Audio:Clip", Priority = 0 });
+			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Type<AudioSource, LocalizeTarget_UnityStandard_AudioSource>() { Name = "Audio:Clip", Priority = 0 });
 		}
 		public override eTermType GetPrimaryTermType(Localize cmp) { return eTermType.AudioClip; }
 		public override eTermType GetSecondaryTermType(Localize cmp) { return eTermType.AudioClip; }
@@ -66,7 +66,7 @@ namespace I2.Loc
 		[UnityEngine.RuntimeInitializeOnLoadMethod]
 		static void AutoRegister()
 		{
-			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Prefab() { Name = "Mesh:Prefab", Priority = 0 });
+			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Type<MeshRenderer, LocalizeTarget_UnityStandard_MeshRenderer>() { Name = "Mesh:Prefab", Priority = 0 });
 		}
 		public override eTermType GetPrimaryTermType(Localize cmp) { return eTermType.GameObject; }
 		public override eTermType GetSecondaryTermType(Localize cmp) { return eTermType.GameObject; }
@@ -184,7 +184,7 @@ namespace I2.Loc
 		[UnityEngine.RuntimeInitializeOnLoadMethod]
 		static void AutoRegister()
 		{
-			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Child() { Name = "Video:Clip", Priority = 0 });
+			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Type<UnityEngine.Video.VideoPlayer, LocalizeTarget_UnityStandard_VideoPlayer>() { Name = "Video:Clip", Priority = 0 });
 		}
 		public override eTermType GetPrimaryTermType(Localize cmp) { return eTermType.VideoClip; }
 		public override eTermType GetSecondaryTermType(Localize cmp) { return eTermType.VideoClip; }

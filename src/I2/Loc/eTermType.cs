@@ -15,5 +15,5 @@ public enum eTermType
 	Child,
 	Mesh,
 	Object,
-	Video
+	VideoClip
 }

@@ -1,0 +1,7 @@
+namespace SnakeWar;
+
+public enum FoodSkillType
+{
+  None,
+  Destroy_Rectangle_BecomeSelf,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace SnakeWar
+{
+    // The in-game daily task panel; the tasks themselves are outside the round.
+    public class GameTask : MonoBehaviour
+    {
+    }
+}

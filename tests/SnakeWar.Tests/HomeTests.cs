@@ -1,0 +1,308 @@
+using System.IO;
+using System.Linq;
+using SnakeWar.Config;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace SnakeWar.Tests;
+
+public class HomeTests
+{
+    static T New<T>(string name, Component parent = null, bool off = false) where T : Component
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        go.SetActive(!off);
+        if (parent) go.transform.SetParent(parent.transform);
+        return go.AddComponent<T>();
+    }
+
+    static GameObject Dlg<T>(string name, bool animated = false) where T : UIDialog
+    {
+        var p = EngineHost.NewPrefab(name);
+        p.AddComponent<T>();
+        if (!animated) return p;
+        var an = p.AddComponent<Animator>();
+        an.AddState("AnimEnter", 0.2f, "OnShown");
+        an.AddState("Exit", 0.1f, "OnAnimExit", 1);
+        an.AddTransition(null, "Exit", "AnimExit", 1);
+        return p;
+    }
+
+    // The home part of the scene, by hand: resources, dialog prefabs, coin pool, home, chest and gift package.
+    // SnakeAct stays disabled: its OnCreate (theme, game) runs in the scene tests.
+    static SnakeAct Home(int plays = 0)
+    {
+        EngineHost.Reset();
+        PlayerPrefs.Path = Path.GetTempFileName();
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        OnlineChest.RewardTime = 0;
+        StorageSnake.AddPlayNum(plays);
+        New<Canvas>("Canvas");
+        New<ToastMgr>("Toasts");
+        New<SoundMgr>("Sound");
+        var toast = EngineHost.NewPrefab("MsgToast").AddComponent<UIToast>();
+        toast.label = New<Text>("label", toast);
+        toast.canvas = toast.gameObject.AddComponent<CanvasGroup>();
+        EngineHost.Register("MsgToast", toast.gameObject);
+        var fx = EngineHost.NewPrefab("FxCoin");
+        fx.AddComponent<Animator>().AddState("CoinFxSuc", 1f);
+        EngineHost.Register("FxCoin", fx);
+        New<MonoPools>("Pools");
+        New<LanviVia.ValneniaBridge>("Bridge");
+        var res = New<ResSnake>("Res", off: true);
+        res.nickAsset = new TextAsset(" Ann \r\n\nBob\n");
+        res.colors = new() { Color.white, Color.black };
+        res.sCoins = new AudioClip { name = "coins" };
+        foreach (var f in typeof(ResSnake).GetFields().Where(f => f.Name.StartsWith("lay")))
+            f.SetValue(res, Dlg<UIDialog>(f.Name));
+        res.layChest = Dlg<ChestDlg>("layChest");
+        var chest = res.layChest.GetComponent<ChestDlg>();
+        chest.lblOpen = New<Text>("open", chest);
+        chest.flash = New<Image>("flash", chest);
+        chest.btnOpen = New<Image>("btnOpen", chest).transform;
+        chest.btnMul2 = New<Image>("btnMul2", chest).transform;
+        chest.btnSkip = New<Image>("btnSkip", chest).transform;
+        res.layCollect = Dlg<CollectDlg>("layCollect", true);
+        var collect = res.layCollect.GetComponent<CollectDlg>();
+        collect.lblCoin = New<Text>("coin", collect);
+        collect.flash = New<Image>("flash", collect);
+        var gift = New<GiftPkgLogic>("Gift");
+        gift.config = ScriptableObject.CreateInstance<GiftConfig>();
+        gift.config.items = new() { new GiftCfgItem { time = 1 }, new GiftCfgItem { time = 2 } };
+        gift.btnGiftPkg = New<UIButton>("btnGiftPkg");
+        gift.btnGiftPkg.label = New<Text>("label", gift.btnGiftPkg);
+        res.gameObject.SetActive(true);
+        var act = New<SnakeAct>("SnakeAct");
+        act.enabled = false;
+        act.DlgMgr = New<Image>("DlgMgr", act).gameObject;
+        act.uiParticle = New<Image>("particle", act).transform;
+        var home = act.home = New<UIHome>("home", act);
+        home.lblCoin = New<Text>("coin", home);
+        home.lblNick = New<Text>("nick", home);
+        home.lblLvl = New<Text>("lvl", home);
+        home.lvlProgress = New<Image>("progress", home);
+        New<Image>("flash", home.lvlProgress);
+        home.btnNoAd = new GameObject("btnNoAd");
+        home.btnWheel = new GameObject("btnWheel");
+        home.taskRedP = New<Image>("red", home);
+        home.OnCreate(act);
+        return act;
+    }
+
+    static UIDialog Top(SnakeAct act) => act.TopDialog();
+    static string Toast() => ToastMgr.Instance.GetComponentInChildren<UIToast>().label.text;
+    static bool Logged(string s) => EngineHost.Log.Any(l => l.Contains(s));
+    static string Coins(int n) => CoinEnglish.Ins.GetBankCoin(n);
+
+    [Fact]
+    public void ResourcesPoolsAndHomeRefreshAfterADialog()
+    {
+        var act = Home();
+        Assert.Equal(new[] { "Ann", "Bob" }, ResSnake.Ins.nicks);
+        Assert.True(SnakeAct.Ins == act && act.foodPool != null && act.bodyPool != null);
+        StorageSnake.AddCoin(1500);
+        act.PopUpUI(ResSnake.Ins.laySetting).Dismiss();
+        Assert.Equal(Coins(1500), act.home.lblCoin.text);
+    }
+
+    [Fact]
+    public void HomeInfoShowsCoinsNickLevelAndButtons()
+    {
+        var h = Home().home;
+        StorageSnake.AddCoin(1234);
+        StorageSnake.SetNick("Ann");
+        StorageSnake.SetNoAd();
+        StorageSnake.SetTaskItem(3, "-1|0");
+        h.OnCreate(SnakeAct.Ins);
+        h.Show();
+        Assert.Equal((Coins(1234), "Ann", "1"), (h.lblCoin.text, h.lblNick.text, h.lblLvl.text));
+        Assert.False(h.btnNoAd.activeSelf);
+        Assert.True(h.btnWheel.activeSelf);
+        Assert.True(h.taskRedP.gameObject.activeSelf);
+        StorageSnake.SetWheelTap();
+        StorageSnake.SetTaskItem(3, "-2|0");
+        GlobalData.tmpSign = true;
+        h.Show();
+        Assert.False(h.btnWheel.activeSelf || h.taskRedP.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void LevelCostsComeFromLvlExpAndClampToTheLast()
+    {
+        var h = Home().home;
+        int[] c = SnakeConfig.LvlExp;
+        int n = c.Length, sum = c.Sum(), last = c[^1];
+        (int, float, float) At(int exp)
+        {
+            StorageSnake.AddGameExp(exp - StorageSnake.GetGameExp());
+            h.InfoUpdate();
+            return (h.nowLvl, h.lvlProgress.transform.localScale.x, h.lvlProgress.transform.Find("flash").localPosition.x);
+        }
+        Assert.Equal((1, 0f, 0f), At(0));
+        Assert.Equal(1, At(c[0] - 1).Item1);
+        Assert.Equal((2, 0f, 0f), At(c[0]));
+        Assert.Equal((n + 1, 0f, 0f), At(sum));
+        Assert.Equal((n + 3, 0f, 0f), At(sum + 2 * last));
+        var (lvl, half, flash) = At(sum + last / 2);
+        Assert.True(lvl == n + 1 && System.Math.Abs(half - last / 2 / (float)last) < 1e-4 && flash > 0);
+        Assert.Equal(h.lblLvl.text, (n + 1).ToString());
+    }
+
+    [Fact]
+    public void ModesNeedNetworkAndLevel11()
+    {
+        var h = Home().home;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        h.OnBtnEndless();
+        Assert.NotEmpty(Toast());
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        h.OnBtnTiming();
+        Assert.Equal("You need level 11 Timing mode unlocking.", Toast());
+        h.OnBtnBattle();
+        Assert.Equal("You need level 11 Battle mode unlocking.", Toast());
+        Assert.True(h.gameObject.activeSelf && EngineHost.Log.Count(l => l.Contains("GameStart")) == 2);
+    }
+
+    [Fact]
+    public void HomeButtonsOpenTheirLayersWithTheirEvents()
+    {
+        var act = Home();
+        var h = act.home;
+        foreach (var (btn, lay, ev) in new (System.Action, string, string)[] {
+            (h.OnBtnCoin, "layMarket", "HomeBtnCoinAdd"), (h.OnBtnMarket, "layMarket", "HomeBtnMarket"),
+            (h.OnBtnVideo, "layVideoCoin", "HomeBtnVideoCoins"), (h.OnBtnInfo, "layOwnInfo", "HomeBtnInfo"),
+            (h.OnBtnSet, "laySetting", "HomeBtnSetting"), (h.OnBtnSignIn, "laySignIn", "HomeBtnSignIn"),
+            (h.OnBtnTask, "layTask", "HomeBtnTask"), (h.OnBtnWheel, "layWheel", "layWheel") })
+        {
+            btn();
+            Assert.StartsWith(lay, Top(act).name);
+            Assert.True(Logged(ev) || ev == lay);
+            Top(act).Dismiss();
+        }
+        h.OnBtnGiftPkg();
+        Assert.Null(Top(act));
+        h.OnBtnRemove();
+        h.OnBtnRank();
+        Assert.True(Logged("PayBuyItem") && !StorageSnake.GetNoAd() && h.btnNoAd.activeSelf);
+        Assert.True(Logged("SocialRankUpload") && Logged("SocialRankOpen") && Logged("HomeBtnRank"));
+    }
+
+    static OnlineChest Chest(SnakeAct act)
+    {
+        var oc = New<OnlineChest>("chest", act.home);
+        oc.lblTimer = New<Text>("timer", oc);
+        return oc;
+    }
+
+    [Fact]
+    public void OnlineChestCountsDownOpensAndTheNextFollows()
+    {
+        var act = Home();
+        var oc = Chest(act);
+        EngineHost.Step();
+        Assert.Equal(OnlineChest.DataTime[0].TimerToMMSS(), oc.lblTimer.text);
+        oc.OnBtnChest();
+        Assert.Null(Top(act));
+        EngineHost.Advance(OnlineChest.DataTime[0] + 0.1f);
+        Assert.Equal("", oc.lblTimer.text);
+        oc.OnBtnChest();
+        var dlg = (ChestDlg)Top(act);
+        dlg.OnBtnOpen();
+        Assert.Equal((OnlineChest.DataReward[0], OnlineChest.DataReward[1]), (StorageSnake.GetCoin(), StorageSnake.GetOnlineChest()));
+        Assert.True(Logged("HomeBtnOnlineChest") && Logged("OnlineChestOpen") && EngineHost.Sounds.Contains("coins"));
+        Assert.True(Top(act) is CollectDlg && !dlg.btnOpen.gameObject.activeSelf);
+        EngineHost.Step();
+        Assert.Equal(OnlineChest.DataTime[1].TimerToMMSS(), oc.lblTimer.text);
+    }
+
+    [Fact]
+    public void ChestSkipClosesAndMul2GivesTwice()
+    {
+        var act = Home();
+        var oc = Chest(act);
+        OnlineChest.RewardTime = 1;
+        oc.OnBtnChest();
+        ((ChestDlg)Top(act)).OnBtnSkip();
+        Assert.True(Top(act) == null && StorageSnake.GetCoin() == 0);
+        oc.OnBtnChest();
+        ((ChestDlg)Top(act)).OnBtnMul2();
+        Assert.True(StorageSnake.GetCoin() == 2 * OnlineChest.DataReward[0] && Logged("OnlineChestMul2"));
+    }
+
+    [Fact]
+    public void CollectDialogFliesCoinsRefusesBackAndClosesAll()
+    {
+        var act = Home();
+        StorageSnake.AddCoin(500);
+        var chest = act.PopUpUI(ResSnake.Ins.layChest);
+        var from = New<Text>("from", act);
+        CollectDlg.ShowDlg(300, Vector3.zero, from);
+        var c = (CollectDlg)Top(act);
+        EngineHost.Advance(0.25f);
+        Assert.Equal((Coins(200), "300"), (c.lblCoin.text, from.text));
+        EngineHost.Advance(0.5f);
+        Assert.Equal(Coins(500), c.lblCoin.text);
+        act.CatchBackPressed();
+        Assert.Same(c, Top(act));
+        c.Dismiss();
+        EngineHost.Advance(0.2f);
+        Assert.True(Top(act) == null && chest == null && act.home.lblCoin.text == Coins(500));
+    }
+
+    [Fact]
+    public void GiftPackageOpensPopsCountsAndTurns()
+    {
+        var act = Home(plays: 6);
+        var g = GiftPkgLogic.Ins;
+        g.OnEnterHome();
+        Assert.True(!g.isOpen && !g.btnGiftPkg.gameObject.activeSelf && Top(act) == null);
+        StorageSnake.AddPlayNum();
+        g.OnEnterHome();
+        Assert.True(g.isOpen && g.btnGiftPkg.gameObject.activeSelf && g.item == g.config.items[0]);
+        Top(act).Dismiss();
+        Assert.Null(Top(act));
+        StorageSnake.AddPlayNum(4);
+        act.home.OnBtnGiftPkg();
+        g.OnEnterHome();
+        Assert.Equal(2, act.DlgMgr.GetComponentsInChildren<UIDialog>().Length);
+        EngineHost.Step();
+        Assert.Equal(GiftPkgLogic.FormatTime((int)g.timeLast), g.btnGiftPkg.label.text);
+        DateUtil.ServerDelta = 3600 * 1000L;
+        EngineHost.Step();
+        DateUtil.ServerDelta = 0;
+        Assert.Same(g.config.items[1], g.item);
+        Assert.True(New<GiftPkgLogic>("again").isOpen);
+        Assert.Equal("03:04:05", GiftPkgLogic.FormatTime(3 * 3600 + 4 * 60 + 5));
+        Assert.Equal("23:59:59", GiftPkgLogic.FormatTime(86399));
+        Assert.Equal("02:03:04", GiftPkgLogic.FormatTime(2 * 86400 + 3 * 3600 + 4 * 60 + 5));
+    }
+
+    [Fact]
+    public void HomeSnakeBuildsItsBodyInTheSkinColourAndWanders()
+    {
+        Home();
+        var cfg = New<GameConfig>("cfg");
+        var body = EngineHost.NewPrefab("body");
+        body.AddComponent<SpriteRenderer>();
+        cfg.skinConfigs = new() { new SkinCfg { body = body } };
+        cfg.mapMinMax = new Bounds(Vector3.zero, new Vector3(40, 10, 40));
+        SnakeGame.mySkin = new SnakeSkin { currentColorIndex = 1 };
+        var snake = New<CharacterHome>("snake");
+        var parts = snake.GetComponentsInChildren<Renderer>();
+        Assert.True(parts.Length == 20 && parts.All(r => r.material.color == Color.black));
+        var p = snake.transform.position;
+        EngineHost.Advance(10);
+        Assert.NotEqual(p, snake.transform.position);
+    }
+
+    [Fact]
+    public void VideoRewardCoinFliesToTheHomeLabel()
+    {
+        var act = Home();
+        StorageSnake.AddCoin(100);
+        UIParticle.OnVideoReward(5, Vector3.zero, null);
+        EngineHost.Advance(1.5f);
+        Assert.Equal($"{100 + 5 * 10:N0}", act.home.lblCoin.text);
+    }
+}

@@ -1,0 +1,387 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static UnityEngine.EngineHost;
+
+namespace SnakeWar.Tests;
+
+public class LoopTests
+{
+    class Act : SnakeAct
+    {
+        protected override void OnCreate() => game.OnCreate(this);
+    }
+
+    static SnakeGame G => SnakeGame.Ins;
+    static SnakeObj Me => G.character;
+    static SnakeData D => SnakeData.Ins;
+    static List<SnakeObj> Ais => G.snakes.Where(s => !s.isCharacter && !s.isDie).ToList();
+
+    // The example's scene when it exists, else the objects a round needs, built here.
+    static void Begin(PlayMold mold = PlayMold.Endless, bool dun = false)
+    {
+        Reset();
+        PlayerPrefs.Path = Path.GetTempFileName();
+        UnityEngine.Random.InitState(1);
+        var build = Type.GetType("SnakeWarExample.Scene, SnakeWarExample")?.GetMethod("Build");
+        if (build != null) build.Invoke(null, null); else ByHand();
+        Step();
+        D.propDun = dun;
+        G.GameStart(mold);
+        Step(2);
+    }
+
+    static void ByHand()
+    {
+        var root = new GameObject("root");
+        root.SetActive(false);
+        foreach (var t in new[] { typeof(GameApp), typeof(SoundMgr), typeof(GiftPkgLogic) }) Add(t, root, t.Name);
+        typeof(MonoPools).GetField("objList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Add(typeof(MonoPools), root, "pools"), new List<GameObject>());
+        var res = (ResSnake)Add(typeof(ResSnake), root, "res");
+        res.nickAsset = Resources.Load<TextAsset>("nicks");
+        res.sKill1to5 = Enumerable.Range(0, 5).Select(_ => new AudioClip()).ToArray();
+        res.layRevive = Prefab(typeof(ReviveDlg), "layRevive");
+        res.layGameOver = Prefab(typeof(GameOverDlg), "layGameOver");
+        res.layVictory = Prefab(typeof(GameOverDlg), "layVictory");
+        res.layGameExit = Prefab(typeof(GameExitDlg), "layGameExit");
+        foreach (var (n, t) in new[] { ("Food", typeof(RenderFood)), ("Body", typeof(RenderBody)), ("Head", typeof(RenderHead)),
+            ("Shield", typeof(RenderShield)), ("DieBreath", typeof(RenderDieBreath)), ("FlyScore", typeof(Text)), ("Clout", typeof(Transform)) })
+            Register(n, Prefab(t, n));
+        new GameObject("Score", typeof(Text)).transform.SetParent(((GameObject)Resources.Load<GameObject>("FlyScore")).transform);
+        var act = (Act)Add(typeof(Act), root, "act");
+        act.DlgMgr = new GameObject("DlgMgr", typeof(RectTransform));
+        new GameObject("flash").transform.SetParent(act.home.lvlProgress.transform);
+        var g = act.game;
+        for (int i = 0; i < 6; i++) new GameObject("bot").transform.SetParent(g.bottles);
+        foreach (var n in new[] { "alive", "kill" }) new GameObject(n, typeof(Text)).transform.SetParent(g.topBattle);
+        g.tipToast.gameObject.AddComponent<CanvasGroup>();
+        root.SetActive(true);
+    }
+
+    static GameObject Prefab(Type t, string name)
+    {
+        var p = NewPrefab(name);
+        Fill(p.AddComponent(t), p, 1);
+        return p;
+    }
+
+    static Component Add(Type t, GameObject parent, string name, int depth = 2)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        if (t == typeof(UIAtlas)) foreach (var (n, c) in new[] { ("text", typeof(Text)), ("icon", typeof(Image)) })
+            new GameObject(n, c).transform.SetParent(go.transform);
+        if (t == typeof(SnakeCamera)) go.AddComponent<Camera>();
+        return Fill(t == typeof(Transform) ? go.transform : go.AddComponent(t), go, depth);
+    }
+
+    // Fills each empty public field with a child object (components, arrays of three, lists of one).
+    static Component Fill(Component c, GameObject go, int depth)
+    {
+        if (depth > 0) foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            var t = f.FieldType;
+            if (f.GetValue(c) != null || f.IsInitOnly || t == typeof(UITheme) || t == typeof(UITransition) || t == typeof(RectTransform)) continue;
+            if (t == typeof(GameObject)) f.SetValue(c, new GameObject(f.Name));
+            else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(c, Add(t, go, f.Name, depth - 1));
+            else if (t.IsArray && typeof(Component).IsAssignableFrom(t.GetElementType()))
+            {
+                var a = Array.CreateInstance(t.GetElementType(), 3);
+                for (int i = 0; i < 3; i++) a.SetValue(Add(t.GetElementType(), go, f.Name + i, 0), i);
+                f.SetValue(c, a);
+            }
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var l = (IList)Activator.CreateInstance(t);
+                l.Add(t.GetGenericArguments()[0].IsValueType ? Activator.CreateInstance(t.GetGenericArguments()[0]) : null);
+                f.SetValue(c, l);
+            }
+        }
+        return c;
+    }
+
+    static void Ok() => Assert.DoesNotContain(Log, l => l.Contains("Exception"));
+
+    static GameObject TopDialog() => SnakeAct.Ins.TopDialog()?.gameObject;
+
+    static SnakeFood Food(FoodId fid, Vector3 at) =>
+        Me.head.currentRegion.NewFoodFromPool(fid, SnakeConfig.FoodBot.Contains(fid) ? FoodType.Bottle : FoodType.Candy, at);
+
+    // Runs frames with the player unable to die (a shield renewed each frame).
+    static void Live(float seconds)
+    {
+        for (float t = 0; t < seconds; t += FrameTime)
+        {
+            Me.isShield = true;
+            Step();
+        }
+    }
+
+    static SnakeObj Away(SnakeObj ai, Vector3 at)
+    {
+        ai.head.position = at;
+        foreach (var b in ai.bodies) b.position = at;
+        return ai;
+    }
+
+    [Fact]
+    public void ConfigIsReadAndARoundStartsWithTheModesAis()
+    {
+        Begin();
+        Assert.Equal(GameStatus.Playing, G.status);
+        Assert.All(SnakeItems.TurnEndless.Concat(SnakeItems.TurnTiming).Concat(SnakeItems.TurnBattle), t => Assert.NotEmpty(t));
+        Assert.Equal(SnakeItems.TurnEndless[0].Count, Ais.Count);
+        Assert.Same(Me, G.Camera.target);
+        Assert.Equal(OwnInfo.Ins.nick, Me.roleName);
+        Assert.All(Ais, a => Assert.True(G.IsOutCamera(a.head, 0f)));
+        Assert.All(Ais, a => Assert.Contains(a.roleName, ResSnake.Ins.nicks.Append("Chicken_Dog")));
+        Assert.True(SnakeConfig.FoodScore[FoodId.BotRadar] < SnakeConfig.FoodScore[FoodId.Apple]);
+        Ok();
+    }
+
+    [Fact]
+    public void CsvCellsSplitAndBlankLinesAreSkipped()
+    {
+        var grid = SnakeItems.ReadCsv(new TextAsset("a,b\r\n\r\n1,2|3\n  \n"));
+        Assert.Equal(2, grid.Length);
+        Assert.Equal(new[] { 2, 3 }, SeTools.GetCsvList(grid[1][1]));
+    }
+
+    [Fact]
+    public void JoystickTurnsAtTheTurnRateAndBodiesFollow()
+    {
+        Begin();
+        var start = Me.direction;
+        G.joystick.onExecuted(-(Vector2)start);
+        Step();
+        float turned = (Me.direction - start).magnitude;
+        Assert.InRange(turned, 0.01f, 2f * Mathf.Sin((SnakeObj.rotSpeed * FrameTime + 0.1f) * Mathf.Deg2Rad / 2f));
+        Advance(1f);
+        Assert.True((Me.direction + start).magnitude < 0.01f);
+        for (int i = 1; i < Me.bodies.Count; i++) Assert.True((Me.bodies[i].position - Me.bodies[i - 1].position).magnitude <= Me.Radius * 2f);
+        Ok();
+    }
+
+    [Fact]
+    public void EatingScoresCoinsCountAndNutritionGrowsUpToTheCap()
+    {
+        Begin();
+        int score = Me.score, len = Me.bodyCount;
+        Food(FoodId.Apple, Me.head.position);
+        Food(FoodId.Coin, Me.head.position);
+        Step(2);
+        Assert.True(Me.score >= score + 2);
+        Assert.Equal(1, D.eatCoin);
+        Assert.True(G.tipToast.gameObject.activeSelf);
+        Me.AddScore(100000);
+        int top = Me.score;
+        Assert.Equal(Me.maxBodyLen, Me.bodyCount);
+        Assert.Equal(SnakeObj.GrowUpScale.Last(), Me.targetScale);
+        Assert.Equal(Me.nutrition, D.weight);
+        Me.AddScore(-200000);
+        Assert.InRange(Me.bodyCount, Me.data.born.x, len);
+        Assert.Equal(top, D.score);
+        Ok();
+    }
+
+    [Fact]
+    public void AisChaseFoodAvoidBodiesAndGrowOffCamera()
+    {
+        Begin();
+        // Out of view, in the quarter away from the player.
+        var at = new Vector3(-Math.Sign(Me.head.position.x), -Math.Sign(Me.head.position.y)) * 30f;
+        var ai = Away(Ais[0], at);
+        Food(FoodId.BotRadar, at + new Vector3(0, 6));
+        ai.deltaUpdate = 10f;
+        Advance(1f);
+        Assert.True(ai.direction.y > 0.9f);
+        var other = Away(Ais[1], ai.head.position + new Vector3(2, 0));
+        foreach (var s in new[] { ai, other })
+        {
+            s.avoidWeight = new List<Vector2Int> { new Vector2Int(0, 1) };
+            s.avoidWeightTotal = 1;
+        }
+        ai.deltaUpdate = 10f;
+        Advance(0.3f);
+        Assert.True(ai.direction.x < 0f);
+        var hidden = Away(Ais[2], new Vector3(at.x, -at.y));
+        int n = hidden.nutrition;
+        Advance(8f);
+        Assert.True(hidden.isDie || hidden.nutrition > n);
+        Ok();
+    }
+
+    [Fact]
+    public void AHeadOnABodyDiesDropsFoodCountsTheKillAndIsReborn()
+    {
+        Begin();
+        var ai = Ais[0];
+        int count = G.snakes.Count;
+        Away(ai, Me.bodies[5].position);
+        Step(2);
+        Assert.True(ai.isDie);
+        Assert.Equal(1, D.kills);
+        Assert.Equal("1", G.lblKill.label.text);
+        Assert.True(G.tipToast.gameObject.activeSelf);
+        Assert.Contains(SnakeMap.Ins.regions.Values, r => r.bodies.Any(f => f.isDieBreath && f.dieObj == ai.BuildIndex));
+        Assert.Equal(count, G.snakes.Count);
+        var reborn = G.snakes.Single(s => s.roleName == ai.roleName && !s.isDie && s.skin == ai.skin);
+        Assert.True(reborn.isShield);
+        Ok();
+    }
+
+    [Fact]
+    public void DeathOffersOneReviveThenGameOverStoresStatsAndGoesHome()
+    {
+        Begin();
+        Me.AddScore(40);
+        var dead = Me;
+        dead.killer = Ais[0];
+        dead.BeDefeated();
+        Step();
+        Assert.Contains(Ais[0].roleName, G.tipToast.label.text);
+        Assert.Equal(GameStatus.Reviving, G.status);
+        TopDialog().GetComponent<ReviveDlg>().OnBtnConfirm();
+        Assert.Equal(GameStatus.Playing, G.status);
+        Assert.NotSame(dead, Me);
+        Assert.True(Me.isShield);
+        Assert.Equal(D.score / 2, Me.score);
+        Assert.True((Me.head.position - dead.head.position).magnitude < 10f);
+        Me.BeDefeated();
+        Advance(1.5f);
+        Assert.Equal(GameStatus.GameOver, G.status);
+        Assert.StartsWith(ResSnake.Ins.layGameOver.name, TopDialog().name);
+        Assert.Equal(1, StorageSnake.GetPlayNum());
+        Assert.Equal(D.score, StorageSnake.GetMaxScore());
+        Assert.Equal(D.score, OwnInfo.Ins.exp);
+        TopDialog().GetComponent<GameOverDlg>().OnBtnClose();
+        Step(2);
+        Assert.Equal(GameStatus.Waiting, G.status);
+        Assert.True(SnakeAct.Ins.home.gameObject.activeSelf);
+        Assert.Empty(G.snakes);
+        Ok();
+    }
+
+    [Fact]
+    public void BackKeyOpensTheExitDialogAndConfirmLeavesTheRound()
+    {
+        Begin();
+        PressKey(KeyCode.Escape);
+        Step();
+        TopDialog().GetComponent<GameExitDlg>().OnBtnConfirm();
+        Step(2);
+        Assert.Equal(GameStatus.Waiting, G.status);
+        Assert.False(G.ui.gameObject.activeSelf);
+        Ok();
+    }
+
+    [Fact]
+    public void TimingCountsDownAndEndsWithTheDialogOfTheRank()
+    {
+        Begin(PlayMold.Timing);
+        Assert.Matches(@"^\d\d:\d\d$", G.timing.label.text);
+        Assert.NotEqual("00:00", G.timing.label.text);
+        typeof(SnakeGame).GetField("timeLast", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(G, 1f);
+        Live(1.1f);
+        Assert.Equal(GameStatus.GameOver, G.status);
+        Advance(1.1f);
+        var first = Me.rank == 1;
+        Assert.StartsWith((first ? ResSnake.Ins.layVictory : ResSnake.Ins.layGameOver).name, TopDialog().name);
+        Ok();
+    }
+
+    [Fact]
+    public void BattleShrinksAtItsTriggersToxinCostsScoreAndTheLastAliveWins()
+    {
+        Begin(PlayMold.Battle, dun: true);
+        float edge = SnakeMap.MapRight * 0.9f;
+        Assert.True(G.InZone(new Vector3(edge, 0), 0f));
+        while (Ais.Count > 4) Ais[0].BeDefeated();
+        Step();
+        Assert.Equal(5, G.snakes.Count);
+        Assert.True(G.shrinkTip.gameObject.activeSelf);
+        Live(8.5f);
+        Assert.True(SnakeGame.IsShrinking);
+        Live(6f);
+        Assert.False(SnakeGame.IsShrinking);
+        Assert.False(G.InZone(new Vector3(edge, 0), 0f));
+        Me.AddScore(500);
+        Away(Me, new Vector3(edge, 0));
+        Live(0.5f);
+        Assert.True(Me.isInToxin);
+        Assert.True(G.tipDanger.activeSelf);
+        Assert.True(Me.score < 500);
+        foreach (var a in Ais) a.BeDefeated();
+        Advance(1.5f);
+        Assert.StartsWith(ResSnake.Ins.layVictory.name, TopDialog().name);
+        Ok();
+    }
+
+    [Fact]
+    public void BottlesStartTheirEffectShowTheirIconAndEndByThemselves()
+    {
+        Begin();
+        foreach (var bot in SnakeConfig.FoodBot) Me.EatScore(Food(bot, Me.head.position + new Vector3(40, 40)));
+        Assert.True(Me.botMagnetic && Me.botMultiply5 && Me.botRadar && Me.botAccelerate && Me.botAgility && Me.botEnlarge);
+        Assert.All(Enumerable.Range(0, 6), i => Assert.True(G.bottles.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(SnakeObj.OriginalSpeed * SnakeObj.AccelerateSpeed, Me.speed);
+        int score = Me.score;
+        Me.EatScore(Food(FoodId.Apple, Me.head.position + new Vector3(40, 40)));
+        Assert.Equal(score + 5 * SnakeConfig.FoodScore[FoodId.Apple], Me.score);
+        Live(1f);
+        Assert.Contains(Ais, a => a.minPoint != null);
+        Live(11f);
+        Assert.False(Me.botMagnetic || Me.botMultiply5 || Me.botRadar || Me.botAccelerate || Me.botAgility || Me.botEnlarge);
+        Assert.All(Enumerable.Range(0, 6), i => Assert.False(G.bottles.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(SnakeObj.OriginalSpeed, Me.speed);
+        Ok();
+    }
+
+    [Fact]
+    public void TheShieldPropBlocksDeathUntilItEnds()
+    {
+        Begin(dun: true);
+        Assert.True(Me.isShield && G.dunpai.activeSelf);
+        Away(Ais[0], Me.head.position + Me.direction * 0.5f);
+        Step(3);
+        Assert.False(Me.isDie);
+        Advance(6f);
+        Assert.False(Me.isShield || G.dunpai.activeSelf);
+        Ok();
+    }
+
+    [Fact]
+    public void BoostingCostsScoreDropsFoodAtTheTailAndStopsAtTheMinimum()
+    {
+        Begin();
+        Me.AddScore(8 - Me.score);
+        Me.ChangeSpeed(SnakeObj.AccelerateSpeed);
+        Live(0.7f);
+        Assert.Contains(SnakeMap.Ins.regions.Values, r => r.bodies.Any(f => f.isDieBreath && f.dieObj == Me.BuildIndex));
+        Live(20f);
+        Assert.Equal(SnakeObj.OriginalSpeed, Me.speed);
+        Assert.True(Me.bodyCount >= Me.data.born.x);
+        Ok();
+    }
+
+    [Fact]
+    public void KillStreakSoundsStopAtTheFifthAndStoredBestsNeverDrop()
+    {
+        Begin();
+        for (int i = 0; i < 7; i++) G.OnKillOne();
+        Assert.Equal(7, D.kills);
+        D.score = 50;
+        D.OnGameOver();
+        D.score = 10;
+        D.OnGameOver();
+        Assert.Equal(50, StorageSnake.GetMaxScore());
+        Assert.Equal(2, OwnInfo.Ins.playNum);
+        Ok();
+    }
+}
