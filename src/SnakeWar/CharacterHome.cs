@@ -28,7 +28,11 @@ namespace SnakeWar
                 go.SetActive(true);
                 bodies.Add(go.transform);
             }
+        }
 
+        // After SnakeAct.OnCreate has set the player's skin.
+        private void Start()
+        {
             SetSkin();
         }
 

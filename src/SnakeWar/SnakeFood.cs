@@ -362,7 +362,7 @@ namespace SnakeWar
 
         public float scale => size * dieScale;
 
-        // When the bound render leaves (RenderFood.OnTimeout); never while unset.
+        // Time at which the bound render gives itself back (set by RenderFood.OnTimeout).
         public double moveOnDieLeft = double.MaxValue;
 
         public FoodSkillType skill;

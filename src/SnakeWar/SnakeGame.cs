@@ -541,10 +541,10 @@ namespace SnakeWar
 			this.widthHalf = SnakeMap.MapRight;
 			this.heightHalf = SnakeMap.MapTop;
 			SnakeRegion any = SnakeMap.Ins.regions.Values.First();
-			for (int i = 0; i < BottleNum + CoinNum; i++)
+			for (int i = 0; i < BottleNum + CoinNum + CandyNum; i++)
 			{
-				bool bot = i < BottleNum;
-				any.NewFoodFromPool(bot ? SnakeConfig.FoodBot[i % SnakeConfig.FoodBot.Count] : FoodId.Coin, bot ? FoodType.Bottle : FoodType.Coin, this.RandomPos(0f));
+				FoodId fid = i < BottleNum ? SnakeConfig.FoodBot[i % SnakeConfig.FoodBot.Count] : i < BottleNum + CoinNum ? FoodId.Coin : SnakeConfig.FoodFood[i % SnakeConfig.FoodFood.Count];
+				any.NewFoodFromPool(fid, FoodType.Candy, this.RandomPos(0f));
 			}
 		}
 		
@@ -708,6 +708,8 @@ namespace SnakeWar
 		private const int BottleNum = 12;
 
 		private const int CoinNum = 20;
+
+		private const int CandyNum = 400;
 
 		private static readonly Vector2Int BornLen = new Vector2Int(6, 10);
 

@@ -14,8 +14,8 @@ namespace SnakeWar
         // Breath gained by the last eat (0.5..15 by the food's kind).
         public float DieBreathDelta;
 
-        // Stamped by the owner at death on the head and its corpse pieces (SnakeFood.dieObj).
-        public int dieObjId;
+        // The dieObj of this snake's corpse pieces (SnakeObj.BeDefeated drops them with its BuildIndex).
+        public int dieObjId => snake == null ? 0 : snake.BuildIndex;
 
         // Back to the normal speed.
         public void DecreaseSpeed() => snake.ChangeSpeed(1);

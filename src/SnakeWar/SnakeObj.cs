@@ -236,7 +236,7 @@ namespace SnakeWar
 			this.TurnDir(Random.Range(0f, 360f));
 			this.direction = SnakeObj.Dir(this.targetAngle);
 			this.ChangeSpeed(1);
-			this.visibleMoveMul = 1f;
+			this.visibleMoveMul = HideMoveMul;
 			for (int i = 0; i < this.bodies.Count; i++)
 			{
 				this.bodies[i].position = this.head.position - this.direction * (this.Gap * (i + 1));
@@ -878,7 +878,7 @@ namespace SnakeWar
 				return;
 			}
 			this.timeToxin += PropCheckInterval;
-			int loss = Mathf.Max(ToxinLoss, this.score / 10);
+			int loss = Mathf.Max(ToxinLoss, this.score / 20);
 			if (this.score > loss)
 			{
 				this.AddScore(-loss);
@@ -929,7 +929,7 @@ namespace SnakeWar
 
 		private const float SubScoreInterval = 0.5f;
 
-		private const int ToxinLoss = 2;
+		private const int ToxinLoss = 1;
 
 		private const float MinMapDelta = 0.2f;
 

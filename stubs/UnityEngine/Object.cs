@@ -57,9 +57,9 @@ namespace UnityEngine
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var root = CloneGo(src, map);
             root.name = src.name + "(Clone)";
-            foreach (var kv in map)
+            foreach (var kv in map.ToArray())
                 if (kv.Key is Component c && !(c is Transform)) CopyFields(c, (Object)kv.Value, map);
-            foreach (var kv in map) if (kv.Value is Component c) c.OnCloned();
+            foreach (var kv in map.ToArray()) if (kv.Value is Component c) c.OnCloned();
             var rt = root.transform;
             if (parent == null || worldStays)
             {
@@ -133,11 +133,35 @@ namespace UnityEngine
             return v;
         }
 
+        // A listener bound to an object of the hierarchy, or a lambda capturing one, is bound to its clone.
         static Delegate RemapDelegate(Delegate d, Dictionary<object, object> map)
         {
-            if (d.Target != null && map != null && map.TryGetValue(d.Target, out var nt) && !d.Method.IsStatic)
-                return Delegate.CreateDelegate(d.GetType(), nt, d.Method);
-            return d;
+            if (d.Target == null || map == null || d.Method.IsStatic || d.GetInvocationList().Length > 1) return d;
+            var nt = Rebind(d.Target, map);
+            return nt == d.Target ? d : Delegate.CreateDelegate(d.GetType(), nt, d.Method);
+        }
+        static bool IsClosure(object t) => t.GetType().IsDefined(typeof(CompilerGeneratedAttribute));
+        static FieldInfo[] ClosureFields(object t) => t.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        static bool Refers(object t, Dictionary<object, object> map, HashSet<object> seen)
+        {
+            if (map.ContainsKey(t)) return true;
+            if (!IsClosure(t) || !seen.Add(t)) return false;
+            foreach (var f in ClosureFields(t))
+                if (f.GetValue(t) is object v && (v is Delegate fd ? fd.Target != null && Refers(fd.Target, map, seen) : map.ContainsKey(v))) return true;
+            return false;
+        }
+        static object Rebind(object t, Dictionary<object, object> map)
+        {
+            if (map.TryGetValue(t, out var m)) return m;
+            if (!Refers(t, map, new HashSet<object>(ReferenceEqualityComparer.Instance))) return t;
+            var nt = RuntimeHelpers.GetUninitializedObject(t.GetType());
+            map[t] = nt;
+            foreach (var f in ClosureFields(t))
+            {
+                var v = f.GetValue(t);
+                f.SetValue(nt, v is Delegate fd ? RemapDelegate(fd, map) : v != null && map.TryGetValue(v, out var x) ? x : v);
+            }
+            return nt;
         }
     }
 

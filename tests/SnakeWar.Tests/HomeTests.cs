@@ -17,10 +17,24 @@ public class HomeTests
         return go.AddComponent<T>();
     }
 
+    // Gives every empty Text, Image, Transform and GameObject field of c a child of that name, as the prefab holds it.
+    static T Fill<T>(T c) where T : Component
+    {
+        foreach (var f in typeof(T).GetFields())
+        {
+            var t = f.FieldType;
+            if (f.GetValue(c) != null || t != typeof(Text) && t != typeof(Image) && t != typeof(Transform) && t != typeof(GameObject)) continue;
+            var g = new GameObject(f.Name, typeof(RectTransform), t == typeof(Text) ? t : typeof(Image));
+            g.transform.SetParent(c.transform);
+            f.SetValue(c, t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : g.GetComponent(t));
+        }
+        return c;
+    }
+
     static GameObject Dlg<T>(string name, bool animated = false) where T : UIDialog
     {
         var p = EngineHost.NewPrefab(name);
-        p.AddComponent<T>();
+        Fill(p.AddComponent<T>());
         if (!animated) return p;
         var an = p.AddComponent<Animator>();
         an.AddState("AnimEnter", 0.2f, "OnShown");
@@ -29,8 +43,8 @@ public class HomeTests
         return p;
     }
 
-    // The home part of the scene, by hand: resources, dialog prefabs, coin pool, home, chest and gift package.
-    // SnakeAct stays disabled: its OnCreate (theme, game) runs in the scene tests.
+    // The home part of the scene, by hand: resources, dialog prefabs, coin pool, home and gift package.
+    // SnakeAct stays disabled: its OnCreate (theme, game) runs on the example's scene.
     static SnakeAct Home(int plays = 0)
     {
         EngineHost.Reset();
@@ -41,8 +55,7 @@ public class HomeTests
         New<Canvas>("Canvas");
         New<ToastMgr>("Toasts");
         New<SoundMgr>("Sound");
-        var toast = EngineHost.NewPrefab("MsgToast").AddComponent<UIToast>();
-        toast.label = New<Text>("label", toast);
+        var toast = Fill(EngineHost.NewPrefab("MsgToast").AddComponent<UIToast>());
         toast.canvas = toast.gameObject.AddComponent<CanvasGroup>();
         EngineHost.Register("MsgToast", toast.gameObject);
         var fx = EngineHost.NewPrefab("FxCoin");
@@ -57,36 +70,19 @@ public class HomeTests
         foreach (var f in typeof(ResSnake).GetFields().Where(f => f.Name.StartsWith("lay")))
             f.SetValue(res, Dlg<UIDialog>(f.Name));
         res.layChest = Dlg<ChestDlg>("layChest");
-        var chest = res.layChest.GetComponent<ChestDlg>();
-        chest.lblOpen = New<Text>("open", chest);
-        chest.flash = New<Image>("flash", chest);
-        chest.btnOpen = New<Image>("btnOpen", chest).transform;
-        chest.btnMul2 = New<Image>("btnMul2", chest).transform;
-        chest.btnSkip = New<Image>("btnSkip", chest).transform;
         res.layCollect = Dlg<CollectDlg>("layCollect", true);
-        var collect = res.layCollect.GetComponent<CollectDlg>();
-        collect.lblCoin = New<Text>("coin", collect);
-        collect.flash = New<Image>("flash", collect);
+        res.gameObject.SetActive(true);
         var gift = New<GiftPkgLogic>("Gift");
         gift.config = ScriptableObject.CreateInstance<GiftConfig>();
         gift.config.items = new() { new GiftCfgItem { time = 1 }, new GiftCfgItem { time = 2 } };
-        gift.btnGiftPkg = New<UIButton>("btnGiftPkg");
-        gift.btnGiftPkg.label = New<Text>("label", gift.btnGiftPkg);
-        res.gameObject.SetActive(true);
+        gift.btnGiftPkg = Fill(New<UIButton>("btnGiftPkg"));
         var act = New<SnakeAct>("SnakeAct");
         act.enabled = false;
         act.DlgMgr = New<Image>("DlgMgr", act).gameObject;
-        act.uiParticle = New<Image>("particle", act).transform;
-        var home = act.home = New<UIHome>("home", act);
-        home.lblCoin = New<Text>("coin", home);
-        home.lblNick = New<Text>("nick", home);
-        home.lblLvl = New<Text>("lvl", home);
-        home.lvlProgress = New<Image>("progress", home);
-        New<Image>("flash", home.lvlProgress);
-        home.btnNoAd = new GameObject("btnNoAd");
-        home.btnWheel = new GameObject("btnWheel");
-        home.taskRedP = New<Image>("red", home);
-        home.OnCreate(act);
+        act.uiParticle = act.transform;
+        act.home = Fill(New<UIHome>("home", act));
+        New<Image>("flash", act.home.lvlProgress);
+        act.home.OnCreate(act);
         return act;
     }
 
@@ -190,9 +186,7 @@ public class HomeTests
 
     static OnlineChest Chest(SnakeAct act)
     {
-        var oc = New<OnlineChest>("chest", act.home);
-        oc.lblTimer = New<Text>("timer", oc);
-        return oc;
+        return Fill(New<OnlineChest>("chest", act.home));
     }
 
     [Fact]
@@ -289,11 +283,12 @@ public class HomeTests
         cfg.mapMinMax = new Bounds(Vector3.zero, new Vector3(40, 10, 40));
         SnakeGame.mySkin = new SnakeSkin { currentColorIndex = 1 };
         var snake = New<CharacterHome>("snake");
+        EngineHost.Step();
         var parts = snake.GetComponentsInChildren<Renderer>();
         Assert.True(parts.Length == 20 && parts.All(r => r.material.color == Color.black));
         var p = snake.transform.position;
         EngineHost.Advance(10);
-        Assert.NotEqual(p, snake.transform.position);
+        Assert.True(p != snake.transform.position && cfg.mapMinMax.ClosestPoint(snake.transform.position) == snake.transform.position);
     }
 
     [Fact]

@@ -71,7 +71,7 @@ public class LoopTests
         return p;
     }
 
-    static Component Add(Type t, GameObject parent, string name, int depth = 2)
+    static Component Add(Type t, GameObject parent, string name, int depth = 3)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform);
@@ -81,32 +81,21 @@ public class LoopTests
         return Fill(t == typeof(Transform) ? go.transform : go.AddComponent(t), go, depth);
     }
 
-    // Fills each empty public field with a child object (components, arrays of three, lists of one).
+    // Fills each empty public field: a child object for a component, an empty array or list otherwise.
     static Component Fill(Component c, GameObject go, int depth)
     {
         if (depth > 0) foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             var t = f.FieldType;
-            if (f.GetValue(c) != null || f.IsInitOnly || t == typeof(UITheme) || t == typeof(UITransition) || t == typeof(RectTransform)) continue;
+            if (f.GetValue(c) != null || f.IsInitOnly || f.IsNotSerialized || t == typeof(UITheme) || t == typeof(UITransition) || t == typeof(RectTransform)) continue;
             if (t == typeof(GameObject)) f.SetValue(c, new GameObject(f.Name));
             else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(c, Add(t, go, f.Name, depth - 1));
-            else if (t.IsArray && typeof(Component).IsAssignableFrom(t.GetElementType()))
-            {
-                var a = Array.CreateInstance(t.GetElementType(), 3);
-                for (int i = 0; i < 3; i++) a.SetValue(Add(t.GetElementType(), go, f.Name + i, 0), i);
-                f.SetValue(c, a);
-            }
-            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var l = (IList)Activator.CreateInstance(t);
-                l.Add(t.GetGenericArguments()[0].IsValueType ? Activator.CreateInstance(t.GetGenericArguments()[0]) : null);
-                f.SetValue(c, l);
-            }
+            else if (typeof(IList).IsAssignableFrom(t)) f.SetValue(c, t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t));
         }
         return c;
     }
 
-    static void Ok() => Assert.DoesNotContain(Log, l => l.Contains("Exception"));
+    static void Ok() => Assert.False(Log.Any(l => l.Contains("Exception")), string.Join("\n", Log));
 
     static GameObject TopDialog() => SnakeAct.Ins.TopDialog()?.gameObject;
 
@@ -157,13 +146,14 @@ public class LoopTests
     public void JoystickTurnsAtTheTurnRateAndBodiesFollow()
     {
         Begin();
-        var start = Me.direction;
+        Vector3 start = Me.direction, at = Me.head.position;
         G.joystick.onExecuted(-(Vector2)start);
         Step();
         float turned = (Me.direction - start).magnitude;
         Assert.InRange(turned, 0.01f, 2f * Mathf.Sin((SnakeObj.rotSpeed * FrameTime + 0.1f) * Mathf.Deg2Rad / 2f));
         Advance(1f);
         Assert.True((Me.direction + start).magnitude < 0.01f);
+        Assert.True((Me.head.position - at).magnitude > SnakeObj.OriginalSpeed * 0.3f);
         for (int i = 1; i < Me.bodies.Count; i++) Assert.True((Me.bodies[i].position - Me.bodies[i - 1].position).magnitude <= Me.Radius * 2f);
         Ok();
     }
@@ -194,21 +184,17 @@ public class LoopTests
     public void AisChaseFoodAvoidBodiesAndGrowOffCamera()
     {
         Begin();
-        // Out of view, in the quarter away from the player.
-        var at = new Vector3(-Math.Sign(Me.head.position.x), -Math.Sign(Me.head.position.y)) * 30f;
+        // Out of view, in the quarter away from the player, beyond the scattered food.
+        var at = new Vector3(-Math.Sign(Me.head.position.x), -Math.Sign(Me.head.position.y)) * 44f;
         var ai = Away(Ais[0], at);
-        Food(FoodId.BotRadar, at + new Vector3(0, 6));
-        ai.deltaUpdate = 10f;
-        Advance(1f);
-        Assert.True(ai.direction.y > 0.9f);
-        var other = Away(Ais[1], ai.head.position + new Vector3(2, 0));
-        foreach (var s in new[] { ai, other })
-        {
-            s.avoidWeight = new List<Vector2Int> { new Vector2Int(0, 1) };
-            s.avoidWeightTotal = 1;
-        }
-        ai.deltaUpdate = 10f;
-        Advance(0.3f);
+        var food = Food(FoodId.BotRadar, at * 0.92f);
+        float min = 99f;
+        for (int i = 0; i < 90; i++, Step()) min = Mathf.Min(min, (food.position - ai.head.position).magnitude);
+        Assert.True(min < 1.5f);
+        ai.avoidWeight = new List<Vector2Int> { new Vector2Int(0, 1) };
+        ai.avoidWeightTotal = 1;
+        Away(ai, at * 0.5f);
+        for (int i = 0; i < 20; i++, Step()) Away(Ais[1], ai.head.position + new Vector3(2, 0));
         Assert.True(ai.direction.x < 0f);
         var hidden = Away(Ais[2], new Vector3(at.x, -at.y));
         int n = hidden.nutrition;
@@ -303,6 +289,7 @@ public class LoopTests
         float edge = SnakeMap.MapRight * 0.9f;
         Assert.True(G.InZone(new Vector3(edge, 0), 0f));
         while (Ais.Count > 4) Ais[0].BeDefeated();
+        foreach (var s in G.snakes) s.AddScore(1000);
         Step();
         Assert.Equal(5, G.snakes.Count);
         Assert.True(G.shrinkTip.gameObject.activeSelf);
@@ -311,12 +298,12 @@ public class LoopTests
         Live(6f);
         Assert.False(SnakeGame.IsShrinking);
         Assert.False(G.InZone(new Vector3(edge, 0), 0f));
-        Me.AddScore(500);
+        int score = Me.score;
         Away(Me, new Vector3(edge, 0));
         Live(0.5f);
         Assert.True(Me.isInToxin);
         Assert.True(G.tipDanger.activeSelf);
-        Assert.True(Me.score < 500);
+        Assert.True(Me.score < score);
         foreach (var a in Ais) a.BeDefeated();
         Advance(1.5f);
         Assert.StartsWith(ResSnake.Ins.layVictory.name, TopDialog().name);
@@ -336,6 +323,8 @@ public class LoopTests
         Assert.Equal(score + 5 * SnakeConfig.FoodScore[FoodId.Apple], Me.score);
         Live(1f);
         Assert.Contains(Ais, a => a.minPoint != null);
+        // To the edge it heads for, past the scattered food, so no bottle is eaten again.
+        Away(Me, Me.direction * (49f / Mathf.Max(Mathf.Abs(Me.direction.x), Mathf.Abs(Me.direction.y))));
         Live(11f);
         Assert.False(Me.botMagnetic || Me.botMultiply5 || Me.botRadar || Me.botAccelerate || Me.botAgility || Me.botEnlarge);
         Assert.All(Enumerable.Range(0, 6), i => Assert.False(G.bottles.GetChild(i).gameObject.activeSelf));

@@ -226,9 +226,10 @@ public class WorldTests
     {
         var game = World();
         var reg = Shown("3_3");
-        game.character.head.dieObjId = 7;
-        var mine = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(30, -10), true, 7, 2f);
-        var other = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(5, -5), true, 8);
+        var me = game.character;
+        me.head.snake = me;
+        var mine = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(30, -10), true, me.BuildIndex, 2f);
+        var other = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(5, -5), true, me.BuildIndex + 1);
         Assert.Contains(mine, SnakeMap.Ins.regions["4_3"].bodies);
         Assert.Contains(other, reg.bodies);
         Assert.Equal(FoodType.DieBody, mine.foodType);
