@@ -211,7 +211,7 @@ namespace SnakeWarExample
         {
             var home = Add<UIHome>("Home", canvas);
             var t = home.transform;
-            home.lblCoin = Label("Coin", t);
+            home.lblCoin = Label("Coins", t);
             home.lblNick = Label("Nick", t);
             home.lblLvl = Label("Level", t);
             home.icon = Img("Icon", t);
@@ -250,25 +250,37 @@ namespace SnakeWarExample
             theme.page1 = Node("Page1", t).transform;
             theme.page2 = Node("Page2", t, false).transform;
             theme.page3 = Node("Page3", t, false).transform;
-            theme.lblCoin = Atlas("Coin", t);
+            theme.lblCoin = Atlas("Coins", t);
             theme.layModel = Node("Model", t, false).transform;
             theme.btnBuy = Btn("Buy", t, theme, "OnBtnBuy").gameObject.AddComponent<UIButton>();
             theme.leader = Node("Leader", t).transform;
-            theme.colors = Enumerable.Range(0, Colors).Select(i => Tgl("Color" + i, theme.page1, false, theme, "OnColorValueChange")).ToArray();
-            theme.faces = Enumerable.Range(0, Faces).Select(i => Tgl("Face" + i, theme.page2, false, theme, "OnEyeMouthValueChange")).ToArray();
+            theme.colors = Enumerable.Range(0, Colors).Select(i => Tgl("Color" + i, theme.page3, false, theme, "OnColorValueChange")).ToArray();
+            theme.faces = Enumerable.Range(0, Faces).Select(i => Tgl("Face" + i, theme.page1, false, theme, "OnEyeMouthValueChange")).ToArray();
+            Group(theme.tg1, theme.tg2, theme.tg3);
+            Group(theme.colors);
+            Group(theme.faces);
+            theme.tg1.onValueChanged.AddListener(theme.page1.gameObject.SetActive);
+            theme.tg2.onValueChanged.AddListener(theme.page2.gameObject.SetActive);
+            theme.tg3.onValueChanged.AddListener(theme.page3.gameObject.SetActive);
             theme.bots = Enumerable.Range(0, Avatars).Select(i =>
             {
-                var b = Add<ThemeBotItem>("Bot" + i, theme.page3);
+                var b = Add<ThemeBotItem>("Bot" + i, theme.page2);
                 b.icon = Img("icon", b.transform);
                 return b;
             }).ToArray();
-            var ch = Add<CharacterTheme>("Character", t);
+            var ch = theme.character = Add<CharacterTheme>("Character", t);
             for (int i = 0; i < Colors; i++) Img("head", Img("Body" + i, ch.transform).transform);
             ch.eye = Img("Eye", t);
             ch.mouth = Img("Mouth", t);
             ch.btnBuy = theme.btnBuy;
             foreach (var h in new[] { "Back", "Coin", "Video", "Left", "Right", "Revoke" }) Btn(h, t, theme, "OnBtn" + h);
             return theme;
+        }
+
+        static void Group(params Toggle[] toggles)
+        {
+            var g = toggles[0].transform.parent.gameObject.AddComponent<ToggleGroup>();
+            foreach (var x in toggles) x.group = g;
         }
 
         static SnakeGame Game(Transform act, Transform canvas, GameObject cam)

@@ -167,6 +167,7 @@ namespace SnakeWar
 			SnakeGame.Now = (long)(Time.time * 1000f);
 			this.beginTime = this.lastTopUpdate = SnakeGame.Now;
 			ResSnake.Ins.FoodFace = StorageSnake.GetOptFace();
+			this.ui.gameObject.SetActive(true);
 			this.UIOnGameStart();
 			this.AIBodyCfgReset();
 			this.BuildPlayFood();
@@ -175,7 +176,6 @@ namespace SnakeWar
 			this.top10Tip = this.snakes.Count <= 10;
 			this.MoldOnGameStart();
 			this.status = GameStatus.Playing;
-			this.ui.gameObject.SetActive(true);
 			SoundMgr.MusicPlay(false, ResSnake.Ins.sMusicRoom);
 		}
 		

@@ -41,8 +41,6 @@ public class UITheme : MonoBehaviour
 
 	private SnakeSkin skin;
 
-	private const int VideoCoin = 100;
-
 	public void OnCreate(SnakeAct ctx)
 	{
 		this.ctx = ctx;
@@ -61,6 +59,7 @@ public class UITheme : MonoBehaviour
 	public void Show()
 	{
 		this.InfoUpdate();
+		this.ShowBuy();
 	}
 
 	public void InfoUpdate()
@@ -96,6 +95,9 @@ public class UITheme : MonoBehaviour
 		this.layModel.gameObject.SetActive(true);
 		AnaLog.ThemeBtnCoinAdd();
 	}
+
+	// Coins for one watched reward video.
+	private const int VideoCoin = 100;
 
 	public void OnBtnVideo()
 	{

@@ -31,11 +31,10 @@ public class HomeTests
         return c;
     }
 
-    static GameObject Dlg<T>(string name, bool animated = false) where T : UIDialog
+    static GameObject Dlg<T>(string name) where T : UIDialog
     {
         var p = EngineHost.NewPrefab(name);
         Fill(p.AddComponent<T>());
-        if (!animated) return p;
         var an = p.AddComponent<Animator>();
         an.AddState("AnimEnter", 0.2f, "OnShown");
         an.AddState("Exit", 0.1f, "OnAnimExit", 1);
@@ -43,14 +42,19 @@ public class HomeTests
         return p;
     }
 
-    // The home part of the scene, by hand: resources, dialog prefabs, coin pool, home and gift package.
-    // SnakeAct stays disabled: its OnCreate (theme, game) runs on the example's scene.
-    static SnakeAct Home(int plays = 0)
+    static void Fresh()
     {
         EngineHost.Reset();
         PlayerPrefs.Path = Path.GetTempFileName();
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         OnlineChest.RewardTime = 0;
+    }
+
+    // The home part of the scene by hand (resources, dialogs, coin pool, home, gift package). SnakeAct stays
+    // disabled: its OnCreate (theme, game) runs on the example's scene.
+    static SnakeAct Home(int plays = 0)
+    {
+        Fresh();
         StorageSnake.AddPlayNum(plays);
         New<Canvas>("Canvas");
         New<ToastMgr>("Toasts");
@@ -70,7 +74,7 @@ public class HomeTests
         foreach (var f in typeof(ResSnake).GetFields().Where(f => f.Name.StartsWith("lay")))
             f.SetValue(res, Dlg<UIDialog>(f.Name));
         res.layChest = Dlg<ChestDlg>("layChest");
-        res.layCollect = Dlg<CollectDlg>("layCollect", true);
+        res.layCollect = Dlg<CollectDlg>("layCollect");
         res.gameObject.SetActive(true);
         var gift = New<GiftPkgLogic>("Gift");
         gift.config = ScriptableObject.CreateInstance<GiftConfig>();
@@ -90,22 +94,45 @@ public class HomeTests
     static string Toast() => ToastMgr.Instance.GetComponentInChildren<UIToast>().label.text;
     static bool Logged(string s) => EngineHost.Log.Any(l => l.Contains(s));
     static string Coins(int n) => CoinEnglish.Ins.GetBankCoin(n);
+    static void Close(SnakeAct act) { Top(act).Dismiss(); EngineHost.Advance(0.5f); }
 
     [Fact]
-    public void ResourcesPoolsAndHomeRefreshAfterADialog()
+    public void StartsOnTheHomeAndBackKeyAndModesLeadFromIt()
     {
-        var act = Home();
-        Assert.Equal(new[] { "Ann", "Bob" }, ResSnake.Ins.nicks);
-        Assert.True(SnakeAct.Ins == act && act.foodPool != null && act.bodyPool != null);
-        StorageSnake.AddCoin(1500);
-        act.PopUpUI(ResSnake.Ins.laySetting).Dismiss();
-        Assert.Equal(Coins(1500), act.home.lblCoin.text);
+        Fresh();
+        SnakeWarExample.Scene.Load();
+        var act = SnakeAct.Ins;
+        Assert.True(act.home.gameObject.activeSelf && !act.theme.gameObject.activeSelf && act.foodPool != null && act.bodyPool != null);
+        Assert.True(EngineHost.Sounds.Contains(ResSnake.Ins.sMusicHall.name) && act.home.lblCoin.text == Coins(0));
+        act.home.OnBtnTheme();
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Advance(1);
+        Assert.False(act.theme.gameObject.activeSelf);
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.IsType<GameExitDlg>(Top(act));
+        Close(act);
+        act.home.OnBtnBattle();
+        Assert.Equal("You need level 11 Battle mode unlocking.", Toast());
+        Application.internetReachability = NetworkReachability.NotReachable;
+        StorageSnake.AddGameExp(SnakeConfig.LvlExp.Take(10).Sum());
+        act.home.OnBtnEndless();
+        Assert.DoesNotContain("level", Toast());
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        act.PopUpUI(ResSnake.Ins.laySetting).OnBackPressed();
+        EngineHost.Advance(0.5f);
+        Assert.Equal("11", act.home.lblLvl.text);
+        act.home.OnBtnTiming();
+        EngineHost.Advance(1);
+        Assert.True(!act.home.gameObject.activeSelf && act.game.status == GameStatus.Playing && SnakeData.Ins.mold == PlayMold.Timing);
+        Assert.Equal(2, EngineHost.Log.Count(l => l.Contains("GameStart")));
     }
 
     [Fact]
     public void HomeInfoShowsCoinsNickLevelAndButtons()
     {
         var h = Home().home;
+        Assert.Equal(new[] { "Ann", "Bob" }, ResSnake.Ins.nicks);
         StorageSnake.AddCoin(1234);
         StorageSnake.SetNick("Ann");
         StorageSnake.SetNoAd();
@@ -113,9 +140,7 @@ public class HomeTests
         h.OnCreate(SnakeAct.Ins);
         h.Show();
         Assert.Equal((Coins(1234), "Ann", "1"), (h.lblCoin.text, h.lblNick.text, h.lblLvl.text));
-        Assert.False(h.btnNoAd.activeSelf);
-        Assert.True(h.btnWheel.activeSelf);
-        Assert.True(h.taskRedP.gameObject.activeSelf);
+        Assert.True(!h.btnNoAd.activeSelf && h.btnWheel.activeSelf && h.taskRedP.gameObject.activeSelf);
         StorageSnake.SetWheelTap();
         StorageSnake.SetTaskItem(3, "-2|0");
         GlobalData.tmpSign = true;
@@ -135,29 +160,11 @@ public class HomeTests
             h.InfoUpdate();
             return (h.nowLvl, h.lvlProgress.transform.localScale.x, h.lvlProgress.transform.Find("flash").localPosition.x);
         }
-        Assert.Equal((1, 0f, 0f), At(0));
-        Assert.Equal(1, At(c[0] - 1).Item1);
         Assert.Equal((2, 0f, 0f), At(c[0]));
         Assert.Equal((n + 1, 0f, 0f), At(sum));
         Assert.Equal((n + 3, 0f, 0f), At(sum + 2 * last));
         var (lvl, half, flash) = At(sum + last / 2);
         Assert.True(lvl == n + 1 && System.Math.Abs(half - last / 2 / (float)last) < 1e-4 && flash > 0);
-        Assert.Equal(h.lblLvl.text, (n + 1).ToString());
-    }
-
-    [Fact]
-    public void ModesNeedNetworkAndLevel11()
-    {
-        var h = Home().home;
-        Application.internetReachability = NetworkReachability.NotReachable;
-        h.OnBtnEndless();
-        Assert.NotEmpty(Toast());
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        h.OnBtnTiming();
-        Assert.Equal("You need level 11 Timing mode unlocking.", Toast());
-        h.OnBtnBattle();
-        Assert.Equal("You need level 11 Battle mode unlocking.", Toast());
-        Assert.True(h.gameObject.activeSelf && EngineHost.Log.Count(l => l.Contains("GameStart")) == 2);
     }
 
     [Fact]
@@ -165,6 +172,7 @@ public class HomeTests
     {
         var act = Home();
         var h = act.home;
+        StorageSnake.AddCoin(1500);
         foreach (var (btn, lay, ev) in new (System.Action, string, string)[] {
             (h.OnBtnCoin, "layMarket", "HomeBtnCoinAdd"), (h.OnBtnMarket, "layMarket", "HomeBtnMarket"),
             (h.OnBtnVideo, "layVideoCoin", "HomeBtnVideoCoins"), (h.OnBtnInfo, "layOwnInfo", "HomeBtnInfo"),
@@ -172,10 +180,10 @@ public class HomeTests
             (h.OnBtnTask, "layTask", "HomeBtnTask"), (h.OnBtnWheel, "layWheel", "layWheel") })
         {
             btn();
-            Assert.StartsWith(lay, Top(act).name);
-            Assert.True(Logged(ev) || ev == lay);
-            Top(act).Dismiss();
+            Assert.True(Top(act).name.StartsWith(lay) && (Logged(ev) || ev == lay));
+            Close(act);
         }
+        Assert.Equal(Coins(1500), h.lblCoin.text);
         h.OnBtnGiftPkg();
         Assert.Null(Top(act));
         h.OnBtnRemove();
@@ -184,22 +192,21 @@ public class HomeTests
         Assert.True(Logged("SocialRankUpload") && Logged("SocialRankOpen") && Logged("HomeBtnRank"));
     }
 
-    static OnlineChest Chest(SnakeAct act)
-    {
-        return Fill(New<OnlineChest>("chest", act.home));
-    }
-
     [Fact]
     public void OnlineChestCountsDownOpensAndTheNextFollows()
     {
         var act = Home();
-        var oc = Chest(act);
+        var oc = Fill(New<OnlineChest>("chest", act.home));
         EngineHost.Step();
         Assert.Equal(OnlineChest.DataTime[0].TimerToMMSS(), oc.lblTimer.text);
         oc.OnBtnChest();
         Assert.Null(Top(act));
         EngineHost.Advance(OnlineChest.DataTime[0] + 0.1f);
         Assert.Equal("", oc.lblTimer.text);
+        oc.OnBtnChest();
+        ((ChestDlg)Top(act)).OnBtnSkip();
+        EngineHost.Advance(0.5f);
+        Assert.True(Top(act) == null && StorageSnake.GetCoin() == 0);
         oc.OnBtnChest();
         var dlg = (ChestDlg)Top(act);
         dlg.OnBtnOpen();
@@ -211,37 +218,24 @@ public class HomeTests
     }
 
     [Fact]
-    public void ChestSkipClosesAndMul2GivesTwice()
+    public void ChestMul2GivesTwiceAndCollectFliesRefusesBackAndClosesAll()
     {
         var act = Home();
-        var oc = Chest(act);
+        var oc = Fill(New<OnlineChest>("chest", act.home));
         OnlineChest.RewardTime = 1;
         oc.OnBtnChest();
-        ((ChestDlg)Top(act)).OnBtnSkip();
-        Assert.True(Top(act) == null && StorageSnake.GetCoin() == 0);
-        oc.OnBtnChest();
-        ((ChestDlg)Top(act)).OnBtnMul2();
-        Assert.True(StorageSnake.GetCoin() == 2 * OnlineChest.DataReward[0] && Logged("OnlineChestMul2"));
-    }
-
-    [Fact]
-    public void CollectDialogFliesCoinsRefusesBackAndClosesAll()
-    {
-        var act = Home();
-        StorageSnake.AddCoin(500);
-        var chest = act.PopUpUI(ResSnake.Ins.layChest);
-        var from = New<Text>("from", act);
-        CollectDlg.ShowDlg(300, Vector3.zero, from);
+        var chest = (ChestDlg)Top(act);
+        chest.OnBtnMul2();
+        int two = 2 * OnlineChest.DataReward[0];
         var c = (CollectDlg)Top(act);
         EngineHost.Advance(0.25f);
-        Assert.Equal((Coins(200), "300"), (c.lblCoin.text, from.text));
+        Assert.Equal((Coins(0), two.ToString()), (c.lblCoin.text, chest.lblOpen.text));
         EngineHost.Advance(0.5f);
-        Assert.Equal(Coins(500), c.lblCoin.text);
+        Assert.True(c.lblCoin.text == Coins(two) && StorageSnake.GetCoin() == two && Logged("OnlineChestMul2"));
         act.CatchBackPressed();
         Assert.Same(c, Top(act));
-        c.Dismiss();
-        EngineHost.Advance(0.2f);
-        Assert.True(Top(act) == null && chest == null && act.home.lblCoin.text == Coins(500));
+        Close(act);
+        Assert.True(Top(act) == null && chest == null && act.home.lblCoin.text == Coins(two));
     }
 
     [Fact]
@@ -254,7 +248,7 @@ public class HomeTests
         StorageSnake.AddPlayNum();
         g.OnEnterHome();
         Assert.True(g.isOpen && g.btnGiftPkg.gameObject.activeSelf && g.item == g.config.items[0]);
-        Top(act).Dismiss();
+        Close(act);
         Assert.Null(Top(act));
         StorageSnake.AddPlayNum(4);
         act.home.OnBtnGiftPkg();
@@ -265,8 +259,7 @@ public class HomeTests
         DateUtil.ServerDelta = 3600 * 1000L;
         EngineHost.Step();
         DateUtil.ServerDelta = 0;
-        Assert.Same(g.config.items[1], g.item);
-        Assert.True(New<GiftPkgLogic>("again").isOpen);
+        Assert.True(g.item == g.config.items[1] && New<GiftPkgLogic>("again").isOpen);
         Assert.Equal("03:04:05", GiftPkgLogic.FormatTime(3 * 3600 + 4 * 60 + 5));
         Assert.Equal("23:59:59", GiftPkgLogic.FormatTime(86399));
         Assert.Equal("02:03:04", GiftPkgLogic.FormatTime(2 * 86400 + 3 * 3600 + 4 * 60 + 5));

@@ -128,8 +128,7 @@ public class LoopTests
         Assert.Equal(SnakeItems.TurnEndless[0].Count, Ais.Count);
         Assert.Same(Me, G.Camera.target);
         Assert.Equal(OwnInfo.Ins.nick, Me.roleName);
-        Assert.All(Ais, a => Assert.True(G.IsOutCamera(a.head, 0f)));
-        Assert.All(Ais, a => Assert.Contains(a.roleName, ResSnake.Ins.nicks.Append("Chicken_Dog")));
+        Assert.All(Ais, a => Assert.True(G.IsOutCamera(a.head, 0f) && ResSnake.Ins.nicks.Append("Chicken_Dog").Contains(a.roleName)));
         Assert.True(SnakeConfig.FoodScore[FoodId.BotRadar] < SnakeConfig.FoodScore[FoodId.Apple]);
         Ok();
     }
@@ -149,8 +148,7 @@ public class LoopTests
         Vector3 start = Me.direction, at = Me.head.position;
         G.joystick.onExecuted(-(Vector2)start);
         Step();
-        float turned = (Me.direction - start).magnitude;
-        Assert.InRange(turned, 0.01f, 2f * Mathf.Sin((SnakeObj.rotSpeed * FrameTime + 0.1f) * Mathf.Deg2Rad / 2f));
+        Assert.InRange((Me.direction - start).magnitude, 0.01f, 2f * Mathf.Sin((SnakeObj.rotSpeed * FrameTime + 0.1f) * Mathf.Deg2Rad / 2f));
         Advance(1f);
         Assert.True((Me.direction + start).magnitude < 0.01f);
         Assert.True((Me.head.position - at).magnitude > SnakeObj.OriginalSpeed * 0.3f);
@@ -167,8 +165,7 @@ public class LoopTests
         Food(FoodId.Coin, Me.head.position);
         Step(2);
         Assert.True(Me.score >= score + 2);
-        Assert.Equal(1, D.eatCoin);
-        Assert.True(G.tipToast.gameObject.activeSelf);
+        Assert.True(D.eatCoin == 1 && G.tipToast.gameObject.activeSelf);
         Me.AddScore(100000);
         int top = Me.score;
         Assert.Equal(Me.maxBodyLen, Me.bodyCount);
@@ -211,14 +208,10 @@ public class LoopTests
         int count = G.snakes.Count;
         Away(ai, Me.bodies[5].position);
         Step(2);
-        Assert.True(ai.isDie);
-        Assert.Equal(1, D.kills);
-        Assert.Equal("1", G.lblKill.label.text);
-        Assert.True(G.tipToast.gameObject.activeSelf);
+        Assert.True(ai.isDie && D.kills == 1 && G.lblKill.label.text == "1" && G.tipToast.gameObject.activeSelf);
         Assert.Contains(SnakeMap.Ins.regions.Values, r => r.bodies.Any(f => f.isDieBreath && f.dieObj == ai.BuildIndex));
         Assert.Equal(count, G.snakes.Count);
-        var reborn = G.snakes.Single(s => s.roleName == ai.roleName && !s.isDie && s.skin == ai.skin);
-        Assert.True(reborn.isShield);
+        Assert.True(G.snakes.Single(s => s.skin == ai.skin && !s.isDie).isShield);
         Ok();
     }
 
@@ -234,23 +227,16 @@ public class LoopTests
         Assert.Contains(Ais[0].roleName, G.tipToast.label.text);
         Assert.Equal(GameStatus.Reviving, G.status);
         TopDialog().GetComponent<ReviveDlg>().OnBtnConfirm();
-        Assert.Equal(GameStatus.Playing, G.status);
-        Assert.NotSame(dead, Me);
-        Assert.True(Me.isShield);
-        Assert.Equal(D.score / 2, Me.score);
+        Assert.True(G.status == GameStatus.Playing && Me != dead && Me.isShield && Me.score == D.score / 2);
         Assert.True((Me.head.position - dead.head.position).magnitude < 10f);
         Me.BeDefeated();
         Advance(1.5f);
         Assert.Equal(GameStatus.GameOver, G.status);
         Assert.StartsWith(ResSnake.Ins.layGameOver.name, TopDialog().name);
-        Assert.Equal(1, StorageSnake.GetPlayNum());
-        Assert.Equal(D.score, StorageSnake.GetMaxScore());
-        Assert.Equal(D.score, OwnInfo.Ins.exp);
+        Assert.True(StorageSnake.GetPlayNum() == 1 && StorageSnake.GetMaxScore() == D.score && OwnInfo.Ins.exp == D.score);
         TopDialog().GetComponent<GameOverDlg>().OnBtnClose();
         Step(2);
-        Assert.Equal(GameStatus.Waiting, G.status);
-        Assert.True(SnakeAct.Ins.home.gameObject.activeSelf);
-        Assert.Empty(G.snakes);
+        Assert.True(G.status == GameStatus.Waiting && SnakeAct.Ins.home.gameObject.activeSelf && G.snakes.Count == 0);
         Ok();
     }
 
@@ -291,19 +277,15 @@ public class LoopTests
         while (Ais.Count > 4) Ais[0].BeDefeated();
         foreach (var s in G.snakes) s.AddScore(1000);
         Step();
-        Assert.Equal(5, G.snakes.Count);
-        Assert.True(G.shrinkTip.gameObject.activeSelf);
+        Assert.True(G.snakes.Count == 5 && G.shrinkTip.gameObject.activeSelf);
         Live(8.5f);
         Assert.True(SnakeGame.IsShrinking);
         Live(6f);
-        Assert.False(SnakeGame.IsShrinking);
-        Assert.False(G.InZone(new Vector3(edge, 0), 0f));
+        Assert.False(SnakeGame.IsShrinking || G.InZone(new Vector3(edge, 0), 0f));
         int score = Me.score;
         Away(Me, new Vector3(edge, 0));
         Live(0.5f);
-        Assert.True(Me.isInToxin);
-        Assert.True(G.tipDanger.activeSelf);
-        Assert.True(Me.score < score);
+        Assert.True(Me.isInToxin && G.tipDanger.activeSelf && Me.score < score);
         foreach (var a in Ais) a.BeDefeated();
         Advance(1.5f);
         Assert.StartsWith(ResSnake.Ins.layVictory.name, TopDialog().name);

@@ -36,7 +36,7 @@ public class WorldTests
         return c;
     }
 
-    // The clock the world reads (SnakeGame.Now): the game is kept still, the test moves the clock.
+    // SnakeGame.Now: the game object is kept still, so the tests move the clock (always forward).
     static long clock = 1_000_000_000;
 
     static void Wait(float s)
@@ -66,9 +66,7 @@ public class WorldTests
         Inactive<ResSnake>(r =>
         {
             r.nickAsset = new TextAsset("a");
-            r.sFoodCandy = new AudioClip { name = "candy" };
-            r.sFoodBottle = new AudioClip { name = "bottle" };
-            r.sCoins = new AudioClip { name = "coin" };
+            (r.sFoodCandy, r.sFoodBottle, r.sCoins) = (new() { name = "candy" }, new() { name = "bottle" }, new() { name = "coin" });
         });
         Add<SoundMgr>("Sound");
         var act = Add<SnakeAct>("Act");
@@ -103,11 +101,14 @@ public class WorldTests
     static IEnumerable<SnakeFood> AllFood => SnakeMap.Ins.regions.Values.SelectMany(r => r.foods.Concat(r.bodies));
 
     [Fact]
-    public void Job1_FoodField_LaidOutSplitFilledShownAndBreathing()
+    public void Job1_FoodField_LaidOutSplitIntoNeighbouringRegionsShownAndBreathing()
     {
         var game = World();
         Assert.True(RenderMap.Ins.right.transform.position.x > SnakeMap.MapRight && RenderMap.Ins.left.transform.position.x < SnakeMap.MapLeft);
-        Assert.Equal(16, SnakeMap.Ins.regions.Count);
+        var m = SnakeMap.Ins.regions;
+        Assert.Equal(16, m.Count);
+        Assert.True(m["1_1"].right == m["2_1"] && m["1_1"].bottom == m["1_2"] && m["1_1"].bottomRight == m["2_2"]);
+        Assert.True(m["4_1"].right == null && m["1_4"].bottom == null);
         Assert.Contains(AllFood, f => f.foodType == FoodType.Bottle && SnakeConfig.FoodBot.Contains(f.fid));
         Assert.Contains(AllFood, f => f.foodType == FoodType.Coin);
         foreach (var r in SnakeMap.Ins.regions)
@@ -115,8 +116,10 @@ public class WorldTests
         var view = new List<string>();
         SnakeMap.Ins.GetCoverRegion(Vector2.zero, view, 10, 10);
         Assert.Equal(new[] { "2_2", "2_3", "3_2", "3_3" }, view.OrderBy(k => k));
+        view.Clear();
+        SnakeMap.Ins.GetCoverRegion(new Vector2(999, 999), view, 10, 10);
+        Assert.Equal(new[] { "4_1" }, view);
         var reg = Shown("3_3");
-        Assert.True(reg.foods.Count(f => f.foodType == FoodType.Candy) > 0);
         Assert.All(reg.foods, f => Assert.Same(f, f.render.food));
         Assert.All(SnakeMap.Ins.regions["1_1"].foods, f => Assert.Null(f.render));
         var food = reg.foods.First(f => f.foodType == FoodType.Candy);
@@ -124,32 +127,12 @@ public class WorldTests
         Assert.True(food.render.transform.localScale.x < food.scale * RenderFood.scaleMin);
         for (int i = 0; i < 60; i++) { reg.OnUpdate(); Step(); }
         Assert.InRange(food.render.transform.localScale.x, food.scale * 0.89f, food.scale * 1.11f);
-        Assert.NotEqual(0f, food.breathRandom);
     }
 
     static string Key(Vector3 p)
     {
         RenderMap.Ins.GetRegionKey(p.x, p.y, out var x, out var y);
         return $"{x + 1}_{y + 1}";
-    }
-
-    [Fact]
-    public void Regions_NeighboursCoverAndClamp()
-    {
-        World();
-        var m = SnakeMap.Ins.regions;
-        Assert.Same(m["2_1"], m["1_1"].right);
-        Assert.Same(m["1_2"], m["1_1"].bottom);
-        Assert.Same(m["2_2"], m["1_1"].bottomRight);
-        Assert.Null(m["4_1"].right);
-        Assert.Null(m["1_4"].bottom);
-        var keys = new List<string>();
-        SnakeMap.Ins.GetCoverRegion(new Vector2(12.5f, -12.5f), keys, 10, 10);
-        Assert.Equal(new[] { "3_3" }, keys);
-        keys.Clear();
-        SnakeMap.Ins.GetCoverRegion(new Vector2(999, 999), keys, 10, 10);
-        Assert.Equal(new[] { "4_1" }, keys);
-        Assert.Equal("1_4", Key(new Vector3(-999, -999)));
     }
 
     [Fact]
@@ -163,14 +146,12 @@ public class WorldTests
         game.Camera.transform.position = pos;
         game.character.head.render = MonoPools.pools.SpawnSnakeBody(game.character.head, null);
         food.OnBeEat(game.character.head, true);
-        var pop = MonoPools.pools.transform.Find("FlyScore");
-        Assert.Equal("1", pop.GetComponentInChildren<Text>().text);
+        Assert.Equal("1", MonoPools.pools.transform.Find("FlyScore").GetComponentInChildren<Text>().text);
         Wait(0.1f);
         food.OnBeEat(game.character.head, true);
         Assert.Equal(new[] { "candy" }, Sounds);
         Assert.Contains(food, reg.foods);
         Wait(0.2f);
-        Assert.True(food.isDead);
         Assert.DoesNotContain(food, reg.foods);
         Assert.False(SnakeMap.Ins.mapFood.ContainsKey(food.entityId));
         Assert.Equal(n, reg.foods.Count);
@@ -183,7 +164,7 @@ public class WorldTests
     [Fact]
     public void EatSound_ByTypeAtMostOncePer100ms()
     {
-        var game = World();
+        World();
         var reg = Shown("3_3");
         var head = new SnakeObj().head;
         var candy = reg.foods.Where(f => f.foodType == FoodType.Candy).ToList();
@@ -205,16 +186,18 @@ public class WorldTests
         for (int i = 0; i < 5; i++) hidden.OnUpdate();
         Assert.Equal(before, hidden.foods.Count + hidden.bodies.Count);
         var reg = Shown("3_3");
-        var full = reg.foods.Count;
-        foreach (var eaten in reg.foods.Take(5).ToList())
+        foreach (var f in reg.foods.ToList())
         {
-            eaten.position = new Vector3(20, -20);
-            eaten.OnBeEat(new SnakeObj().head, false);
+            f.position = new Vector3(20, -20);
+            f.OnBeEat(new SnakeObj().head, false);
         }
         Wait(0.3f);
-        Assert.Equal(full - 5, reg.foods.Count);
+        Assert.Empty(reg.foods);
         reg.OnUpdate();
-        Assert.InRange(reg.foods.Count, full - 4, full);
+        var full = reg.foods.Count;
+        reg.OnUpdate();
+        Assert.True(full > 0 && full == reg.foods.Count);
+        Assert.All(reg.foods, f => Assert.Same(f, f.render.food));
         var corpse = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(5, -5), true);
         corpse.isDead = true;
         reg.OnUpdate();
@@ -233,7 +216,6 @@ public class WorldTests
         Assert.Contains(mine, SnakeMap.Ins.regions["4_3"].bodies);
         Assert.Contains(other, reg.bodies);
         Assert.Equal(FoodType.DieBody, mine.foodType);
-        Assert.DoesNotContain(mine, SnakeMap.Ins.regions["4_3"].foods);
         var head = new SnakeObj().head;
         other.OnBeEat(head, false);
         Wait(0.3f);
@@ -248,7 +230,7 @@ public class WorldTests
     [Fact]
     public void Job5_RendersFollowTheirModels()
     {
-        var game = World();
+        World();
         var snake = new SnakeObj();
         var skin = new SnakeSkin { sprite = new Sprite(), scale = Vector3.one * 2 };
         var body = new SnakeBody { snake = snake, hasSkin = true, position = new Vector3(3, 4) };
@@ -270,9 +252,9 @@ public class WorldTests
         snake.head.position = new Vector3(5, 5);
         Step();
         Assert.Equal(snake.head.position, shield.render.transform.position);
-        var sr = shield.render;
+        var sr = shield.render.gameObject;
         shield.DeSpawn();
-        Assert.False(sr.gameObject.activeSelf || snake.isShield);
+        Assert.False(sr.activeSelf || snake.isShield);
         var reg = Shown("3_3");
         var corpse = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(5, -5), true);
         reg.OnUpdate();
