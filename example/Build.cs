@@ -36,6 +36,13 @@ namespace SnakeWarExample
             return b;
         }
 
+        public static UIButton UBtn(string name, Transform parent, Component target, string method)
+        {
+            var b = Add<UIButton>(name, parent);
+            On(b.onClick, target, method);
+            return b;
+        }
+
         public static Toggle Tgl(string name, Transform parent, bool on, Component target = null, string method = null)
         {
             var t = Add<Toggle>(name, parent);

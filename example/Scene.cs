@@ -150,7 +150,7 @@ namespace SnakeWarExample
             d.lblTop = Label("Top", d.transform);
             d.lblBottom = Label("Bottom", d.transform);
             d.btnOpen = Btn("Open", d.transform, d, "OnBtnOpen").transform;
-            d.lblOpen = Label("Label", d.btnOpen);
+            d.lblOpen = Label("Amount", d.transform);
             d.btnMul2 = Btn("Mul2", d.transform, d, "OnBtnMul2").transform;
             d.btnSkip = Btn("Skip", d.transform, d, "OnBtnSkip").transform;
             d.chest = Img("ChestIcon", d.transform);
@@ -163,6 +163,7 @@ namespace SnakeWarExample
             var d = Dialog<CollectDlg>("Collect");
             d.lblCoin = Label("Coin", d.transform);
             d.flash = Img("Flash", d.transform);
+            Btn("Close", d.transform, d, "Dismiss");
             return d.gameObject;
         }
 
@@ -223,7 +224,8 @@ namespace SnakeWarExample
                 Btn(h, t, home, "OnBtn" + h);
             home.btnNoAd = Btn("NoAd", t, home, "OnBtnRemove").gameObject;
             home.btnWheel = Btn("Wheel", t, home, "OnBtnWheel").gameObject;
-            gift.btnGiftPkg = Btn("GiftPkg", t, home, "OnBtnGiftPkg").gameObject.AddComponent<UIButton>();
+            gift.btnGiftPkg = UBtn("GiftPkg", t, home, "OnBtnGiftPkg");
+            gift.btnGiftPkg.label = Label("Timer", gift.btnGiftPkg.transform);
             var chest = Add<OnlineChest>("OnlineChest", t);
             chest.button = chest.gameObject.AddComponent<Button>();
             On(chest.button.onClick, chest, "OnBtnChest");
@@ -252,7 +254,7 @@ namespace SnakeWarExample
             theme.page3 = Node("Page3", t, false).transform;
             theme.lblCoin = Atlas("Coins", t);
             theme.layModel = Node("Model", t, false).transform;
-            theme.btnBuy = Btn("Buy", t, theme, "OnBtnBuy").gameObject.AddComponent<UIButton>();
+            theme.btnBuy = UBtn("Buy", t, theme, "OnBtnBuy");
             theme.leader = Node("Leader", t).transform;
             theme.colors = Enumerable.Range(0, Colors).Select(i => Tgl("Color" + i, theme.page3, false, theme, "OnColorValueChange")).ToArray();
             theme.faces = Enumerable.Range(0, Faces).Select(i => Tgl("Face" + i, theme.page1, false, theme, "OnEyeMouthValueChange")).ToArray();
