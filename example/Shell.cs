@@ -82,6 +82,8 @@ namespace SnakeWarExample
 
         static void Print(Transform t, string path, StringBuilder sb)
         {
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0.01f) return;
             var text = t.GetComponent<Text>();
             if (text != null && !string.IsNullOrEmpty(text.text)) sb.AppendLine(path + ": " + text.text.Replace("\n", " / "));
             if (t.GetComponent<Button>() != null) sb.AppendLine(path + " [button]");

@@ -646,26 +646,16 @@ namespace SnakeWar
 
 		private void CheckEatFood()
 		{
-			float r = this.Radius * (this.botEnlarge ? EnlargeMul : 1f) + FoodPad;
-			float mr = this.botMagnetic || (this.isCharacter && SnakeData.Ins.propMagic) ? MagnetRange : 0f;
+			float r = this.botMagnetic || (this.isCharacter && SnakeData.Ins.propMagic) ? MagnetRange : this.Radius * (this.botEnlarge ? EnlargeMul : 1f) + FoodPad;
 			foreach (string key in this.headRegions)
 			{
 				SnakeRegion reg = SnakeMap.Ins.regions[key];
 				foreach (SnakeFood f in reg.foods.Concat(reg.bodies))
 				{
-					float d = (f.position - this.head.position).magnitude;
-					if (f.isBeEat || f.isDead)
-					{
-						continue;
-					}
-					if (d < r)
+					if (!f.isBeEat && !f.isDead && (f.position - this.head.position).sqrMagnitude < r * r)
 					{
 						f.OnBeEat(this.head, this.isCharacter);
 						this.EatScore(f);
-					}
-					else if (d < mr)
-					{
-						f.position = Vector3.Lerp(f.position, this.head.position, MagnetPull * this.Dt / d);
 					}
 				}
 			}
@@ -908,8 +898,6 @@ namespace SnakeWar
 		private const float EnlargeMul = 1.5f;
 
 		private const float MagnetRange = 4f;
-
-		private const float MagnetPull = 10f;
 
 		private const float FoodPad = 0.3f;
 

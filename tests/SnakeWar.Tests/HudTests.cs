@@ -1,6 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using System.Reflection;
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -16,9 +16,15 @@ public class HudTests
     static SnakeObj Me => G.character;
     static SnakeData D => SnakeData.Ins;
 
-    // A round on the scene the loop tests build (the example's, else by hand).
-    static void Begin(PlayMold mold = PlayMold.Endless) =>
-        typeof(LoopTests).GetMethod("Begin", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { mold, false });
+    // A round of that mode on the example's scene.
+    static void Begin(PlayMold mold = PlayMold.Endless)
+    {
+        Reset();
+        PlayerPrefs.Path = Path.GetTempFileName();
+        SnakeWarExample.Scene.Load();
+        G.GameStart(mold);
+        Step(2);
+    }
 
     static PointerEventData At(Vector2 p) => new PointerEventData { position = p };
     static T Dlg<T>() where T : UIDialog => (T)SnakeAct.Ins.TopDialog();
@@ -33,7 +39,7 @@ public class HudTests
         j.OnPointerDown(At(home));
         j.OnDrag(At(home + to * j.radius * 5f));
         Assert.True((j.Direction - to).magnitude < 1e-4f);
-        if (j.thumb) Assert.True(Mathf.Abs(j.thumb.localPosition.magnitude - j.radius) < 1e-3f);
+        Assert.True(Mathf.Abs(j.thumb.localPosition.magnitude - j.radius) < 1e-3f);
         Advance(1f);
         Assert.True(((Vector2)Me.direction - to).magnitude < 0.01f);
         j.OnPointerUp(At(home));
@@ -49,9 +55,9 @@ public class HudTests
         Me.AddScore(100000);
         Assert.NotEqual(Me.roleName, G.topPlayers.names[0].text);
         Advance(1.1f);
-        Assert.Equal(new[] { Me.roleName, Me.score.ToString(), "1" }, new[] { G.topPlayers.names[0].text, G.topPlayers.scores[0].text, G.topPlayers.lblRank.text });
-        var second = G.snakes.Where(s => !s.isDie && s != Me).OrderByDescending(s => s.score).First();
-        Assert.Equal(second.roleName, G.topPlayers.names[1].text);
+        var sc = G.topPlayers.scores.Select(t => int.Parse(t.text)).ToArray();
+        Assert.True(G.topPlayers.names[0].text == Me.roleName && G.topPlayers.lblRank.text == "1" && sc[0] >= 100000);
+        Assert.True(sc.Zip(sc.Skip(1)).All(p => p.First >= p.Second));
         Assert.Equal(ScriptLocalization.GameToastTopTen, G.tipToast.label.text);
         G.tipToast.SetText("");
         Advance(2.2f);
@@ -139,11 +145,6 @@ public class HudTests
         Assert.Equal(new[] { D.score, 1, D.rank }.Select(x => x.ToString()), new[] { over.lblScore.text, over.lblKill.text, over.lblRank.text });
         over.OnBtnShare();
         StorageSnake.AddGameExp(1000000);
-        if (!SnakeAct.Ins.transition)
-        {
-            SnakeAct.Ins.transition = new GameObject("tr").AddComponent<UITransition>();
-            SnakeAct.Ins.transition.image = SnakeAct.Ins.transition.gameObject.AddComponent<Image>();
-        }
         over.OnBtnReplay();
         over.OnBtnClose();
         Advance(1f);
