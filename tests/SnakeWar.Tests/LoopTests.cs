@@ -1,11 +1,8 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static UnityEngine.EngineHost;
 
@@ -13,86 +10,21 @@ namespace SnakeWar.Tests;
 
 public class LoopTests
 {
-    class Act : SnakeAct
-    {
-        protected override void OnCreate() => game.OnCreate(this);
-    }
-
     static SnakeGame G => SnakeGame.Ins;
     static SnakeObj Me => G.character;
     static SnakeData D => SnakeData.Ins;
     static List<SnakeObj> Ais => G.snakes.Where(s => !s.isCharacter && !s.isDie).ToList();
 
-    // The example's scene when it exists, else the objects a round needs, built here.
     static void Begin(PlayMold mold = PlayMold.Endless, bool dun = false)
     {
         Reset();
         PlayerPrefs.Path = Path.GetTempFileName();
         UnityEngine.Random.InitState(1);
-        var build = Type.GetType("SnakeWarExample.Scene, SnakeWarExample")?.GetMethod("Build");
-        if (build != null) build.Invoke(null, null); else ByHand();
+        Load(SnakeWarExample.Scene.Build);
         Step();
         D.propDun = dun;
         G.GameStart(mold);
         Step(2);
-    }
-
-    static void ByHand()
-    {
-        var root = new GameObject("root");
-        root.SetActive(false);
-        foreach (var t in new[] { typeof(GameApp), typeof(SoundMgr), typeof(GiftPkgLogic) }) Add(t, root, t.Name);
-        typeof(MonoPools).GetField("objList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Add(typeof(MonoPools), root, "pools"), new List<GameObject>());
-        var res = (ResSnake)Add(typeof(ResSnake), root, "res");
-        res.nickAsset = Resources.Load<TextAsset>("nicks");
-        res.sKill1to5 = Enumerable.Range(0, 5).Select(_ => new AudioClip()).ToArray();
-        res.layRevive = Prefab(typeof(ReviveDlg), "layRevive");
-        res.layGameOver = Prefab(typeof(GameOverDlg), "layGameOver");
-        res.layVictory = Prefab(typeof(GameOverDlg), "layVictory");
-        res.layGameExit = Prefab(typeof(GameExitDlg), "layGameExit");
-        foreach (var (n, t) in new[] { ("Food", typeof(RenderFood)), ("Body", typeof(RenderBody)), ("Head", typeof(RenderHead)),
-            ("Shield", typeof(RenderShield)), ("DieBreath", typeof(RenderDieBreath)), ("FlyScore", typeof(Text)), ("Clout", typeof(Transform)) })
-            Register(n, Prefab(t, n));
-        new GameObject("Score", typeof(Text)).transform.SetParent(((GameObject)Resources.Load<GameObject>("FlyScore")).transform);
-        var act = (Act)Add(typeof(Act), root, "act");
-        act.DlgMgr = new GameObject("DlgMgr", typeof(RectTransform));
-        new GameObject("flash").transform.SetParent(act.home.lvlProgress.transform);
-        var g = act.game;
-        for (int i = 0; i < 6; i++) new GameObject("bot").transform.SetParent(g.bottles);
-        foreach (var n in new[] { "alive", "kill" }) new GameObject(n, typeof(Text)).transform.SetParent(g.topBattle);
-        g.tipToast.gameObject.AddComponent<CanvasGroup>();
-        root.SetActive(true);
-    }
-
-    static GameObject Prefab(Type t, string name)
-    {
-        var p = NewPrefab(name);
-        Fill(p.AddComponent(t), p, 1);
-        return p;
-    }
-
-    static Component Add(Type t, GameObject parent, string name, int depth = 3)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        if (t == typeof(UIAtlas)) foreach (var (n, c) in new[] { ("text", typeof(Text)), ("icon", typeof(Image)) })
-            new GameObject(n, c).transform.SetParent(go.transform);
-        if (t == typeof(SnakeCamera)) go.AddComponent<Camera>();
-        return Fill(t == typeof(Transform) ? go.transform : go.AddComponent(t), go, depth);
-    }
-
-    // Fills each empty public field: a child object for a component, an empty array or list otherwise.
-    static Component Fill(Component c, GameObject go, int depth)
-    {
-        if (depth > 0) foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            var t = f.FieldType;
-            if (f.GetValue(c) != null || f.IsInitOnly || f.IsNotSerialized || t == typeof(UITheme) || t == typeof(UITransition) || t == typeof(RectTransform)) continue;
-            if (t == typeof(GameObject)) f.SetValue(c, new GameObject(f.Name));
-            else if (typeof(Component).IsAssignableFrom(t)) f.SetValue(c, Add(t, go, f.Name, depth - 1));
-            else if (typeof(IList).IsAssignableFrom(t)) f.SetValue(c, t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t));
-        }
-        return c;
     }
 
     static void Ok() => Assert.False(Log.Any(l => l.Contains("Exception")), string.Join("\n", Log));
@@ -259,7 +191,7 @@ public class LoopTests
         Begin(PlayMold.Timing);
         Assert.Matches(@"^\d\d:\d\d$", G.timing.label.text);
         Assert.NotEqual("00:00", G.timing.label.text);
-        typeof(SnakeGame).GetField("timeLast", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(G, 1f);
+        typeof(SnakeGame).GetField("timeLast", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(G, 1f);
         Live(1.1f);
         Assert.Equal(GameStatus.GameOver, G.status);
         Advance(1.1f);
