@@ -59,7 +59,7 @@ namespace SnakeWar
         public void InfoUpdate()
         {
             lblCoin.text = CoinEnglish.Ins.GetBankCoin(StorageSnake.GetCoin());
-            lblNick.text = StorageSnake.GetNick();
+            lblNick.text = OwnInfo.Ins.nick;
 
             var exp = StorageSnake.GetGameExp();
             nowLvl = GetLvl(exp);
