@@ -135,6 +135,7 @@ public class HomeTests
         Assert.Equal(new[] { "Ann", "Bob" }, ResSnake.Ins.nicks);
         StorageSnake.AddCoin(1234);
         StorageSnake.SetNick("Ann");
+        SnakeData.Ins.LoadOwnInfo();
         StorageSnake.SetNoAd();
         StorageSnake.SetTaskItem(3, "-1|0");
         h.OnCreate(SnakeAct.Ins);
