@@ -13,7 +13,7 @@ namespace SnakeWarExample
 {
     public static class Shell
     {
-        static int logShown, soundsShown;
+        static int soundsShown;
 
         // Runs one command and returns the screen, or what went wrong.
         public static string Run(string line)
@@ -74,9 +74,7 @@ namespace SnakeWarExample
             var toast = ToastMgr.Instance == null ? null : ToastMgr.Instance.GetComponentInChildren<UIToast>();
             if (toast != null) sb.AppendLine("toast: " + toast.label.text);
             foreach (var s in EngineHost.Sounds.Skip(soundsShown)) sb.AppendLine("sound: " + s);
-            foreach (var l in EngineHost.Log.Skip(logShown)) sb.AppendLine("log: " + l);
             soundsShown = EngineHost.Sounds.Count;
-            logShown = EngineHost.Log.Count;
             return sb.ToString().TrimEnd();
         }
 
