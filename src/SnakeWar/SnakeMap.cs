@@ -291,7 +291,7 @@ namespace SnakeWar
             isPlayerFoodDieBreathDone = false;
         }
 
-        // GridWarn was 250 on a map of radius 5000.
+        // GridWarn as a share of the map radius.
         private const float GridWarnPerRadius = 0.05f;
 
         // Set when a piece of the player's own corpse is eaten.
