@@ -1,4 +1,3 @@
-using System;
 using DG.Tweening;
 using UnityEngine;
 
@@ -22,9 +21,9 @@ namespace SnakeWar
 
         public float playerRampageAddBuff = 1f;
 
-        public int aiRampage;
-
-        public void PushAiRampage(int num) => aiRampage += num;
+        public void PushAiRampage(int num)
+        {
+        }
 
         public void InitItemClout(SnakeFood food, Transform target, bool isCharacter)
         {
@@ -42,8 +41,8 @@ namespace SnakeWar
 
     public static class EventDispatcher
     {
-        public static event Action<ClassicEvent, object> OnEvent;
-
-        public static void TriggerEvent<T>(ClassicEvent e, T arg) => OnEvent?.Invoke(e, arg);
+        public static void TriggerEvent<T>(ClassicEvent e, T arg)
+        {
+        }
     }
 }

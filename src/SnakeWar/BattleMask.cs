@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace SnakeWar
 {
-    // Darkens the toxin outside the safe zone (centre, half sizes) with four edge sprites.
+    // Darkens the toxin outside the safe zone (half sizes around the map's centre) with four edge sprites.
     public class BattleMask : MonoBehaviour
     {
         public SpriteRenderer left;

@@ -256,7 +256,6 @@ namespace SnakeWar
 				GameObject go = this.minMap.AddPoint(ResSnake.Ins.spMinMapTran);
 				this.minMap.SetPoint(go, obj.head.position);
 				this.diesRadar[obj.BuildIndex] = (int)(SnakeGame.Now / 1000L) + RadarDieSec;
-				this.diesRadarPos[obj.BuildIndex] = obj.head.position;
 				this.diesPoint[obj.BuildIndex] = go;
 			}
 		}
@@ -345,7 +344,6 @@ namespace SnakeWar
 			foreach (int id in this.tmpRadarDelList)
 			{
 				this.diesRadar.Remove(id);
-				this.diesRadarPos.Remove(id);
 				Object.Destroy(this.diesPoint[id]);
 				this.diesPoint.Remove(id);
 			}
@@ -636,7 +634,6 @@ namespace SnakeWar
 			this.dunpai.SetActive(this.Data.propDun);
 			this.mul10.SetActive(this.Data.scoreMul > 1);
 			this.joystick.gameObject.SetActive(StorageSnake.GetOptJoystick());
-			this.minMap.Clear();
 		}
 		public void TipKill()
 		{

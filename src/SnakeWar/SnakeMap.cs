@@ -106,8 +106,7 @@ namespace SnakeWar
 
         /// <summary>
         /// A duplicate id is logged and ignored, and a missing scene throws. Objects flagged
-        /// isUpdateMap are registered in the scene but not placed in a region. obj must be a
-        /// SnakeBody, or the cast throws.
+        /// isUpdateMap are registered in the scene but not placed in a region.
         /// </summary>
         public void AddSnakeFood(SnakeBody obj)
         {

@@ -930,10 +930,7 @@ namespace SnakeWar
 			this.head = new SnakeHead();
 			this.bodies = new List<SnakeBody>();
 			this.BuildIndex = ++SnakeObj.Index;
-			this.HeadSort = this.BuildIndex * 10;
 			this.headRegions = new List<string>();
-			this.regions = new Dictionary<string, int>();
-			this.tmpEatReg = new List<string>();
 		}
 
 		static SnakeObj()
@@ -974,11 +971,6 @@ namespace SnakeWar
 		{
 			this.score = Mathf.Max(0, this.score + pts);
 			this.nutrition = Mathf.Max(0, this.nutrition + pts);
-			if (pts > 0)
-			{
-				this.totalScore += pts;
-				this.totalNutrition += pts;
-			}
 			if (this.isCharacter)
 			{
 				SnakeData.Ins.SetScore(this.score);

@@ -38,8 +38,6 @@ namespace DG.Tweening
 
         // Advances by dt: the time left over once finished, else -1.
         internal abstract float Run(float dt);
-        // Jumps to the end without callbacks of its own.
-        internal abstract void Finish();
 
         internal void Complete()
         {
@@ -47,16 +45,7 @@ namespace DG.Tweening
             onComplete?.Invoke();
         }
 
-        public void Kill(bool complete = false)
-        {
-            if (!active) return;
-            if (complete)
-            {
-                Finish();
-                Complete();
-            }
-            active = false;
-        }
+        public void Kill() => active = false;
     }
 
     public sealed class Tweener : Tween
@@ -88,7 +77,7 @@ namespace DG.Tweening
                 return elapsed;
             }
             int loop = (int)(elapsed / duration);
-            if (loops >= 0 && loop >= loops)
+            if (loop >= loops)
             {
                 Set(End);
                 return elapsed - duration * loops;
@@ -97,8 +86,6 @@ namespace DG.Tweening
             Set(loopType == LoopType.Yoyo && loop % 2 == 1 ? 1 - p : p);
             return -1;
         }
-
-        internal override void Finish() => Set(loops < 0 ? 1 : End);
 
         static float Evaluate(Ease ease, float t)
         {
@@ -145,19 +132,6 @@ namespace DG.Tweening
             }
             return dt;
         }
-
-        internal override void Finish()
-        {
-            for (; index < steps.Count; index++)
-            {
-                if (steps[index] is TweenCallback callback) callback();
-                else if (steps[index] is Tween tween && tween.active)
-                {
-                    tween.Finish();
-                    tween.Complete();
-                }
-            }
-        }
     }
 
     public static class DOTween
@@ -190,16 +164,10 @@ namespace DG.Tweening
             tweens.RemoveAll(t => !t.active);
         }
 
-        internal static int Kill(object target, bool complete)
+        internal static void Kill(object target)
         {
-            int n = 0;
-            foreach (Tween tween in tweens.ToArray())
-                if (tween.active && ReferenceEquals(tween.target, target))
-                {
-                    tween.Kill(complete);
-                    n++;
-                }
-            return n;
+            foreach (Tween tween in tweens)
+                if (ReferenceEquals(tween.target, target)) tween.Kill();
         }
 
         // A zero duration sets the end value at once; OnComplete follows in the frame's tick.
@@ -277,7 +245,6 @@ namespace DG.Tweening
             return t;
         }
 
-        // loops -1 repeats for ever.
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t.loops = loops;
@@ -357,6 +324,6 @@ namespace DG.Tweening
                     : s + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), 0) * (strength * (1 - p));
             }, duration).SetTarget(target);
 
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+        public static void DOKill(this Component target, bool complete = false) => DOTween.Kill(target);
     }
 }

@@ -103,12 +103,11 @@ namespace I2.Loc
             foreach (Localize l in shown.ToArray()) l.OnLocalize();
         }
 
-        // A descriptor of the same Name is replaced; higher Priority is asked first.
+        // A descriptor of the same Name is replaced.
         public static void RegisterTarget(ILocalizeTargetDescriptor desc)
         {
             targets.RemoveAll(d => d.Name == desc.Name);
-            int at = targets.FindIndex(d => d.Priority < desc.Priority);
-            targets.Insert(at < 0 ? targets.Count : at, desc);
+            targets.Add(desc);
         }
 
         internal static ILocalizeTargetDescriptor FindTarget(Localize cmp) => targets.Find(d => d.CanLocalize(cmp));

@@ -1,6 +1,6 @@
 // Stand-in for the I2 Localization core (not I2): Localize, the target base classes and descriptors,
 // the Child/Prefab targets, FSMAdapter and the material/sprite localization managers.
-// Localize asks the registered descriptors (highest Priority first) for one that can localize it, takes the
+// Localize asks the registered descriptors for one that can localize it, takes the
 // final terms from that target and hands it their translations; a term without one is passed on as it is,
 // and when neither term has one the target is left alone. Assets named by a translation come from Resources.
 using System;

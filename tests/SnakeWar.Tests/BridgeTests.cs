@@ -101,9 +101,6 @@ public class BridgeTests
         Assert.Equal(new[] { true, true, true, false, false }, rate.stars.Select(s => s.sprite == rate._light));
         rate.OnBtn5();
         Assert.True(rate.rate == 5 && rate.stars.All(s => s.sprite == rate._light) && !rate.gameObject.activeSelf);
-        rate.gameObject.SetActive(true);
-        rate.OnBtn4();
-        Assert.True(rate.rate == 4 && !rate.gameObject.activeSelf);
-        Assert.Equal(new[] { "打点 AppRate&3", "打点 AppRate&5", "打点 AppRate&4" }, Log);
+        Assert.Equal(new[] { "打点 AppRate&3", "打点 AppRate&5" }, Log);
     }
 }

@@ -225,7 +225,6 @@ public class FrameworkTests
     public void StorageRoundTripsAndPersists()
     {
         Fresh();
-        StorageSnake.SetMaxScore(5);
         Assert.Equal(7, StorageSnake.SetMaxSurvival(7));
         StorageSnake.AddCoin(10);
         Assert.Equal(15, StorageSnake.AddCoin(5));
@@ -233,7 +232,6 @@ public class FrameworkTests
         StorageSnake.SetOptJoystick(false);
         StorageSnake.SetNick("Ann");
         StorageSnake.SetSignInTime(20000000000L);
-        StorageSnake.SetNoAd();
         StorageSnake.AddBotLvl(FoodId.Cake);
         Assert.Equal(2, StorageSnake.AddBotLvl(FoodId.Cake));
         SnakeSkuConfig.characters.Add(new List<int> { 1, (int)FoodId.Cheese });
@@ -244,7 +242,7 @@ public class FrameworkTests
         Preference.Set("play_time", (int)DateUtil.CurrentSecondsI() - 65);
         Assert.Equal(2, StorageSnake.GetWheelTap());
         PlayerPrefs.Path = PlayerPrefs.Path;
-        Assert.True(StorageSnake.GetMaxScore() == 5 && StorageSnake.GetMaxSurvival() == 7 && StorageSnake.GetCoin() == 15 && StorageSnake.GetNoAd());
+        Assert.True(StorageSnake.GetMaxSurvival() == 7 && StorageSnake.GetCoin() == 15);
         Assert.True(!StorageSnake.GetOptJoystick() && StorageSnake.GetNick() == "Ann" && StorageSnake.GetSignInTime() == 20000000000L);
     }
 

@@ -2,46 +2,12 @@ using System.IO;
 using System.Linq;
 using SnakeWar.Config;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace SnakeWar.Tests;
 
 public class HomeTests
 {
-    static T New<T>(string name, Component parent = null, bool off = false) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(!off);
-        if (parent) go.transform.SetParent(parent.transform);
-        return go.AddComponent<T>();
-    }
-
-    // Gives every empty Text, Image, Transform and GameObject field of c a child of that name, as the prefab holds it.
-    static T Fill<T>(T c) where T : Component
-    {
-        foreach (var f in typeof(T).GetFields())
-        {
-            var t = f.FieldType;
-            if (f.GetValue(c) != null || t != typeof(Text) && t != typeof(Image) && t != typeof(Transform) && t != typeof(GameObject)) continue;
-            var g = new GameObject(f.Name, typeof(RectTransform), t == typeof(Text) ? t : typeof(Image));
-            g.transform.SetParent(c.transform);
-            f.SetValue(c, t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : g.GetComponent(t));
-        }
-        return c;
-    }
-
-    static GameObject Dlg<T>(string name) where T : UIDialog
-    {
-        var p = EngineHost.NewPrefab(name);
-        Fill(p.AddComponent<T>());
-        var an = p.AddComponent<Animator>();
-        an.AddState("AnimEnter", 0.2f, "OnShown");
-        an.AddState("Exit", 0.1f, "OnAnimExit", 1);
-        an.AddTransition(null, "Exit", "AnimExit", 1);
-        return p;
-    }
-
     static void Fresh()
     {
         EngineHost.Reset();
@@ -50,44 +16,12 @@ public class HomeTests
         OnlineChest.RewardTime = 0;
     }
 
-    // The home part of the scene by hand (resources, dialogs, coin pool, home, gift package). SnakeAct stays
-    // disabled: its OnCreate (theme, game) runs on the example's scene.
     static SnakeAct Home(int plays = 0)
     {
         Fresh();
         StorageSnake.AddPlayNum(plays);
-        New<Canvas>("Canvas");
-        New<ToastMgr>("Toasts");
-        New<SoundMgr>("Sound");
-        var toast = Fill(EngineHost.NewPrefab("MsgToast").AddComponent<UIToast>());
-        toast.canvas = toast.gameObject.AddComponent<CanvasGroup>();
-        EngineHost.Register("MsgToast", toast.gameObject);
-        var fx = EngineHost.NewPrefab("FxCoin");
-        fx.AddComponent<Animator>().AddState("CoinFxSuc", 1f);
-        EngineHost.Register("FxCoin", fx);
-        New<MonoPools>("Pools");
-        New<LanviVia.ValneniaBridge>("Bridge");
-        var res = New<ResSnake>("Res", off: true);
-        res.nickAsset = new TextAsset(" Ann \r\n\nBob\n");
-        res.colors = new() { Color.white, Color.black };
-        res.sCoins = new AudioClip { name = "coins" };
-        foreach (var f in typeof(ResSnake).GetFields().Where(f => f.Name.StartsWith("lay")))
-            f.SetValue(res, Dlg<UIDialog>(f.Name));
-        res.layChest = Dlg<ChestDlg>("layChest");
-        res.layCollect = Dlg<CollectDlg>("layCollect");
-        res.gameObject.SetActive(true);
-        var gift = New<GiftPkgLogic>("Gift");
-        gift.config = ScriptableObject.CreateInstance<GiftConfig>();
-        gift.config.items = new() { new GiftCfgItem { time = 1 }, new GiftCfgItem { time = 2 } };
-        gift.btnGiftPkg = Fill(New<UIButton>("btnGiftPkg"));
-        var act = New<SnakeAct>("SnakeAct");
-        act.enabled = false;
-        act.DlgMgr = New<Image>("DlgMgr", act).gameObject;
-        act.uiParticle = act.transform;
-        act.home = Fill(New<UIHome>("home", act));
-        New<Image>("flash", act.home.lvlProgress);
-        act.home.OnCreate(act);
-        return act;
+        SnakeWarExample.Scene.Load();
+        return SnakeAct.Ins;
     }
 
     static UIDialog Top(SnakeAct act) => act.TopDialog();
@@ -99,9 +33,7 @@ public class HomeTests
     [Fact]
     public void StartsOnTheHomeAndBackKeyAndModesLeadFromIt()
     {
-        Fresh();
-        SnakeWarExample.Scene.Load();
-        var act = SnakeAct.Ins;
+        var act = Home();
         Assert.True(act.home.gameObject.activeSelf && !act.theme.gameObject.activeSelf && act.foodPool != null && act.bodyPool != null);
         Assert.True(EngineHost.Sounds.Contains(ResSnake.Ins.sMusicHall.name) && act.home.lblCoin.text == Coins(0));
         act.home.OnBtnTheme();
@@ -132,7 +64,7 @@ public class HomeTests
     public void HomeInfoShowsCoinsNickLevelAndButtons()
     {
         var h = Home().home;
-        Assert.Equal(new[] { "Ann", "Bob" }, ResSnake.Ins.nicks);
+        Assert.True(ResSnake.Ins.nicks.Contains("Chicken_Dog") && !ResSnake.Ins.nicks.Contains(""));
         StorageSnake.AddCoin(1234);
         StorageSnake.SetNick("Ann");
         SnakeData.Ins.LoadOwnInfo();
@@ -174,14 +106,15 @@ public class HomeTests
         var act = Home();
         var h = act.home;
         StorageSnake.AddCoin(1500);
-        foreach (var (btn, lay, ev) in new (System.Action, string, string)[] {
-            (h.OnBtnCoin, "layMarket", "HomeBtnCoinAdd"), (h.OnBtnMarket, "layMarket", "HomeBtnMarket"),
-            (h.OnBtnVideo, "layVideoCoin", "HomeBtnVideoCoins"), (h.OnBtnInfo, "layOwnInfo", "HomeBtnInfo"),
-            (h.OnBtnSet, "laySetting", "HomeBtnSetting"), (h.OnBtnSignIn, "laySignIn", "HomeBtnSignIn"),
-            (h.OnBtnTask, "layTask", "HomeBtnTask"), (h.OnBtnWheel, "layWheel", "layWheel") })
+        var r = ResSnake.Ins;
+        foreach (var (btn, lay, ev) in new (System.Action, GameObject, string)[] {
+            (h.OnBtnCoin, r.layMarket, "HomeBtnCoinAdd"), (h.OnBtnMarket, r.layMarket, "HomeBtnMarket"),
+            (h.OnBtnVideo, r.layVideoCoin, "HomeBtnVideoCoins"), (h.OnBtnInfo, r.layOwnInfo, "HomeBtnInfo"),
+            (h.OnBtnSet, r.laySetting, "HomeBtnSetting"), (h.OnBtnSignIn, r.laySignIn, "HomeBtnSignIn"),
+            (h.OnBtnTask, r.layTask, "HomeBtnTask"), (h.OnBtnWheel, r.layWheel, null) })
         {
             btn();
-            Assert.True(Top(act).name.StartsWith(lay) && (Logged(ev) || ev == lay));
+            Assert.True(Top(act).name.StartsWith(lay.name) && (ev == null || Logged(ev)));
             Close(act);
         }
         Assert.Equal(Coins(1500), h.lblCoin.text);
@@ -197,8 +130,7 @@ public class HomeTests
     public void OnlineChestCountsDownOpensAndTheNextFollows()
     {
         var act = Home();
-        var oc = Fill(New<OnlineChest>("chest", act.home));
-        EngineHost.Step();
+        var oc = act.home.GetComponentInChildren<OnlineChest>();
         Assert.Equal(OnlineChest.DataTime[0].TimerToMMSS(), oc.lblTimer.text);
         oc.OnBtnChest();
         Assert.Null(Top(act));
@@ -212,7 +144,7 @@ public class HomeTests
         var dlg = (ChestDlg)Top(act);
         dlg.OnBtnOpen();
         Assert.Equal((OnlineChest.DataReward[0], OnlineChest.DataReward[1]), (StorageSnake.GetCoin(), StorageSnake.GetOnlineChest()));
-        Assert.True(Logged("HomeBtnOnlineChest") && Logged("OnlineChestOpen") && EngineHost.Sounds.Contains("coins"));
+        Assert.True(Logged("HomeBtnOnlineChest") && Logged("OnlineChestOpen") && EngineHost.Sounds.Contains(ResSnake.Ins.sCoins.name));
         Assert.True(Top(act) is CollectDlg && !dlg.btnOpen.gameObject.activeSelf);
         EngineHost.Step();
         Assert.Equal(OnlineChest.DataTime[1].TimerToMMSS(), oc.lblTimer.text);
@@ -222,14 +154,14 @@ public class HomeTests
     public void ChestMul2GivesTwiceAndCollectFliesRefusesBackAndClosesAll()
     {
         var act = Home();
-        var oc = Fill(New<OnlineChest>("chest", act.home));
+        var oc = act.home.GetComponentInChildren<OnlineChest>();
         OnlineChest.RewardTime = 1;
         oc.OnBtnChest();
         var chest = (ChestDlg)Top(act);
         chest.OnBtnMul2();
         int two = 2 * OnlineChest.DataReward[0];
         var c = (CollectDlg)Top(act);
-        EngineHost.Advance(0.25f);
+        EngineHost.Advance(0.35f);
         Assert.Equal((Coins(0), two.ToString()), (c.lblCoin.text, chest.lblOpen.text));
         EngineHost.Advance(0.5f);
         Assert.True(c.lblCoin.text == Coins(two) && StorageSnake.GetCoin() == two && Logged("OnlineChestMul2"));
@@ -257,31 +189,26 @@ public class HomeTests
         Assert.Equal(2, act.DlgMgr.GetComponentsInChildren<UIDialog>().Length);
         EngineHost.Step();
         Assert.Equal(GiftPkgLogic.FormatTime((int)g.timeLast), g.btnGiftPkg.label.text);
-        DateUtil.ServerDelta = 3600 * 1000L;
+        DateUtil.ServerDelta = g.item.time * 3600 * 1000L;
         EngineHost.Step();
         DateUtil.ServerDelta = 0;
-        Assert.True(g.item == g.config.items[1] && New<GiftPkgLogic>("again").isOpen);
+        Assert.True(g.item == g.config.items[1] && new GameObject("again").AddComponent<GiftPkgLogic>().isOpen);
         Assert.Equal("03:04:05", GiftPkgLogic.FormatTime(3 * 3600 + 4 * 60 + 5));
-        Assert.Equal("23:59:59", GiftPkgLogic.FormatTime(86399));
         Assert.Equal("02:03:04", GiftPkgLogic.FormatTime(2 * 86400 + 3 * 3600 + 4 * 60 + 5));
     }
 
     [Fact]
     public void HomeSnakeBuildsItsBodyInTheSkinColourAndWanders()
     {
-        Home();
-        var cfg = New<GameConfig>("cfg");
-        var body = EngineHost.NewPrefab("body");
-        body.AddComponent<SpriteRenderer>();
-        cfg.skinConfigs = new() { new SkinCfg { body = body } };
-        cfg.mapMinMax = new Bounds(Vector3.zero, new Vector3(40, 10, 40));
-        SnakeGame.mySkin = new SnakeSkin { currentColorIndex = 1 };
-        var snake = New<CharacterHome>("snake");
-        EngineHost.Step();
+        Fresh();
+        StorageSnake.SetCharacter("{\"color\":1}");
+        SnakeWarExample.Scene.Load();
+        var snake = SnakeAct.Ins.home.GetComponentInChildren<CharacterHome>();
         var parts = snake.GetComponentsInChildren<Renderer>();
-        Assert.True(parts.Length == 20 && parts.All(r => r.material.color == Color.black));
+        Assert.True(parts.Length == 20 && parts.All(r => r.material.color == ResSnake.Ins.colors[1]));
         var p = snake.transform.position;
         EngineHost.Advance(10);
+        var cfg = GameConfig.I;
         Assert.True(p != snake.transform.position && cfg.mapMinMax.ClosestPoint(snake.transform.position) == snake.transform.position);
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using I2.Loc;
 using UnityEngine;
@@ -7,25 +6,12 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static UnityEngine.EngineHost;
+using static SnakeWar.Tests.LoopTests;
 
 namespace SnakeWar.Tests;
 
 public class HudTests
 {
-    static SnakeGame G => SnakeGame.Ins;
-    static SnakeObj Me => G.character;
-    static SnakeData D => SnakeData.Ins;
-
-    // A round of that mode on the example's scene.
-    static void Begin(PlayMold mold = PlayMold.Endless)
-    {
-        Reset();
-        PlayerPrefs.Path = Path.GetTempFileName();
-        SnakeWarExample.Scene.Load();
-        G.GameStart(mold);
-        Step(2);
-    }
-
     static PointerEventData At(Vector2 p) => new PointerEventData { position = p };
     static T Dlg<T>() where T : UIDialog => (T)SnakeAct.Ins.TopDialog();
     static bool Logged(string s) => Log.Any(l => l.Contains(s));

@@ -10,18 +10,18 @@ namespace SnakeWar.Tests;
 
 public class LoopTests
 {
-    static SnakeGame G => SnakeGame.Ins;
-    static SnakeObj Me => G.character;
-    static SnakeData D => SnakeData.Ins;
+    internal static SnakeGame G => SnakeGame.Ins;
+    internal static SnakeObj Me => G.character;
+    internal static SnakeData D => SnakeData.Ins;
     static List<SnakeObj> Ais => G.snakes.Where(s => !s.isCharacter && !s.isDie).ToList();
 
-    static void Begin(PlayMold mold = PlayMold.Endless, bool dun = false)
+    // A round of that mode on the example's scene.
+    internal static void Begin(PlayMold mold = PlayMold.Endless, bool dun = false)
     {
         Reset();
         PlayerPrefs.Path = Path.GetTempFileName();
         UnityEngine.Random.InitState(1);
-        Load(SnakeWarExample.Scene.Build);
-        Step();
+        SnakeWarExample.Scene.Load();
         D.propDun = dun;
         G.GameStart(mold);
         Step(2);

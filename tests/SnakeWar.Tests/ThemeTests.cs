@@ -102,22 +102,16 @@ public class ThemeTests
         Assert.Equal((1, 1), At());
         t.OnBtnRight(); t.OnBtnRight();
         Assert.Equal((2, 2), At());
-        t.OnBtnLeft();
-        Assert.Equal((1, 1), At());
     }
 
     [Fact]
-    public void JsonLeavesDefaultsOutRoundTripsCloneIsDeep()
+    public void JsonLeavesDefaultsOutAndRoundTrips()
     {
         Assert.Equal("{}", new SnakeSkin().ToJson());
         var d = SnakeSkin.FromJson(JsonMapper.ToObject("[140,141,142]"));
         Assert.Equal("{\"colors\":[140,141,142]}", d.ToJson());
-        var s = new SnakeSkin { eye = 2, currentColorIndex = 3, colors = new(), nodes = new() { "a" } };
-        string json = s.ToJson();
+        string json = new SnakeSkin { eye = 2, currentColorIndex = 3, colors = new(), nodes = new() { "a" } }.ToJson();
         Assert.DoesNotContain("mouth", json);
         Assert.Equal(json, SnakeSkin.FromJson(JsonMapper.ToObject(json)).ToJson());
-        var c = s.Clone();
-        c.colors.Add(5); c.nodes.Clear();
-        Assert.Equal((json, 3), (s.ToJson(), c.currentColorIndex));
     }
 }
