@@ -1,6 +1,5 @@
 // Scene-building helpers: what the scene file and prefabs hold in Unity, made in code.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -29,10 +28,10 @@ namespace SnakeWarExample
         public static Image Img(string name, Transform parent) => Add<Image>(name, parent);
 
         // A button whose click calls target's method by name (private too), as the Inspector wires it.
-        public static Button Btn(string name, Transform parent, Component target, string method, object arg = null)
+        public static Button Btn(string name, Transform parent, Component target, string method)
         {
             var b = Add<Button>(name, parent);
-            if (target != null) On(b.onClick, target, method, arg);
+            if (target != null) On(b.onClick, target, method);
             return b;
         }
 
@@ -51,13 +50,8 @@ namespace SnakeWarExample
             return t;
         }
 
-        public static void On(UnityEvent e, Component target, string method, object arg = null)
-        {
-            if (arg == null) { e.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method)); return; }
-            var m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            var call = (UnityAction<object>)(x => m.Invoke(target, new[] { x }));
-            e.AddListener(() => call(arg));
-        }
+        public static void On(UnityEvent e, Component target, string method) =>
+            e.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method));
 
         // A dialog prefab: the dialog class on the root, an Animator with the enter and exit states whose
         // end events call OnShown and OnAnimExit(1), and a background whose click is OnBGClick.
@@ -73,14 +67,7 @@ namespace SnakeWarExample
             return d;
         }
 
-        public static Sprite Sprite(string name) => Placeholder<Sprite>(name);
-        public static AudioClip Clip(string name) => Placeholder<AudioClip>(name);
-
-        static T Placeholder<T>(string name) where T : UnityEngine.Object
-        {
-            var o = (T)Activator.CreateInstance(typeof(T), true);
-            o.name = name;
-            return o;
-        }
+        public static Sprite Sprite(string name) => new Sprite { name = name };
+        public static AudioClip Clip(string name) => new AudioClip { name = name };
     }
 }

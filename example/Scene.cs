@@ -125,8 +125,13 @@ namespace SnakeWarExample
             r.layVictory = ResultDialog("Victory");
             r.layGameExit = Buttons(Dialog<GameExitDlg>("GameExit"), "OnBtnConfirm", "OnBtnCancel");
             r.layRateUs = RateDialog();
+            // The dialogs without a class of their own: a titled dialog each.
             foreach (var f in typeof(ResSnake).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(r) == null))
-                f.SetValue(r, Label("Title", Dialog<UIDialog>(f.Name.Substring(3)).transform, f.Name.Substring(3)).transform.parent.gameObject);
+            {
+                var d = Dialog<UIDialog>(f.Name.Substring(3));
+                Label("Title", d.transform, d.name);
+                f.SetValue(r, d.gameObject);
+            }
         }
 
         static GameObject Buttons(UIDialog d, params string[] handlers)
