@@ -9,7 +9,7 @@ namespace SnakeWar
         {
             ClickDismiss(() =>
             {
-                Dismiss();
+                DismissAll();
                 if (SnakeGame.Ins.status == GameStatus.Waiting) ValneniaBridge.AppGameExit();
                 else SnakeGame.Ins.GameExit();
             });

@@ -25,7 +25,7 @@ namespace SnakeWar
             ClickDismiss(() =>
             {
                 AnaLog.GameOverReplay();
-                Dismiss();
+                DismissAll();
                 SnakeGame.Ins.GameExit();
                 SnakeAct.Ins.home.PlayGame(SnakeData.Ins.mold);
             });
@@ -42,7 +42,7 @@ namespace SnakeWar
             ClickDismiss(() =>
             {
                 AnaLog.GameOverClose();
-                Dismiss();
+                DismissAll();
                 SnakeGame.Ins.GameExit();
             });
         }

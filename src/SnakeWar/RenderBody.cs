@@ -6,10 +6,11 @@ namespace SnakeWar
 	public class RenderBody : MonoBehaviour
 	{
 		/// <summary>
-		/// Records the sprite colour at bind time. Overrides call base so this still happens.
+		/// Colours the sprite in its snake's skin and records that colour. Overrides call base so this still happens.
 		/// </summary>
 		public virtual void Renderer(SnakeBody body)
 		{
+			this.render.color = ResSnake.Ins.colors[body.snake.skin.currentColorIndex];
 			this.originC = this.render.color;
 		}
 

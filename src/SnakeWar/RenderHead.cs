@@ -9,6 +9,8 @@ namespace SnakeWar
 		public override void Renderer(SnakeBody body)
 		{
 			this.body = body;
+			this.eye.sprite = ResSnake.Ins.eyes[body.snake.skin.eye];
+			this.mouth.sprite = ResSnake.Ins.mouths[body.snake.skin.mouth];
 			base.Renderer(body);
 		}
 

@@ -295,7 +295,7 @@ namespace SnakeWar
 			this.Camera.target = null;
 			this.ui.gameObject.SetActive(false);
 			this.status = GameStatus.Waiting;
-			this.ctx.home.InfoUpdate();
+			this.ctx.home.gameObject.SetActive(true);
 			this.ctx.home.Show();
 			SoundMgr.MusicPlay(false, ResSnake.Ins.sMusicHall);
 		}
@@ -317,6 +317,10 @@ namespace SnakeWar
 		{
 			this.status = GameStatus.Playing;
 			this.killNum = 0;
+			foreach (FoodId bot in SnakeConfig.FoodBot)
+			{
+				this.OnBotShowHide(bot, false);
+			}
 			this.BuildCharacter(true);
 		}
 
@@ -419,7 +423,7 @@ namespace SnakeWar
 		public void ShrinkCCStart(float time)
 		{
 			this.shrinkTip.gameObject.SetActive(true);
-			DOVirtual.Float(time, 0f, time, v => this.shrinkTip.SetText(GameApp.GetLangText("Battle.ShrinkCutdown", ((int)Math.Ceiling(v)).ToString()))).SetTarget(this).OnComplete(() =>
+			DOVirtual.Float(time, 0f, time, v => this.shrinkTip.SetText(GameApp.GetLangText("Battle.ShrinkCutdown", ((int)Math.Ceiling(v)).ToString()))).SetTarget(this).SetEase(Ease.Linear).OnComplete(() =>
 			{
 				SnakeGame.IsShrinking = true;
 				this.shrinkTip.SetText(LocalizationManager.GetTermTranslation("Battle.Shrinking"));

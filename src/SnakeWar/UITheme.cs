@@ -85,8 +85,7 @@ public class UITheme : MonoBehaviour
 		}
 		this.ctx.transition.Show(delegate
 		{
-			base.gameObject.SetActive(false);
-			this.ctx.home.Show(true);
+			SceneManager.LoadScene("SnakeWar");
 		}, null);
 	}
 
@@ -104,11 +103,11 @@ public class UITheme : MonoBehaviour
 		ValneniaBridge.AdvertRewardShow("theme", "coin",
 			delegate
 			{
-				StorageSnake.AddCoin(UITheme.VideoCoin);
 				if (this.ctx != null)
 				{
-					CollectDlg.ShowDlg(UITheme.VideoCoin, base.transform.position, this.lblCoin.label);
+					UIParticle.OnVideoReward(UITheme.VideoCoin, base.transform.position, this.lblCoin.label, 1);
 				}
+				StorageSnake.AddCoin(UITheme.VideoCoin);
 				this.InfoUpdate();
 			}
 		);

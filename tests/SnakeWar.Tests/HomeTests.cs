@@ -39,6 +39,7 @@ public class HomeTests
         act.home.OnBtnTheme();
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Advance(1);
+        act = SnakeAct.Ins;
         Assert.False(act.theme.gameObject.activeSelf);
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step();

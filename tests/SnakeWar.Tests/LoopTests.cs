@@ -15,11 +15,12 @@ public class LoopTests
     internal static SnakeData D => SnakeData.Ins;
     static List<SnakeObj> Ais => G.snakes.Where(s => !s.isCharacter && !s.isDie).ToList();
 
-    // A round of that mode on the example's scene.
-    internal static void Begin(PlayMold mold = PlayMold.Endless, bool dun = false)
+    // A round of that mode on the example's scene (with that stored character).
+    internal static void Begin(PlayMold mold = PlayMold.Endless, bool dun = false, string character = null)
     {
         Reset();
         PlayerPrefs.Path = Path.GetTempFileName();
+        if (character != null) StorageSnake.SetCharacter(character);
         UnityEngine.Random.InitState(1);
         SnakeWarExample.Scene.Load();
         D.propDun = dun;
@@ -62,6 +63,23 @@ public class LoopTests
         Assert.Equal(OwnInfo.Ins.nick, Me.roleName);
         Assert.All(Ais, a => Assert.True(G.IsOutCamera(a.head, 0f) && ResSnake.Ins.nicks.Append("Chicken_Dog").Contains(a.roleName)));
         Assert.True(SnakeConfig.FoodScore[FoodId.BotRadar] < SnakeConfig.FoodScore[FoodId.Apple]);
+        Ok();
+    }
+
+    [Fact]
+    public void EachSnakeIsDrawnInItsOwnSkin()
+    {
+        Begin(character: "{\"eye\":2,\"mouth\":3,\"color\":4}");
+        Me.isShield = true;
+        var ai = Away(Ais[0], Me.head.position + new Vector3(-Me.direction.y, Me.direction.x) * 4f);
+        Step(2);
+        Assert.Equal((2, 3, 4), (Me.skin.eye, Me.skin.mouth, Me.skin.currentColorIndex));
+        foreach (var s in new[] { Me, ai })
+        {
+            var head = Assert.IsType<RenderHead>(s.head.render);
+            Assert.Equal((ResSnake.Ins.eyes[s.skin.eye], ResSnake.Ins.mouths[s.skin.mouth]), (head.eye.sprite, head.mouth.sprite));
+            Assert.All(s.bodies, b => Assert.Equal(ResSnake.Ins.colors[s.skin.currentColorIndex], b.render.render.color));
+        }
         Ok();
     }
 
@@ -152,6 +170,7 @@ public class LoopTests
     {
         Begin();
         Me.AddScore(40);
+        Me.EatScore(Food(FoodId.BotRadar, Me.head.position + new Vector3(40, 40)));
         var dead = Me;
         dead.killer = Ais[0];
         dead.BeDefeated();
@@ -161,6 +180,7 @@ public class LoopTests
         TopDialog().GetComponent<ReviveDlg>().OnBtnConfirm();
         Assert.True(G.status == GameStatus.Playing && Me != dead && Me.isShield && Me.score == D.score / 2);
         Assert.True((Me.head.position - dead.head.position).magnitude < 10f);
+        Assert.All(Enumerable.Range(0, 6), i => Assert.False(G.bottles.GetChild(i).gameObject.activeSelf));
         Me.BeDefeated();
         Advance(1.5f);
         Assert.Equal(GameStatus.GameOver, G.status);
@@ -173,15 +193,19 @@ public class LoopTests
     }
 
     [Fact]
-    public void BackKeyOpensTheExitDialogAndConfirmLeavesTheRound()
+    public void BackKeyOpensTheExitDialogAndConfirmLeavesTheRoundWithItsDialogsForTheHome()
     {
         Begin();
+        SnakeAct.Ins.home.OnBtnRank();
         PressKey(KeyCode.Escape);
         Step();
-        TopDialog().GetComponent<GameExitDlg>().OnBtnConfirm();
+        var exit = TopDialog().GetComponent<GameExitDlg>();
+        Me.BeDefeated();
+        Assert.NotNull(TopDialog().GetComponent<ReviveDlg>());
+        exit.OnBtnConfirm();
         Step(2);
         Assert.Equal(GameStatus.Waiting, G.status);
-        Assert.False(G.ui.gameObject.activeSelf);
+        Assert.True(!G.ui.gameObject.activeSelf && SnakeAct.Ins.home.gameObject.activeSelf && TopDialog() == null);
         Ok();
     }
 
@@ -210,7 +234,9 @@ public class LoopTests
         foreach (var s in G.snakes) s.AddScore(1000);
         Step();
         Assert.True(G.snakes.Count == 5 && G.shrinkTip.gameObject.activeSelf);
-        Live(8.5f);
+        Live(3.5f);
+        Assert.Equal(GameApp.GetLangText("Battle.ShrinkCutdown", "5"), G.shrinkTip.label.text);
+        Live(5f);
         Assert.True(SnakeGame.IsShrinking);
         Live(6f);
         Assert.False(SnakeGame.IsShrinking || G.InZone(new Vector3(edge, 0), 0f));

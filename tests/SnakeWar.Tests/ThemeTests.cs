@@ -57,11 +57,11 @@ public class ThemeTests
         t.colors[1].isOn = true;
         t.OnBtnBuy();
         EngineHost.Advance(1);
-        Assert.Equal((1, false), (Stored().currentColorIndex, t.gameObject.activeSelf));
+        Assert.Equal((1, false), (Stored().currentColorIndex, SnakeAct.Ins.theme.gameObject.activeSelf));
     }
 
     [Fact]
-    public void BackKeepsSkinForGameAndNextStartAndRefreshesHome()
+    public void BackReloadsTheSceneWithTheSkinForHomeSnakeGameAndTheme()
     {
         var t = Open();
         t.colors[2].isOn = true;
@@ -70,13 +70,11 @@ public class ThemeTests
         t.OnBtnBack();
         Assert.True(t.gameObject.activeSelf);
         EngineHost.Advance(1);
-        Assert.Equal((false, Coins()), (t.gameObject.activeSelf, SnakeAct.Ins.home.lblCoin.text));
+        var act = SnakeAct.Ins;
+        Assert.Equal((false, Coins()), (act.theme.gameObject.activeSelf, act.home.lblCoin.text));
         Assert.Equal((2, 1), (SnakeGame.mySkin.currentColorIndex, SnakeGame.mySkin.eye));
-        string json = StorageSnake.GetCharacter();
-        EngineHost.Reset();
-        Scene.Load();
-        Assert.Equal(json, SnakeAct.Ins.cacheSkin.ToJson());
-        Assert.Equal((2, 1), (On(SnakeAct.Ins.theme.colors), On(SnakeAct.Ins.theme.faces)));
+        Assert.Equal((2, 1), (On(act.theme.colors), On(act.theme.faces)));
+        Assert.All(act.home.GetComponentInChildren<CharacterHome>().GetComponentsInChildren<Renderer>(), r => Assert.Equal(ResSnake.Ins.colors[2], r.material.color));
     }
 
     [Fact]
@@ -87,8 +85,9 @@ public class ThemeTests
         Assert.True(t.layModel.gameObject.activeSelf);
         int coins = StorageSnake.GetCoin();
         t.OnBtnVideo();
-        Assert.True(StorageSnake.GetCoin() > coins && t.lblCoin.label.text == Coins());
-        Assert.IsType<CollectDlg>(SnakeAct.Ins.TopDialog());
+        EngineHost.Advance(2);
+        string now = CoinEnglish.Ins.GetBankCoin(coins + 100);
+        Assert.Equal((coins + 100, now, now), (StorageSnake.GetCoin(), t.lblCoin.label.text, SnakeAct.Ins.home.lblCoin.text));
     }
 
     [Fact]

@@ -58,6 +58,8 @@ public class WorldTests
         b.render = Sr(b);
         var h = P("Head").AddComponent<RenderHead>();
         h.render = Sr(h);
+        h.eye = Sr(h);
+        h.mouth = Sr(h);
         P("Shield").AddComponent<RenderShield>();
         P("DieBreath").AddComponent<RenderDieBreath>();
         Add<Text>("Score", P("FlyScore").transform);
@@ -66,6 +68,7 @@ public class WorldTests
         Inactive<ResSnake>(r =>
         {
             r.nickAsset = new TextAsset("a");
+            (r.colors, r.eyes, r.mouths) = (new() { Color.black }, new() { new Sprite() }, new() { new Sprite() });
             (r.sFoodCandy, r.sFoodBottle, r.sCoins) = (new() { name = "candy" }, new() { name = "bottle" }, new() { name = "coin" });
         });
         Add<SoundMgr>("Sound");
@@ -85,7 +88,8 @@ public class WorldTests
             g.ctx = act;
         });
         game.gameObject.SetActive(false);
-        game.character = new SnakeObj { isCharacter = true };
+        game.character = new SnakeObj { isCharacter = true, skin = new SnakeSkin() };
+        game.character.head.snake = game.character;
         game.BuildPlayFood();
         return game;
     }
@@ -210,7 +214,6 @@ public class WorldTests
         var game = World();
         var reg = Shown("3_3");
         var me = game.character;
-        me.head.snake = me;
         var mine = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(30, -10), true, me.BuildIndex, 2f);
         var other = reg.NewFoodFromPool(FoodId.Cake, FoodType.DieBody, new Vector3(5, -5), true, me.BuildIndex + 1);
         Assert.Contains(mine, SnakeMap.Ins.regions["4_3"].bodies);
@@ -231,8 +234,9 @@ public class WorldTests
     public void Job5_RendersFollowTheirModels()
     {
         World();
-        var snake = new SnakeObj();
         var skin = new SnakeSkin { sprite = new Sprite(), scale = Vector3.one * 2 };
+        var snake = new SnakeObj { skin = skin };
+        snake.head.snake = snake;
         var body = new SnakeBody { snake = snake, hasSkin = true, position = new Vector3(3, 4) };
         var r = MonoPools.pools.SpawnSnakeBody(body, skin);
         Assert.IsNotType<RenderHead>(r);
