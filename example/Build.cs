@@ -38,6 +38,8 @@ namespace SnakeWarExample
         public static UIButton UBtn(string name, Transform parent, Component target, string method)
         {
             var b = Add<UIButton>(name, parent);
+            b.isSound = true;
+            b.clip = Clip("sClick");
             On(b.onClick, target, method);
             return b;
         }

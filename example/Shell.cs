@@ -25,15 +25,12 @@ namespace SnakeWarExample
                 case "click":
                     var b = Find(a[1])?.GetComponent<Button>();
                     if (b == null || !b.gameObject.activeInHierarchy) return "no button shown at " + a[1];
-                    var ev = new PointerEventData();
-                    b.OnPointerDown(ev);
-                    b.OnPointerUp(ev);
-                    if (b.interactable) b.onClick.Invoke();
+                    Tap(b);
                     break;
                 case "toggle":
                     var t = Find(a[1])?.GetComponent<Toggle>();
                     if (t == null || !t.gameObject.activeInHierarchy) return "no toggle shown at " + a[1];
-                    t.isOn = !t.isOn;
+                    Tap(t);
                     break;
                 case "key":
                     EngineHost.PressKey(a[1] == "escape" ? KeyCode.Escape : KeyCode.Home);
@@ -51,6 +48,15 @@ namespace SnakeWarExample
             }
             EngineHost.Step(2);
             return Screen();
+        }
+
+        // A tap: press, release and click, as the event system sends them.
+        static void Tap(Selectable s)
+        {
+            var ev = new PointerEventData();
+            s.OnPointerDown(ev);
+            s.OnPointerUp(ev);
+            ((IPointerClickHandler)s).OnPointerClick(ev);
         }
 
         public static GameObject Find(string path)

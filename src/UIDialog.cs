@@ -102,7 +102,7 @@ public class UIDialog : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The dialog hides now. Context.OnBackPressed and the destroy run on GameApp's next frame, or
+	/// The dialog hides now. Context.OnBackPressed and the destroy run in GameApp's LateUpdate, or
 	/// immediately without GameApp. Context must be set by OnCreate before this runs.
 	/// </summary>
 	public virtual void OnAnimExit(int complete)

@@ -5,7 +5,7 @@ namespace SnakeWar
 {
     /// <summary>
     /// Eat effects: the clouts that fly from an eaten food to the eater's head, and the rampage state
-    /// (never started here).
+    /// that eaten food reads (off until set).
     /// </summary>
     public class AttachController
     {

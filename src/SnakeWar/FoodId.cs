@@ -24,7 +24,7 @@ public enum FoodId
   BotAccelerate,
   BotAgility,
   BotEnlarge,
-  // Prefab families of MonoPoolSnake's pools (appended: the values above are stored and index sprites)
+  // Prefab families of MonoPoolSnake's pools
   ClassicMinBottle1, ClassicMinBottle2, ClassicMinBottle3, ClassicMinBottle4, ClassicMinBottle5, ClassicMinBottle6, ClassicMinBottle7,
   DigestiveMinBottle1, DigestiveMinBottle2, DigestiveMinBottle3, DigestiveMinBottle4, DigestiveMinBottle5, DigestiveMinBottle6, DigestiveMinBottle7,
   Classic1_Green, Classic2_Pink, Classic3_Blue, Classic4_Orange,

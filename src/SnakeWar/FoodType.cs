@@ -6,7 +6,7 @@ public enum FoodType
   DieBody,
   Bottle,
   Coin,
-  // Named by the food and body switches; the world never makes them
+  // Pool families named by the food and body switches
   LUCKY,
   NEW,
   COMPENSATION,

@@ -59,7 +59,6 @@ public class SnakeAct : Activity
 		this.theme.gameObject.SetActive(false);
 		this.home.Show();
 		SoundMgr.MusicPlay(false, ResSnake.Ins.sMusicHall);
-		GiftPkgLogic.Ins.OnEnterHome();
 	}
 
 	public override void CatchBackPressed()

@@ -32,7 +32,7 @@ namespace SnakeWar
     {
         public static readonly SnakeGameEnv Ins = new SnakeGameEnv();
 
-        // Offline, the character is always played by the real player.
+        // The character is played by the real player.
         public bool isRealPlayer = true;
     }
 }

@@ -24,7 +24,7 @@ namespace DG.Tweening
 
     // OutQuad is DOTween's default ease.
     public enum Ease { Linear, OutQuad, OutBack, OutElastic }
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Yoyo = 1 }
 
     public abstract class Tween
     {

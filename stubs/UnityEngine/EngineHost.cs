@@ -93,7 +93,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => keysNext.Add(key);
 
         public static void Focus(bool hasFocus) => Broadcast("OnApplicationFocus", hasFocus);
-        public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
 
         public static void Advance(float seconds)
         {

@@ -16,7 +16,6 @@ namespace UnityEngine
     }
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) => this.text = text;
         public string text { get; }
         public override string ToString() => text;
@@ -28,7 +27,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material mat;
         public Material material { get => mat ??= new Material { name = name }; set => mat = value; }
     }
@@ -77,7 +75,7 @@ namespace UnityEngine
         public float alpha = 1f;
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Linear = 1 }
     public class AudioSource : Behaviour
     {
         public AudioClip clip;

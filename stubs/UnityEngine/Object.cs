@@ -41,7 +41,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Clone(original, null, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Clone(original, parent, worldPositionStays);
 
         static T Clone<T>(T original, Transform parent, bool worldStays) where T : Object
         {
@@ -133,35 +132,11 @@ namespace UnityEngine
             return v;
         }
 
-        // A listener bound to an object of the hierarchy, or a lambda capturing one, is bound to its clone.
+        // A listener bound to an object of the hierarchy is bound to its clone.
         static Delegate RemapDelegate(Delegate d, Dictionary<object, object> map)
         {
-            if (d.Target == null || map == null || d.Method.IsStatic || d.GetInvocationList().Length > 1) return d;
-            var nt = Rebind(d.Target, map);
-            return nt == d.Target ? d : Delegate.CreateDelegate(d.GetType(), nt, d.Method);
-        }
-        static bool IsClosure(object t) => t.GetType().IsDefined(typeof(CompilerGeneratedAttribute));
-        static FieldInfo[] ClosureFields(object t) => t.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        static bool Refers(object t, Dictionary<object, object> map, HashSet<object> seen)
-        {
-            if (map.ContainsKey(t)) return true;
-            if (!IsClosure(t) || !seen.Add(t)) return false;
-            foreach (var f in ClosureFields(t))
-                if (f.GetValue(t) is object v && (v is Delegate fd ? fd.Target != null && Refers(fd.Target, map, seen) : map.ContainsKey(v))) return true;
-            return false;
-        }
-        static object Rebind(object t, Dictionary<object, object> map)
-        {
-            if (map.TryGetValue(t, out var m)) return m;
-            if (!Refers(t, map, new HashSet<object>(ReferenceEqualityComparer.Instance))) return t;
-            var nt = RuntimeHelpers.GetUninitializedObject(t.GetType());
-            map[t] = nt;
-            foreach (var f in ClosureFields(t))
-            {
-                var v = f.GetValue(t);
-                f.SetValue(nt, v is Delegate fd ? RemapDelegate(fd, map) : v != null && map.TryGetValue(v, out var x) ? x : v);
-            }
-            return nt;
+            if (d.Target == null || map == null || d.Method.IsStatic || d.GetInvocationList().Length > 1 || !map.TryGetValue(d.Target, out var nt)) return d;
+            return Delegate.CreateDelegate(d.GetType(), nt, d.Method);
         }
     }
 
@@ -169,7 +144,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new();
         internal bool activeSelfField = true, prefab;
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, typeof(Transform), true) { }
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform), true)
         {
@@ -184,7 +158,6 @@ namespace UnityEngine
             EngineHost.objects.Add(this);
         }
         public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
         public bool activeSelf { get => activeSelfField; internal set => activeSelfField = value; }
         internal bool activeChain => activeSelfField && (transform.parentT == null || transform.parentT.gameObject.activeChain);
         public bool activeInHierarchy => !destroyed && activeChain && !transform.root.gameObject.prefab;
@@ -213,7 +186,6 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() => transform.GetComponent<T>();
-        public Component GetComponent(Type type) => transform.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
     }
@@ -230,7 +202,6 @@ namespace UnityEngine
             foreach (var c in gameObject.components) if (c is T t) return t;
             return default;
         }
-        public Component GetComponent(Type type) => gameObject.components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public void SendMessage(string methodName, object value = null) => EngineHost.SendMessage(gameObject, methodName, value);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -333,7 +304,6 @@ namespace UnityEngine
     public class SpaceAttribute : Attribute
     {
         public SpaceAttribute() { }
-        public SpaceAttribute(float height) { }
     }
     [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }

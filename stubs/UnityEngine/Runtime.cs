@@ -19,7 +19,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Home = 278 }
+    public enum KeyCode { Escape = 27, Home = 278 }
 
     public static class Input
     {
@@ -35,7 +35,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;

@@ -74,7 +74,6 @@ namespace UnityEngine
             s.Remove(this);
             s.Insert(Mathf.Clamp(index, 0, s.Count), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public void Rotate(float xAngle, float yAngle, float zAngle) => localEulerAngles = Wrap(localEulerAngles + new Vector3(xAngle, yAngle, zAngle));

@@ -37,7 +37,7 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public Vector2 position, delta, pressPosition;
+        public Vector2 position;
     }
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
@@ -83,7 +83,7 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { None, ColorTint }
         protected enum SelectionState { Normal, Highlighted, Pressed, Selected, Disabled }
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
         [SerializeField] Transition m_Transition = Transition.ColorTint;
@@ -172,7 +172,6 @@ namespace UnityEngine.UI
             public string text;
         }
         public class DropdownEvent : UnityEvent<int> { }
-        public Text captionText;
         [SerializeField] List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] int m_Value;
         public DropdownEvent onValueChanged = new DropdownEvent();
@@ -189,10 +188,8 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
-        public void RefreshShownValue()
-        {
-            if (captionText != null) captionText.text = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value].text : "";
-        }
+        // No caption is drawn here.
+        public void RefreshShownValue() { }
     }
 
     public class CanvasScaler : UIBehaviour

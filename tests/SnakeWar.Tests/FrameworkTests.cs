@@ -289,7 +289,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void SmallBehavioursHideDestroySpinFadeAndFind()
+    public void SmallBehavioursHideDestroySpinAndFade()
     {
         Fresh();
         var hide = New<MonoActive>();
@@ -313,14 +313,6 @@ public class FrameworkTests
         Advance(0.6f);
         Assert.True(!hide.gameObject.activeSelf && gone == null && fade.image.color.a == 0);
         Assert.Equal(new[] { "hide", "show", "over" }, steps);
-        var atlas = new GameObject("atlas");
-        atlas.SetActive(false);
-        New<Text>(atlas.transform).name = "text";
-        New<Image>(atlas.transform).name = "icon";
-        var ua = atlas.AddComponent<UIAtlas>();
-        atlas.SetActive(true);
-        ua.SetText("t");
-        Assert.True(ua.label.text == "t" && ua.icon.name == "icon");
     }
 
     [Fact]

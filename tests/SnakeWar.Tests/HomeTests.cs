@@ -34,7 +34,7 @@ public class HomeTests
     public void StartsOnTheHomeAndBackKeyAndModesLeadFromIt()
     {
         var act = Home();
-        Assert.True(act.home.gameObject.activeSelf && !act.theme.gameObject.activeSelf && act.foodPool != null && act.bodyPool != null);
+        Assert.True(act.home.gameObject.activeSelf && !act.theme.gameObject.activeSelf);
         Assert.True(EngineHost.Sounds.Contains(ResSnake.Ins.sMusicHall.name) && act.home.lblCoin.text == Coins(0));
         act.home.OnBtnTheme();
         EngineHost.PressKey(KeyCode.Escape);

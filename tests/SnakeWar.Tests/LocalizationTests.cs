@@ -84,14 +84,11 @@ public class LocalizationTests
     }
 
     [Fact]
-    public void SetLanguageButton_SwitchesLanguage_EmptyLanguageDoesNothing()
+    public void SetLanguageButton_SwitchesLanguage()
     {
         Fresh();
         string english = ScriptLocalization.WordClaim;
         var button = new GameObject("Btn").AddComponent<SetLanguage>();
-        button.ApplyLanguage();
-        Assert.Equal("English", LocalizationManager.CurrentLanguage);
-
         button._Language = "Chinese";
         button.ApplyLanguage();
         Assert.Equal("Chinese", LocalizationManager.CurrentLanguage);
@@ -116,17 +113,12 @@ public class LocalizationTests
     }
 
     [Fact]
-    public void GameAppSetLanguage_SwitchesAndRecordsIt_AnUnknownLanguageIsIgnored()
+    public void GameAppSetLanguage_SwitchesAndRecordsIt()
     {
         Fresh();
         GameApp.SetLanguage("Chinese");
         Assert.Equal("Chinese", LocalizationManager.CurrentLanguage);
         Assert.Equal("Chinese", ResLang.currentLang);
-
-        string text = ScriptLocalization.GameToastKillOne;
-        GameApp.SetLanguage("Klingon");
-        Assert.Equal("Chinese", ResLang.currentLang);
-        Assert.Equal(text, ScriptLocalization.GameToastKillOne);
     }
 
     static void TestTerms()

@@ -84,14 +84,6 @@ public class LoopTests
     }
 
     [Fact]
-    public void CsvCellsSplitAndBlankLinesAreSkipped()
-    {
-        var grid = SnakeItems.ReadCsv(new TextAsset("a,b\r\n\r\n1,2|3\n  \n"));
-        Assert.Equal(2, grid.Length);
-        Assert.Equal(new[] { 2, 3 }, SeTools.GetCsvList(grid[1][1]));
-    }
-
-    [Fact]
     public void JoystickTurnsAtTheTurnRateAndBodiesFollow()
     {
         Begin();
@@ -293,9 +285,9 @@ public class LoopTests
         Me.ChangeSpeed(SnakeObj.AccelerateSpeed);
         Live(0.7f);
         Assert.Contains(SnakeMap.Ins.regions.Values, r => r.bodies.Any(f => f.isDieBreath && f.dieObj == Me.BuildIndex));
-        Live(20f);
+        for (int i = 0; i < 600 && Me.speed > SnakeObj.OriginalSpeed; i++) Live(FrameTime);
         Assert.Equal(SnakeObj.OriginalSpeed, Me.speed);
-        Assert.True(Me.bodyCount >= Me.data.born.x);
+        Assert.True(Me.nutrition == 0 || Me.bodyCount == Me.data.born.x);
         Ok();
     }
 

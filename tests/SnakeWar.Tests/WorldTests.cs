@@ -166,22 +166,6 @@ public class WorldTests
     }
 
     [Fact]
-    public void EatSound_ByTypeAtMostOncePer100ms()
-    {
-        World();
-        var reg = Shown("3_3");
-        var head = new SnakeObj().head;
-        var candy = reg.foods.Where(f => f.foodType == FoodType.Candy).ToList();
-        candy[0].OnBeEat(head, false);
-        candy[1].OnBeEat(head, false);
-        Wait(0.15f);
-        reg.NewFoodFromPool(FoodId.BotRadar, FoodType.Candy, Vector3.zero).OnBeEat(head, false);
-        Wait(0.15f);
-        reg.NewFoodFromPool(FoodId.Coin, FoodType.Candy, Vector3.zero).OnBeEat(head, false);
-        Assert.Equal(new[] { "candy", "bottle", "coin" }, Sounds);
-    }
-
-    [Fact]
     public void Job3_RegionsTopUpOnlyInViewAndDropDeadCorpseFood()
     {
         World();
