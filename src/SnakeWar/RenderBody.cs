@@ -6,7 +6,8 @@ namespace SnakeWar
 	public class RenderBody : MonoBehaviour
 	{
 		/// <summary>
-		/// Colours the sprite in its snake's skin and records that colour. Overrides call base so this still happens.
+		/// Colours the sprite in its snake's skin and records that colour. Overrides call base so this
+		/// still happens.
 		/// </summary>
 		public virtual void Renderer(SnakeBody body)
 		{

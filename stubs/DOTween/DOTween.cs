@@ -24,6 +24,7 @@ namespace DG.Tweening
 
     // OutQuad is DOTween's default ease.
     public enum Ease { Linear, OutQuad, OutBack, OutElastic }
+    // A tween's loop type is 0 until SetLoops sets it: each loop restarts.
     public enum LoopType { Yoyo = 1 }
 
     public abstract class Tween

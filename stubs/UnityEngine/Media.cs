@@ -75,7 +75,7 @@ namespace UnityEngine
         public float alpha = 1f;
     }
 
-    public enum AudioRolloffMode { Linear = 1 }
+    public enum AudioRolloffMode { Linear }
     public class AudioSource : Behaviour
     {
         public AudioClip clip;

@@ -35,7 +35,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
-    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;

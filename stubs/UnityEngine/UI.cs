@@ -175,7 +175,7 @@ namespace UnityEngine.UI
         [SerializeField] List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] int m_Value;
         public DropdownEvent onValueChanged = new DropdownEvent();
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
+        public List<OptionData> options { get => m_Options; set => m_Options = value; }
         public int value
         {
             get => m_Value;
@@ -184,7 +184,6 @@ namespace UnityEngine.UI
                 if (value == m_Value || m_Options.Count == 0) return;
                 value = Mathf.Clamp(value, 0, m_Options.Count - 1);
                 m_Value = value;
-                RefreshShownValue();
                 onValueChanged.Invoke(value);
             }
         }
