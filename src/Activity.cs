@@ -90,11 +90,11 @@ public abstract class Activity : MonoBehaviour
 	{
 		if (hasFocus)
 		{
-			this.OnAppResume();
+			this.OnAppFocus();
 		}
 		else
 		{
-			this.OnAppPause();
+			this.OnAppUnFocus();
 		}
 	}
 
@@ -102,11 +102,11 @@ public abstract class Activity : MonoBehaviour
 	{
 		if (pauseStatus)
 		{
-			this.OnAppUnFocus();
+			this.OnAppPause();
 		}
 		else
 		{
-			this.OnAppFocus();
+			this.OnAppResume();
 		}
 	}
 }

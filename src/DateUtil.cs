@@ -10,7 +10,7 @@ public class DateUtil {
     // 时间戳，毫秒
     public static long CurrentTimeMillis() {
 
-        long ticks = DateTime.Now.Ticks + ServerDelta * 10000;
+        long ticks = DateTime.UtcNow.Ticks + ServerDelta * 10000;
 
         return (ticks - UtcStartTime.Ticks) / 10000;
     }

@@ -108,6 +108,11 @@ public class MonoPools : MonoSingleton<MonoPools>
     /// <param name="obj"></param>
     public void DeSpawn(GameObject obj, float delay = 0.0f)
     {
+        if (delay > 0)
+        {
+            StartCoroutine(DeSpawnLater(obj, delay));
+            return;
+        }
         obj.transform.SetParent(transform);
         obj.SetActive(false);
         // Objects made elsewhere (objList) join the cache of their name, so Spawn reuses them.
@@ -119,6 +124,12 @@ public class MonoPools : MonoSingleton<MonoPools>
         {
             objs.Add(obj);
         }
+    }
+
+    System.Collections.IEnumerator DeSpawnLater(GameObject obj, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        DeSpawn(obj);
     }
 
     public static MonoPools pools => Ins;

@@ -51,6 +51,7 @@ public class SoundMgr : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        sPlayer2D.Clear();
         var go = new GameObject("music");
         go.transform.SetParent(transform);
         sMusic2D = go.AddComponent<AudioSource>();
@@ -84,6 +85,7 @@ public class SoundMgr : MonoBehaviour
             return;
         }
         sMusic2D.clip = audio;
+        sMusic2D.volume = GlobalVol * MusicVol;
         sMusic2D.mute = MusicVol <= 0.01f;
         sMusic2D.Play();
     }
@@ -104,7 +106,7 @@ public class SoundMgr : MonoBehaviour
     public static void MusicPlay2D(AudioClip audio, bool isLoop, float volMul = 1)
     {
         var source = GetAudioSource2D(SoundType.Music);
-        source.volume = GlobalVol * volMul;
+        source.volume = GlobalVol * MusicVol * volMul;
         source.loop = isLoop;
         source.pitch = 1;
         source.clip = audio;
@@ -124,7 +126,7 @@ public class SoundMgr : MonoBehaviour
             var source = GetAudioSource2D(SoundType.Sound);
             source.clip = clip;
             source.pitch = pitch;
-            source.volume = GlobalVol * volMul;
+            source.volume = GlobalVol * SoundVol * volMul;
             source.mute = SoundVol <= 0.01f;
             source.Play();
         }
@@ -143,7 +145,7 @@ public class SoundMgr : MonoBehaviour
             var source = GetAudioSource2D(SoundType.Sound);
             source.clip = clip;
             source.pitch = pitch;
-            source.volume = GlobalVol * volMul;
+            source.volume = GlobalVol * SoundVol * volMul;
             source.mute = SoundVol <= 0.01f;
             source.Play();
         }
@@ -162,7 +164,7 @@ public class SoundMgr : MonoBehaviour
             var source = GetAudioSource2D(SoundType.Sound);
             source.clip = clip;
             source.pitch = 1;
-            source.volume = 1;
+            source.volume = GlobalVol * SoundVol;
             source.mute = SoundVol <= 0.01f;
             source.Play();
         }
@@ -177,10 +179,11 @@ public class SoundMgr : MonoBehaviour
         set
         {
             _globalVol = value;
+            sMusic2D.volume = _globalVol * MusicVol;
 
             for (var i = 0; i < sPlayer2D.Count; i++)
             {
-                sPlayer2D[i].volume = _globalVol;
+                sPlayer2D[i].volume = _globalVol * SoundVol;
             }
         }
     }

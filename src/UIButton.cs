@@ -33,6 +33,9 @@ public class UIButton : Button
             case SelectionState.Pressed:
                 color = base.colors.pressedColor;
                 break;
+            case SelectionState.Selected:
+                color = base.colors.selectedColor;
+                break;
             case SelectionState.Disabled:
                 color = base.colors.disabledColor;
                 break;

@@ -25,6 +25,11 @@ public class Dlg : UIDialog
     public override void OnShown() => shown++;
 }
 
+public class SelButton : UIButton
+{
+    public void Selected() => DoStateTransition(SelectionState.Selected, false);
+}
+
 public class OrientApp : GameApp
 {
     public int turns;
@@ -163,7 +168,7 @@ public class FrameworkTests
     {
         Fresh();
         New<ResAssets>().sMenu = new AudioClip { name = "menu" };
-        var b = New<UIButton>();
+        var b = New<SelButton>();
         var item = New<Image>(b);
         b.items.Add(item);
         var cb = b.colors;
@@ -174,6 +179,9 @@ public class FrameworkTests
         Advance(0.2f);
         Assert.Equal(Color.black, item.color);
         b.transition = Selectable.Transition.None;
+        b.Selected();
+        Step();
+        Assert.Equal(cb.selectedColor, item.color);
         b.OnPointerUp(new PointerEventData());
         b.interactable = false;
         Step();
@@ -219,6 +227,27 @@ public class FrameworkTests
         Assert.Equal(2, Sounds.Count);
         Advance(0.4f);
         Assert.Equal(new[] { "hall", "hall", "eat", "eat" }, Sounds);
+    }
+
+    [Fact]
+    public void VolumesScaleEffectsAndMusicAndSourcesRenewAfterAReload()
+    {
+        Fresh();
+        New<SoundMgr>();
+        var clip = new AudioClip();
+        SoundMgr.SoundPlay(clip);
+        Object.Destroy(SoundMgr.Instance.gameObject);
+        Step();
+        var mgr = New<SoundMgr>();
+        SoundMgr.SoundPlay(clip);
+        Advance(1.1f);
+        SoundMgr.SoundVol = SoundMgr.MusicVol = 0.5f;
+        SoundMgr.MusicPlay(false, "hall");
+        SoundMgr.SoundPlay(clip, 1, 0.5f);
+        Assert.Equal(new[] { 0.5f, 0.25f }, mgr.GetComponentsInChildren<AudioSource>().Select(s => s.volume));
+        SoundMgr.MusicPlay2D(clip, true, 0.5f);
+        Assert.Equal(0.25f, SoundMgr.sMusic2D.volume);
+        SoundMgr.SoundVol = SoundMgr.MusicVol = 1;
     }
 
     [Fact]
@@ -274,6 +303,8 @@ public class FrameworkTests
     [Fact]
     public void HelpersReadJsonFormatTimesAndCoins()
     {
+        long ms = DateUtil.CurrentTimeMillis();
+        Assert.InRange(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - ms, 0, 1000);
         var o = JObject.Parse("{\"a\":3,\"s\":\"x\",\"d\":2.7,\"t\":\"9\",\"l\":[1,\"b\"]}");
         Assert.True(o.OptInt("d") == 2 && o.OptInt("t") == 9 && o.OptInt("s", -1) == -1 && o.OptInt("no", 4) == 4);
         Assert.True(o.OptString("a") == "3" && o.OptString("l") == "[1,\"b\"]" && o.OptString("no", "d") == "d");
