@@ -27,8 +27,14 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material mat;
-        public Material material { get => mat ??= new Material { name = name }; set => mat = value; }
+        Material mat, own;
+        public Material sharedMaterial { get => mat; set => mat = value; }
+        // As in Unity, reading material gives the renderer its own copy of the shared one, named "<name> (Instance)".
+        public Material material
+        {
+            get => mat != null && mat == own ? mat : mat = own = mat == null ? new Material { name = name } : new Material { name = mat.name + " (Instance)", color = mat.color };
+            set => mat = value;
+        }
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer

@@ -96,20 +96,22 @@ public class LocalizationTests
     }
 
     [Fact]
-    public void SetLanguageDropdown_ListsLanguages_AndOnlyAnIndexInRangeSwitches()
+    public void SetLanguageDropdown_ListsLanguages_ShowsTheChosenOne_AndOnlyAnIndexInRangeSwitches()
     {
-        Fresh();
+        Fresh("Chinese");
         var go = Inactive("Drop");
         var drop = go.AddComponent<Dropdown>();
         go.AddComponent<SetLanguageDropdown>();
         go.SetActive(true);
         Assert.Equal(LocalizationManager.GetAllLanguages(), drop.options.Select(o => o.text));
+        Assert.Equal("Chinese", LocalizationManager.CurrentLanguage);
+        Assert.Equal("Chinese", drop.options[drop.value].text);
 
-        drop.value = 1;
-        Assert.Equal(drop.options[1].text, LocalizationManager.CurrentLanguage);
+        drop.value = 0;
+        Assert.Equal(drop.options[0].text, LocalizationManager.CurrentLanguage);
         drop.onValueChanged.Invoke(drop.options.Count);
         drop.onValueChanged.Invoke(-1);
-        Assert.Equal(drop.options[1].text, LocalizationManager.CurrentLanguage);
+        Assert.Equal(drop.options[0].text, LocalizationManager.CurrentLanguage);
     }
 
     [Fact]
@@ -150,10 +152,10 @@ public class LocalizationTests
         Fresh();
         EngineHost.Boot();
         TestTerms();
-        var audio = Inactive("Snd");
+        var audio = Inactive("Audio");
         audio.AddComponent<AudioSource>();
         audio.AddComponent<Localize>();
-        var child = new GameObject("c");
+        var child = new GameObject("Snd");
         child.transform.SetParent(audio.transform);
         var voice = new GameObject("Voice");
         voice.transform.SetParent(child.transform);
@@ -161,12 +163,12 @@ public class LocalizationTests
         var mesh = Inactive("Mesh");
         var renderer = mesh.AddComponent<MeshRenderer>();
         var zh = new Material { name = "mat_zh" };
-        renderer.material = new Material { name = "mat_base" };
+        renderer.sharedMaterial = new Material { name = "mat_base" };
         mesh.AddComponent<MaterialLocalizationManager>().LocalizedMaterials = new[]
         {
             new MaterialLocalizationManager.MaterialReference
             {
-                NonLocalizedMaterial = renderer.material,
+                NonLocalizedMaterial = renderer.sharedMaterial,
                 LocalizedMaterials = new List<Material> { new Material { name = "mat_en" }, zh }
             }
         };
@@ -179,9 +181,9 @@ public class LocalizationTests
         LocalizationManager.CurrentLanguage = "Chinese";
         foreach (var go in new[] { audio, mesh, video }) go.SetActive(true);
 
-        Assert.Equal("snd_zh", audio.name);
+        Assert.Equal(("Audio", "snd_zh"), (audio.name, child.name));
         Assert.Equal("voice_zh", voice.name);
-        Assert.Same(zh, renderer.material);
+        Assert.Same(zh, renderer.sharedMaterial);
         Assert.Equal("intro_zh", video.GetComponent<VideoPlayer>().clip.name);
     }
 }

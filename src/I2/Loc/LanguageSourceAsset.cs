@@ -28,7 +28,7 @@ namespace I2.Loc
 			// Terms come from child names: the first child, then that child's first child. A
 			// missing level gives a null term.
 			Transform trans = cmp.transform.childCount > 0 ? cmp.transform.GetChild(0) : null;
-			primaryTerm = trans ? mTarget.transform.name : null;
+			primaryTerm = trans ? trans.name : null;
 
 			Transform transChild = trans && trans.childCount > 0 ? trans.GetChild(0) : null;
 			secondaryTerm = transChild ? transChild.name : null;
@@ -37,7 +37,7 @@ namespace I2.Loc
 		public override void DoLocalize(Localize cmp, string mainTranslation, string secondaryTranslation)
 		{
 			Transform trans = cmp.transform.childCount > 0 ? cmp.transform.GetChild(0) : null;
-			if (trans) mTarget.transform.name = mainTranslation;
+			if (trans) trans.name = mainTranslation;
 
 			Transform transChild = trans && trans.childCount > 0 ? trans.GetChild(0) : null;
 			// Only the secondary translation is trimmed before it is written as the grandchild's
@@ -78,8 +78,8 @@ namespace I2.Loc
 		{
 			primaryTerm = Main;
 			secondaryTerm = Secondary;
-			if( mTarget != null && mTarget.material != null )
-				Secondary = mTarget.material.name;
+			if( mTarget != null && mTarget.sharedMaterial != null )
+				Secondary = mTarget.sharedMaterial.name;
 			MaterialLocalizationManager mtManager = cmp.GetComponent<MaterialLocalizationManager>();
 			if (mtManager != null)
 			{

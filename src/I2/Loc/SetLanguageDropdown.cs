@@ -31,6 +31,8 @@ namespace I2.Loc
 					component.RefreshShownValue();
 				}
 			}
+			component.value = component.options.FindIndex((Dropdown.OptionData o) => o.text == LocalizationManager.CurrentLanguage);
+			component.onValueChanged.RemoveListener(this.OnValueChanged);
 			component.onValueChanged.AddListener(this.OnValueChanged);
 			this.OnValueChanged(component.value);
 		}
