@@ -44,7 +44,8 @@ namespace SnakeWar
         private void OnEnable()
         {
             CheckRewardTime();
-            OnTimerStart();
+            if (RewardTime == 0)
+                OnTimerStart();
         }
 
         private static int GetDataTime()

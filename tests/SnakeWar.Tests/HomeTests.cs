@@ -128,7 +128,7 @@ public class HomeTests
     }
 
     [Fact]
-    public void OnlineChestCountsDownOpensAndTheNextFollows()
+    public void OnlineChestCountsDownKeepsItsRewardWhileHiddenOpensAndTheNextFollows()
     {
         var act = Home();
         var oc = act.home.GetComponentInChildren<OnlineChest>();
@@ -136,6 +136,8 @@ public class HomeTests
         oc.OnBtnChest();
         Assert.Null(Top(act));
         EngineHost.Advance(OnlineChest.DataTime[0] + 0.1f);
+        act.home.gameObject.SetActive(false);
+        act.home.gameObject.SetActive(true);
         Assert.Equal("", oc.lblTimer.text);
         oc.OnBtnChest();
         ((ChestDlg)Top(act)).OnBtnSkip();
