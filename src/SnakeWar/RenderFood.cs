@@ -168,7 +168,7 @@ namespace SnakeWar
 			{
 				return;
 			}
-			base.transform.DOScale(new Vector3(0.001f, 0.001f, 0.001f), 0.1f);
+			base.transform.DOKill(false);
 			if (this.food.bornScaleLeft <= interval)
 			{
 				this.food.bornScaleLeft = 0L;

@@ -101,6 +101,7 @@ namespace SnakeWar
             {
                 keyValuePair.Value.Reset();
             }
+            regions.Clear();
             InitMapInfo();
         }
 

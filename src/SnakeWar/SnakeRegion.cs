@@ -54,7 +54,7 @@ namespace SnakeWar
 		public void SetBorder(int border)
 		{
 			this.border = border;
-			if (this.bodies.Count == 0)
+			if (this.rdmBlock.Count == 0)
 			{
 				this.BuildOriginal();
 				this.SetVisible(false);

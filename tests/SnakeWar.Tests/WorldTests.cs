@@ -129,8 +129,25 @@ public class WorldTests
         var food = reg.foods.First(f => f.foodType == FoodType.Candy);
         Step();
         Assert.True(food.render.transform.localScale.x < food.scale * RenderFood.scaleMin);
-        for (int i = 0; i < 60; i++) { reg.OnUpdate(); Step(); }
-        Assert.InRange(food.render.transform.localScale.x, food.scale * 0.89f, food.scale * 1.11f);
+        for (int i = 0; i < 60; i++)
+        {
+            reg.OnUpdate();
+            Step();
+            if (i * FrameTime > RenderFood.BornTime / 1000f) Assert.InRange(food.render.transform.localScale.x, food.scale * 0.89f, food.scale * 1.11f);
+        }
+    }
+
+    [Fact]
+    public void RegionsAreBuiltOnceAndTheMapLaysOutAgain()
+    {
+        World();
+        var reg = Shown("3_3");
+        var n = reg.foods.Count;
+        reg.SetBorder(0);
+        Assert.True(reg.isVisible && n == reg.foods.Count + reg.bodies.Count && reg.foods.All(f => f.render != null));
+        SnakeMap.Ins.ReInitMap();
+        Assert.Equal(16, SnakeMap.Ins.regions.Count);
+        Assert.NotSame(reg, SnakeMap.Ins.regions["3_3"]);
     }
 
     static string Key(Vector3 p)
