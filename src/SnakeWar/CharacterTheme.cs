@@ -30,7 +30,8 @@ public class CharacterTheme : MonoBehaviour
 	{
 		int num = index;
 		this.chargeBody = index;
-		this.deltaColor.Add(Random.value < 0.5f ? 0 : 1);
+		this.deltaColor.Add(num);
+		_ = Random.value;
 		this.bodies[num].gameObject.SetActive(true);
 	}
 
@@ -97,11 +98,8 @@ public class CharacterTheme : MonoBehaviour
 		int num = this.deltaColor.Count;
 		while (num-- > 0)
 		{
-			if (num == 0)
-			{
-				this.bodies[0].gameObject.SetActive(false);
-				this.deltaColor.Remove(0);
-			}
+			this.bodies[this.deltaColor[num]].gameObject.SetActive(false);
+			this.deltaColor.RemoveAt(num);
 		}
 	}
 

@@ -30,7 +30,7 @@ public class ThemeTests
     [Fact]
     public void OpenShowsCoinsStoredSkinAndMovingPreview()
     {
-        var t = Open("{\"eye\":1,\"color\":2}");
+        var t = Open("{\"eye\":1,\"color\":2,\"colors\":[5,4,3]}");
         Assert.Equal(Coins(), t.lblCoin.label.text);
         Assert.Equal((2, 1), (On(t.colors), On(t.faces)));
         EngineHost.Advance(0.5f);
@@ -58,6 +58,16 @@ public class ThemeTests
         t.OnBtnBuy();
         EngineHost.Advance(1);
         Assert.Equal((1, false), (Stored().currentColorIndex, SnakeAct.Ins.theme.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void RevokeHidesEveryAddedBody()
+    {
+        var t = Open();
+        t.character.AddColor(2);
+        t.character.AddColor(3);
+        t.character.RevokeColor();
+        Assert.False(Body(t, 2).gameObject.activeSelf || Body(t, 3).gameObject.activeSelf);
     }
 
     [Fact]
