@@ -57,6 +57,11 @@ namespace SnakeWar
             ChangeDir();
         }
 
+        private void OnDisable()
+        {
+            spTween?.Kill();
+        }
+
         public void SetSkin()
         {
             var color = ResSnake.Ins.colors[SnakeGame.mySkin.currentColorIndex];

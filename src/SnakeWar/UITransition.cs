@@ -13,7 +13,7 @@ public class UITransition : MonoBehaviour
 	{
 		if (this.image)
 		{
-			this.image.DOFade(1f, 0.15f).OnComplete(delegate()
+			this.image.DOFade(1f, duration).OnComplete(delegate()
 			{
 				Action onHide2 = onHide;
 				if (onHide2 != null)
@@ -31,7 +31,7 @@ public class UITransition : MonoBehaviour
 				{
 					if (this != null && this.image != null)
 					{
-						this.image.DOFade(0f, 0.15f).OnComplete(delegate()
+						this.image.DOFade(0f, duration).OnComplete(delegate()
 						{
 							Action onOver2 = onOver;
 							if (onOver2 != null)
