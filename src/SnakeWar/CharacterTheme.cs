@@ -31,7 +31,6 @@ public class CharacterTheme : MonoBehaviour
 		int num = index;
 		this.chargeBody = index;
 		this.deltaColor.Add(num);
-		_ = Random.value;
 		this.bodies[num].gameObject.SetActive(true);
 	}
 

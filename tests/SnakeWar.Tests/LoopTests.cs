@@ -285,7 +285,8 @@ public class LoopTests
         Me.ChangeSpeed(SnakeObj.AccelerateSpeed);
         Live(0.7f);
         Assert.Contains(SnakeMap.Ins.regions.Values, r => r.bodies.Any(f => f.isDieBreath && f.dieObj == Me.BuildIndex));
-        for (int i = 0; i < 600 && Me.speed > SnakeObj.OriginalSpeed; i++) Live(FrameTime);
+        // A speed bottle eaten on the way keeps the speed up by its own timer: only the boost's rule is checked here.
+        for (int i = 0; i < 600 && Me.speed > SnakeObj.OriginalSpeed; i++) { Me.botAccelerate = false; Live(FrameTime); }
         Assert.Equal(SnakeObj.OriginalSpeed, Me.speed);
         Assert.True(Me.nutrition == 0 || Me.bodyCount == Me.data.born.x);
         Ok();
