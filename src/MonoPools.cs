@@ -110,7 +110,7 @@ public class MonoPools : MonoSingleton<MonoPools>
     {
         if (delay > 0)
         {
-            StartCoroutine(DeSpawnLater(obj, delay));
+            GameApp.Instance.PostDelayed(delay, () => DeSpawn(obj));
             return;
         }
         obj.transform.SetParent(transform);
@@ -124,12 +124,6 @@ public class MonoPools : MonoSingleton<MonoPools>
         {
             objs.Add(obj);
         }
-    }
-
-    System.Collections.IEnumerator DeSpawnLater(GameObject obj, float delay)
-    {
-        yield return new WaitForSeconds(delay);
-        DeSpawn(obj);
     }
 
     public static MonoPools pools => Ins;

@@ -32,7 +32,12 @@ namespace UnityEngine
         // As in Unity, reading material gives the renderer its own copy of the shared one, named "<name> (Instance)".
         public Material material
         {
-            get => mat != null && mat == own ? mat : mat = own = mat == null ? new Material { name = name } : new Material { name = mat.name + " (Instance)", color = mat.color };
+            get
+            {
+                if (mat == null) mat = own = new Material { name = name };
+                else if (mat != own) mat = own = new Material { name = mat.name + " (Instance)", color = mat.color };
+                return mat;
+            }
             set => mat = value;
         }
     }
