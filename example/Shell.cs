@@ -74,7 +74,7 @@ namespace SnakeWarExample
             foreach (var r in Scene.Roots) if (r != null && r.activeInHierarchy) Print(r.transform, r.name, sb);
             var game = SnakeGame.Ins;
             if (game != null && game.status != GameStatus.Waiting && game.character != null)
-                sb.AppendLine("round: " + SnakeData.Ins.mold + ", " + game.status + ", score " + game.character.score + ", length " + game.character.bodies.Count + ", kills " + SnakeData.Ins.kills + (game.character.isDie ? ", dead" : ""));
+                sb.AppendLine("round: " + SnakeData.Ins.mode + ", " + game.status + ", score " + game.character.score + ", length " + game.character.bodies.Count + ", kills " + SnakeData.Ins.kills + (game.character.isDie ? ", dead" : ""));
             var dialogs = SnakeAct.Ins == null ? new UIDialog[0] : SnakeAct.Ins.DlgMgr.GetComponentsInChildren<UIDialog>();
             sb.AppendLine("dialogs: " + (dialogs.Length == 0 ? "none" : string.Join(", ", dialogs.Select(d => d.name))));
             var toast = ToastMgr.Instance == null ? null : ToastMgr.Instance.GetComponentInChildren<UIToast>();

@@ -27,7 +27,7 @@ namespace SnakeWar
                 AnaLog.GameOverReplay();
                 DismissAll();
                 SnakeGame.Ins.GameExit();
-                SnakeAct.Ins.home.PlayGame(SnakeData.Ins.mold);
+                SnakeAct.Ins.home.PlayGame(SnakeData.Ins.mode);
             });
         }
 

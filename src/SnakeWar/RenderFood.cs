@@ -52,7 +52,7 @@ namespace SnakeWar
 			if (isCharacter)
 			{
 				num = this.food.CalculScore(true, true);
-				if (num > 5 && AttachController.Instance.isRampage && SnakeGame.Ins.status == GameStatus.Playing && SnakeGame.Ins.character.isDie && SnakeData.Ins.mold != PlayMold.Timing)
+				if (num > 5 && AttachController.Instance.isRampage && SnakeGame.Ins.status == GameStatus.Playing && SnakeGame.Ins.character.isDie && SnakeData.Ins.mode != PlayMode.Timing)
 				{
 					AttachController.Instance.isPlayerRampage = true;
 					// Only the part of the score above 5 feeds rampage. For example, score 9 with

@@ -6,9 +6,9 @@ namespace SnakeWar
 	{
 		public static SnakeData Ins { get; } = new SnakeData();
 
-		public void OnGameStart(PlayMold mold)
+		public void OnGameStart(PlayMode mode)
 		{
-			this.mold = mold;
+			this.mode = mode;
 			this.score = this.revive = this.weight = this.rank = this.kills = this.eatCoin = this.survival = 0;
 			this.scoreMul = this.propMul5 ? 5 : 1;
 			this.dieNurMul = 1;
@@ -46,7 +46,7 @@ namespace SnakeWar
 		{
 		}
 
-		public PlayMold mold;
+		public PlayMode mode;
 
 		public int score;
 

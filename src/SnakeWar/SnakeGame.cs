@@ -158,10 +158,10 @@ namespace SnakeWar
 			SnakeData.Ins.LoadOwnInfo();
 		}
 
-		public void GameStart(PlayMold mold)
+		public void GameStart(PlayMode mode)
 		{
-			this.Data.OnGameStart(mold);
-			this.isBattle = mold == PlayMold.Battle;
+			this.Data.OnGameStart(mode);
+			this.isBattle = mode == PlayMode.Battle;
 			SnakeGame.ShrinkIndex = this.killNum = 0;
 			SnakeGame.IsShrinking = false;
 			SnakeGame.Now = (long)(Time.time * 1000f);
@@ -174,7 +174,7 @@ namespace SnakeWar
 			this.BuildCharacter();
 			this.BuildPlayAI();
 			this.top10Tip = this.snakes.Count <= 10;
-			this.MoldOnGameStart();
+			this.ModeOnGameStart();
 			this.status = GameStatus.Playing;
 			SoundMgr.MusicPlay(false, ResSnake.Ins.sMusicRoom);
 		}
@@ -209,9 +209,9 @@ namespace SnakeWar
 		/// <summary>
 		/// 游戏开始执行
 		/// </summary>
-		public void MoldOnGameStart()
+		public void ModeOnGameStart()
 		{
-			this.isTiming = this.Data.mold == PlayMold.Timing;
+			this.isTiming = this.Data.mode == PlayMode.Timing;
 			this.timeLast = TimingSeconds;
 			this.timeLastSec = -1;
 			if (this.isBattle)
@@ -331,7 +331,7 @@ namespace SnakeWar
 			{
 				return;
 			}
-			this.MoldUpdate();
+			this.ModeUpdate();
 			this.ViewRegionUpdate();
 			if (SnakeGame.Now - this.lastTopUpdate >= 1000L)
 			{
@@ -579,7 +579,7 @@ namespace SnakeWar
 			return c;
 		}
 		
-		private void MoldUpdate()
+		private void ModeUpdate()
 		{
 			if (this.isTiming)
 			{
@@ -629,7 +629,7 @@ namespace SnakeWar
 			}
 			this.tipDanger.SetActive(false);
 			this.tipToast.gameObject.SetActive(false);
-			this.timing.gameObject.SetActive(this.Data.mold == PlayMold.Timing);
+			this.timing.gameObject.SetActive(this.Data.mode == PlayMode.Timing);
 			this.shrinkTip.gameObject.SetActive(false);
 			this.topBattle.gameObject.SetActive(this.isBattle);
 			this.bMask.Show(this.isBattle);
@@ -742,7 +742,7 @@ namespace SnakeWar
 
 		private List<List<int>> Turns()
 		{
-			return this.Data.mold == PlayMold.Timing ? SnakeItems.TurnTiming : this.isBattle ? SnakeItems.TurnBattle : SnakeItems.TurnEndless;
+			return this.Data.mode == PlayMode.Timing ? SnakeItems.TurnTiming : this.isBattle ? SnakeItems.TurnBattle : SnakeItems.TurnEndless;
 		}
 
 		private SnakeItem ItemOf(BodyCfgItem c, int style, int nutrition)

@@ -102,13 +102,13 @@ namespace SnakeWar
             return SnakeConfig.LvlExp[Mathf.Min(lvl, SnakeConfig.LvlExp.Length) - 1];
         }
 
-        public void PlayGame(PlayMold mold)
+        public void PlayGame(PlayMode mode)
         {
             if (nowLvl < 11 &&
-                (mold == PlayMold.Battle ||
-                 mold == PlayMold.Timing))
+                (mode == PlayMode.Battle ||
+                 mode == PlayMode.Timing))
             {
-                ToastUtil.Show("You need level 11 " + mold + " mode unlocking.");
+                ToastUtil.Show("You need level 11 " + mode + " mode unlocking.");
                 return;
             }
 
@@ -116,7 +116,7 @@ namespace SnakeWar
                 () =>
                 {
                     gameObject.SetActive(false);
-                    ctx.game.GameStart(mold);
+                    ctx.game.GameStart(mode);
                 }, null);
         }
 
@@ -136,24 +136,24 @@ namespace SnakeWar
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InEndlessMode)) return;
             AnaLog.GameStart();
-            SnakeData.Ins.mold = PlayMold.Endless;
-            PlayGame(PlayMold.Endless);
+            SnakeData.Ins.mode = PlayMode.Endless;
+            PlayGame(PlayMode.Endless);
         }
 
         public void OnBtnBattle()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InBattleMode)) return;
             AnaLog.GameStart();
-            SnakeData.Ins.mold = PlayMold.Battle;
-            PlayGame(PlayMold.Battle);
+            SnakeData.Ins.mode = PlayMode.Battle;
+            PlayGame(PlayMode.Battle);
         }
 
         public void OnBtnTiming()
         {
             if (GlobalData.CheckInternet(GlobalData.NetOperateKey.InTimingMode)) return;
             AnaLog.GameStart();
-            SnakeData.Ins.mold = PlayMold.Timing;
-            PlayGame(PlayMold.Timing);
+            SnakeData.Ins.mode = PlayMode.Timing;
+            PlayGame(PlayMode.Timing);
         }
 
         public void OnBtnTheme()

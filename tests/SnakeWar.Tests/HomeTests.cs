@@ -57,7 +57,7 @@ public class HomeTests
         Assert.Equal("11", act.home.lblLvl.text);
         act.home.OnBtnTiming();
         EngineHost.Advance(1);
-        Assert.True(!act.home.gameObject.activeSelf && act.game.status == GameStatus.Playing && SnakeData.Ins.mold == PlayMold.Timing);
+        Assert.True(!act.home.gameObject.activeSelf && act.game.status == GameStatus.Playing && SnakeData.Ins.mode == PlayMode.Timing);
         Assert.Equal(2, EngineHost.Log.Count(l => l.Contains("GameStart")));
     }
 

@@ -102,7 +102,7 @@ public class HudTests
     [Fact]
     public void BattleMaskCoversAllButTheZoneAndHidesOutsideBattle()
     {
-        Begin(PlayMold.Battle);
+        Begin(PlayMode.Battle);
         var m = G.bMask;
         Transform l = m.left.transform, r = m.right.transform, t = m.top.transform, b = m.bottom.transform;
         Assert.True(m.gameObject.activeSelf);
@@ -112,14 +112,14 @@ public class HudTests
         Assert.Equal(SnakeMap.MapBottom, b.position.y + b.localScale.y / 2f, 3);
         Assert.True(t.localScale.x >= 2f * SnakeMap.MapRight && l.localScale.y >= 2f * SnakeMap.MapTop + 2f * t.localScale.y);
         G.GameExit();
-        G.GameStart(PlayMold.Endless);
+        G.GameStart(PlayMode.Endless);
         Assert.False(m.gameObject.activeSelf);
     }
 
     [Fact]
     public void ReviveSkipShowsTheResultAndReplayStartsTheSameModeAgain()
     {
-        Begin(PlayMold.Timing);
+        Begin(PlayMode.Timing);
         Me.AddScore(30);
         G.OnKillOne();
         Me.BeDefeated();
@@ -134,7 +134,7 @@ public class HudTests
         over.OnBtnReplay();
         over.OnBtnClose();
         Advance(1f);
-        Assert.True(G.status == GameStatus.Playing && D.mold == PlayMold.Timing && D.kills == 0);
+        Assert.True(G.status == GameStatus.Playing && D.mode == PlayMode.Timing && D.kills == 0);
         Assert.False(SnakeAct.Ins.home.gameObject.activeSelf || Logged("GameOverClose"));
         Assert.True(Logged("GameReviveSkip") && Logged("GameOverShare") && Logged("AppShare") && Logged("GameOverReplay"));
     }

@@ -16,7 +16,7 @@ public class LoopTests
     static List<SnakeObj> Ais => G.snakes.Where(s => !s.isCharacter && !s.isDie).ToList();
 
     // A round of that mode on the example's scene (with that stored character).
-    internal static void Begin(PlayMold mold = PlayMold.Endless, bool dun = false, string character = null)
+    internal static void Begin(PlayMode mode = PlayMode.Endless, bool dun = false, string character = null)
     {
         Reset();
         PlayerPrefs.Path = Path.GetTempFileName();
@@ -24,7 +24,7 @@ public class LoopTests
         UnityEngine.Random.InitState(1);
         SnakeWarExample.Scene.Load();
         D.propDun = dun;
-        G.GameStart(mold);
+        G.GameStart(mode);
         Step(2);
     }
 
@@ -204,7 +204,7 @@ public class LoopTests
     [Fact]
     public void TimingCountsDownAndEndsWithTheDialogOfTheRank()
     {
-        Begin(PlayMold.Timing);
+        Begin(PlayMode.Timing);
         Assert.Matches(@"^\d\d:\d\d$", G.timing.label.text);
         Assert.NotEqual("00:00", G.timing.label.text);
         typeof(SnakeGame).GetField("timeLast", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(G, 1f);
@@ -219,7 +219,7 @@ public class LoopTests
     [Fact]
     public void BattleShrinksAtItsTriggersToxinCostsScoreAndTheLastAliveWins()
     {
-        Begin(PlayMold.Battle, dun: true);
+        Begin(PlayMode.Battle, dun: true);
         float edge = SnakeMap.MapRight * 0.9f;
         Assert.True(G.InZone(new Vector3(edge, 0), 0f));
         while (Ais.Count > 4) Ais[0].BeDefeated();

@@ -1,6 +1,6 @@
 namespace SnakeWar;
 
-public enum PlayMold
+public enum PlayMode
 {
   Endless,
   Timing,
