@@ -17,8 +17,7 @@ public abstract class Activity : MonoBehaviour
 		// SetParent keeps the dialog's world position. DlgMgr itself is reset to origin and unit
 		// scale.
 		dlg.transform.SetParent(this.DlgMgr.transform);
-		Vector3 zero = Vector3.zero;
-		this.DlgMgr.GetComponent<RectTransform>().localPosition = zero;
+		this.DlgMgr.GetComponent<RectTransform>().localPosition = Vector3.zero;
 		this.DlgMgr.GetComponent<RectTransform>().localScale = Vector3.one;
 	}
 

@@ -6,6 +6,6 @@ using LitJson;   // -- 使用插件
 public class CommUtil {
     public static int Random(int max, int min = 0) {
         //随机工具
-        return (int) UnityEngine.Random.Range(min, max);
+        return UnityEngine.Random.Range(min, max);
     }
 }

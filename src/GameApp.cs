@@ -37,10 +37,9 @@ public class GameApp : GameAppBase
 					GameApp.Destroy(transform.GetChild(i));
 				}
 			}
-			foreach (object obj2 in obj.transform)
+			foreach (Transform child in obj.transform)
 			{
-				Transform transform2 = (Transform)obj2;
-				GameApp.Destroy(transform2.gameObject);
+				GameApp.Destroy(child.gameObject);
 			}
 			UnityEngine.Object.Destroy(obj.gameObject);
 		}
@@ -52,10 +51,9 @@ public class GameApp : GameAppBase
 		{
 			// Children are destroyed depth first. Object.Destroy is deferred to the end of the
 			// frame, so the transform can still be enumerated.
-			foreach (object obj2 in obj.transform)
+			foreach (Transform child in obj.transform)
 			{
-				Transform transform = (Transform)obj2;
-				GameApp.Destroy(transform.gameObject);
+				GameApp.Destroy(child.gameObject);
 			}
 			UnityEngine.Object.Destroy(obj);
 		}

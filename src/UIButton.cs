@@ -75,9 +75,9 @@ public class UIButton : Button
                             ColorUtility.TryParseHtmlString("#AFAFAFFF", out colormask);
                             foreach (var item in items)
                             {
-                                Color color3 = colormask;
-                                color3.a = item.color.a;
-                                item.color = color3;
+                                Color masked = colormask;
+                                masked.a = item.color.a;
+                                item.color = masked;
                                 item.DOColor(color, transition == Transition.None ? 0 : base.colors.fadeDuration);
                             }
                         }

@@ -63,8 +63,7 @@ namespace LanviVia
 			}
 			else
 			{
-				Canvas instance = UnityEngine.Object.FindObjectOfType<Canvas>();
-				instance.referencePixelsPerUnit = 0.01f;
+				UnityEngine.Object.FindObjectOfType<Canvas>().referencePixelsPerUnit = 0.01f;
 			}
 		}
 
@@ -140,8 +139,7 @@ namespace LanviVia
 			}
 			else
 			{
-				string text = category + "&" + parameters;
-				MonoBehaviour.print("打点 " + text);
+				MonoBehaviour.print("打点 " + category + "&" + parameters);
 			}
 		}
 

@@ -76,7 +76,7 @@ namespace SnakeWar
             var mc = GameConfig.I.mapMinMax;
             const float border = 2f;
             var x = mc.max.x - 1;
-            direction = Random.Range((int) Random.Range(0, 10), 15) > 9
+            direction = Random.Range(Random.Range(0, 10), 15) > 9
                 ? new Vector3(-x, 0, targetP.z - transform.position.z)
                 : new Vector3(x, 0, targetP.z - transform.position.z);
             if (direction.x < 0)

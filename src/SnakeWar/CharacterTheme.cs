@@ -28,25 +28,22 @@ public class CharacterTheme : MonoBehaviour
 
 	public void AddColor(int index)
 	{
-		int num = index;
 		this.chargeBody = index;
-		this.deltaColor.Add(num);
-		this.bodies[num].gameObject.SetActive(true);
+		this.deltaColor.Add(index);
+		this.bodies[index].gameObject.SetActive(true);
 	}
 
 	public void AddEyeMouth(int index)
 	{
-		int num = index;
 		this.chargeEye = index;
 		int alpha = (int)Mathf.Floor(Random.value * 1f);
 		this.deltaEyeMouth.Add(alpha);
-		this.eye.sprite = ResSnake.Ins.eyes[num];
+		this.eye.sprite = ResSnake.Ins.eyes[index];
 		if (index == 0)
 		{
-			int num2 = this.skin.mouth;
 			int alpha2 = (int)Mathf.Floor(Random.value * 1f);
 			this.deltaEyeMouth.Add(alpha2);
-			this.mouth.sprite = ResSnake.Ins.mouths[num2];
+			this.mouth.sprite = ResSnake.Ins.mouths[this.skin.mouth];
 		}
 	}
 
@@ -69,8 +66,6 @@ public class CharacterTheme : MonoBehaviour
 		this.skin.eye = this.chargeEye;
 		this.skin.mouth = this.chargeMouth;
 		int num = this.chargeBody;
-		int num2 = this.chargeEye;
-		int num3 = this.skin.mouth;
 		this.SetTheme();
 		this.deltaColor.Clear();
 		this.deltaEyeMouth.Clear();
@@ -88,8 +83,8 @@ public class CharacterTheme : MonoBehaviour
 			}
 			this.bodies[num].gameObject.SetActive(false);
 		});
-		this.eye.sprite = ResSnake.Ins.eyes[num2];
-		this.mouth.sprite = ResSnake.Ins.mouths[num3];
+		this.eye.sprite = ResSnake.Ins.eyes[this.chargeEye];
+		this.mouth.sprite = ResSnake.Ins.mouths[this.skin.mouth];
 	}
 
 	public void RevokeColor()
@@ -160,7 +155,7 @@ public class CharacterTheme : MonoBehaviour
 		this.direction = Vector3.Lerp(this.direction, a.normalized, 0.2f).normalized;
 		float num2 = 0.16129036f * num * 50f * Time.fixedDeltaTime * this.direction.x;
 		float num3 = 0.16129033f * num * 50f * Time.fixedDeltaTime * this.direction.y;
-		float z = Mathf.Atan2(-num3, num2) * 57.29578f;
+		float z = Mathf.Atan2(-num3, num2) * Mathf.Rad2Deg;
 		this.bodies[0].transform.GetChild(0).eulerAngles = new Vector3(0f, 0f, z);
 	}
 

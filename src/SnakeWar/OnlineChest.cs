@@ -32,7 +32,7 @@ namespace SnakeWar
                         SnakeAct.Ins.home.InfoUpdate();
                 }
 
-                return int.Parse(DataTime[dataIndex].ToString());
+                return DataTime[dataIndex];
             }
         }
 
@@ -93,7 +93,7 @@ namespace SnakeWar
         {
             if (RewardTime > 0)
             {
-                var timer = new TimeSpan((DateTime.Now - new DateTime(RewardTime)).Ticks).TotalSeconds;
+                var timer = (DateTime.Now - new DateTime(RewardTime)).TotalSeconds;
                 if (timer > DataTime[GetDataReward()])
                 {
                     OnBtnChest();

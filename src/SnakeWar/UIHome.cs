@@ -92,8 +92,7 @@ namespace SnakeWar
             }
 
             expMax += expMin;
-            var lvP = (exp - expMin) / (float) (expMax - expMin);
-            return lvP;
+            return (exp - expMin) / (float) (expMax - expMin);
         }
 
         // Exp cost of level lvl; levels past the table cost its last entry.
@@ -158,8 +157,7 @@ namespace SnakeWar
 
         public void OnBtnTheme()
         {
-            var go = ctx.theme.gameObject;
-            go.SetActive(true);
+            ctx.theme.gameObject.SetActive(true);
             ctx.theme.Show();
             AnaLog.HomeBtnTheme();
         }

@@ -15,17 +15,15 @@ public class UITransition : MonoBehaviour
 		{
 			this.image.DOFade(1f, duration).OnComplete(delegate()
 			{
-				Action onHide2 = onHide;
-				if (onHide2 != null)
+				if (onHide != null)
 				{
-					onHide2();
+					onHide();
 				}
 				DOTween.Sequence().AppendInterval(0.25f).AppendCallback(delegate()
 				{
-					Action onShow2 = onShow;
-					if (onShow2 != null)
+					if (onShow != null)
 					{
-						onShow2();
+						onShow();
 					}
 				}).AppendInterval(0.15f).AppendCallback(delegate()
 				{
@@ -33,10 +31,9 @@ public class UITransition : MonoBehaviour
 					{
 						this.image.DOFade(0f, duration).OnComplete(delegate()
 						{
-							Action onOver2 = onOver;
-							if (onOver2 != null)
+							if (onOver != null)
 							{
-								onOver2();
+								onOver();
 							}
 						});
 					}

@@ -42,8 +42,7 @@ namespace I2.Loc
 			Dropdown component = base.GetComponent<Dropdown>();
 			if (0 <= index && index < component.options.Count)
 			{
-				string text = component.options[index].text;
-				LocalizationManager.CurrentLanguage = text;
+				LocalizationManager.CurrentLanguage = component.options[index].text;
 			}
 		}
 	}
