@@ -43,10 +43,10 @@ namespace SnakeWar
 				return;
 			}
 			this.isBeEat = true;
-			bool b = false;
+			bool isMax = false;
 			if (AttachController.Instance.isMax)
 			{
-				b = true;
+				isMax = true;
 			}
 			int num;
 			if (isCharacter)
@@ -57,7 +57,7 @@ namespace SnakeWar
 					AttachController.Instance.isPlayerRampage = true;
 					// Only the part of the score above 5 feeds rampage. For example, score 9 with
 					// a buff of 1.5 gives floor(4 * 1.5) = 6.
-					EventDispatcher.TriggerEvent<int>(ClassicEvent.Classic_RampageShow, Mathf.FloorToInt((float)(num - 5) * AttachController.Instance.playerRampageAddBuff));
+					EventDispatcher.TriggerEvent<int>(ClassicEvent.Classic_RampageShow, Mathf.FloorToInt((num - 5) * AttachController.Instance.playerRampageAddBuff));
 				}
 			}
 			else
@@ -71,11 +71,11 @@ namespace SnakeWar
 				}
 			}
 			GameObject go;
-			if (!b)
+			if (!isMax)
 			{
 				// One clout per 2 points of half the score: a score of 9 gives i = 4, so 2 calls;
 				// a score of 5 gives 1 call.
-				int i = Mathf.FloorToInt((float)num * 0.5f);
+				int i = Mathf.FloorToInt(num * 0.5f);
 				while (i > 0)
 				{
 					AttachController.Instance.InitItemClout(this.food, head.transform, isCharacter);
@@ -96,14 +96,14 @@ namespace SnakeWar
 
 		public void OnTimeout()
 		{
-			this.food.moveOnDieLeft = (double)Time.time + 1000.0 - (double)this.moveOnDieTime;
+			this.food.moveOnDieLeft = Time.time + 1000.0 - this.moveOnDieTime;
 		}
 
 		private void Update()
 		{
 			if (this.food != null)
 			{
-				if (this.food.moveOnDieLeft <= (double)Time.time)
+				if (this.food.moveOnDieLeft <= Time.time)
 				{
 					this.OnOutCamera();
 					return;
@@ -146,15 +146,15 @@ namespace SnakeWar
 		private void Breathing()
 		{
 			this._scaleCenter = this.food.scale;
-			this._scaleMin = this._scaleCenter * 0.9f;
-			this._scaleMax = this._scaleCenter * 1.1f;
+			this._scaleMin = this._scaleCenter * scaleMin;
+			this._scaleMax = this._scaleCenter * scaleMax;
 			float num = this._scaleMin + (this._scaleMax - this._scaleMin) * ((Mathf.Sin(this.food.breathRandom) + 1f) / 2f);
 			float num2 = Mathf.Abs(this.dieScale - num);
 			if (num2 > 0.01f)
 			{
 				this.dieScale = num;
 				base.transform.DOKill(false);
-				base.transform.DOScale(new Vector3(this.dieScale, this.dieScale, this.dieScale), 0.75f);
+				base.transform.DOScale(new Vector3(this.dieScale, this.dieScale, this.dieScale), scaleTimeHalf);
 			}
 		}
 
@@ -175,9 +175,8 @@ namespace SnakeWar
 				base.transform.localScale = new Vector3(this._scaleCenter, this._scaleCenter, this._scaleCenter);
 				return;
 			}
-			SnakeFood snakeFood = this.food;
-			snakeFood.bornScaleLeft -= interval;
-			base.transform.localScale = new Vector3(this._scaleCenter * ((500f - (float)((double)this.food.bornScaleLeft / 2.0)) / 500f), this._scaleCenter * ((500f - (float)((double)this.food.bornScaleLeft / 2.0)) / 500f), this._scaleCenter * ((500f - (float)((double)this.food.bornScaleLeft / 2.0)) / 500f));
+			this.food.bornScaleLeft -= interval;
+			base.transform.localScale = new Vector3(this._scaleCenter * ((500f - (float)(this.food.bornScaleLeft / 2.0)) / 500f), this._scaleCenter * ((500f - (float)(this.food.bornScaleLeft / 2.0)) / 500f), this._scaleCenter * ((500f - (float)(this.food.bornScaleLeft / 2.0)) / 500f));
 		}
 
 		public SpriteRenderer sprite;

@@ -46,9 +46,9 @@ namespace SnakeWar
 
 		public int RegionCount => SnakeMap.MapGrid.x;
 
-		public float CellWidth => (SnakeMap.MapRight - SnakeMap.MapLeft) / (float)SnakeMap.MapGrid.x;
+		public float CellWidth => (SnakeMap.MapRight - SnakeMap.MapLeft) / SnakeMap.MapGrid.x;
 
-		public float CellHeight => (SnakeMap.MapTop - SnakeMap.MapBottom) / (float)SnakeMap.MapGrid.y;
+		public float CellHeight => (SnakeMap.MapTop - SnakeMap.MapBottom) / SnakeMap.MapGrid.y;
 
 		/// <summary>
 		/// 0-based column and row of the region holding (x, y), clamped to the grid; row 0 is at the top.

@@ -24,8 +24,7 @@ namespace SnakeWar
 			{
 				return;
 			}
-			Vector3 position = this.follower.head.position;
-			this.transform.position = position;
+			this.transform.position = this.follower.head.position;
 		}
 
 		/// <summary>

@@ -190,9 +190,8 @@ namespace SnakeWar
             render?.OnBeEat(head, isCharacter);
             if (isCharacter)
             {
-                var networkTime = SnakeGame.Now;
                 // A 200 ms death time, which matches the 0.2 s timeout started below.
-                DieTime = networkTime + 200L;
+                DieTime = SnakeGame.Now + 200L;
                 if (foodType == FoodType.COMPENSATION)
                 {
                     // Breath gain by type: compensation 15, lucky 12, bottle 8, death-breath
@@ -219,8 +218,7 @@ namespace SnakeWar
             }
             else
             {
-                var networkTime = SnakeGame.Now;
-                DieTime = networkTime + 200L;
+                DieTime = SnakeGame.Now + 200L;
                 DOVirtual.DelayedCall(0.2f, OnTimeout);
             }
 
@@ -255,8 +253,8 @@ namespace SnakeWar
                 // scene head's die object, the player's death-breath is marked done.
                 region.snakeFoodPool.DeSpawn(this);
                 OnShowHide(false);
-                var mapInfoScene = SnakeGame.Ins == null ? null : SnakeGame.Ins.character;
-                if (mapInfoScene != null && mapInfoScene.head != null && mapInfoScene.head.dieObjId == dieObj)
+                var character = SnakeGame.Ins == null ? null : SnakeGame.Ins.character;
+                if (character != null && character.head != null && character.head.dieObjId == dieObj)
                 {
                     SnakeMap.Ins.isPlayerFoodDieBreathDone = true;
                     return;
@@ -307,11 +305,11 @@ namespace SnakeWar
                 // Plays when more than 100 ms have passed, or when the accumulated die scale
                 // reaches 2. Otherwise the scale keeps accumulating.
                 tmpDieScore += (int)food.dieScale;
-                var networkTime = SnakeGame.Now;
-                if (Camera.main != null && (networkTime - lastDieScoreTime > 100L || tmpDieScore >= 2))
+                var now = SnakeGame.Now;
+                if (Camera.main != null && (now - lastDieScoreTime > 100L || tmpDieScore >= 2))
                 {
                     tmpDieScore = 0;
-                    lastDieScoreTime = networkTime;
+                    lastDieScoreTime = now;
                     var ts = Camera.main.WorldToScreenPoint(food.position);
                     // The eater's score pop-up (SnakeObj.EatScore) plays where the food was.
                     SnakeGame.Ins.flyScore.transform.position = ts;
@@ -325,12 +323,12 @@ namespace SnakeWar
         /// </summary>
         private static void PlayFoodSound(FoodType ft)
         {
-            var num = SnakeGame.Now;
-            if (num - lastAudioCandy < 100L)
+            var now = SnakeGame.Now;
+            if (now - lastAudioCandy < 100L)
             {
                 return;
             }
-            lastAudioCandy = num;
+            lastAudioCandy = now;
 
             var res = ResSnake.Ins;
 

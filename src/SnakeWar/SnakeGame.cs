@@ -571,12 +571,9 @@ namespace SnakeWar
 		
 		public bool IsOutCamera(SnakeEntity obj, float radius)
 		{
-			bool c = default;
-			c = false;
 			Rect v = this.Camera.View;
 			Vector3 p = obj.position;
-			c = p.x + radius < v.x || p.x - radius > v.x + v.width || p.y + radius < v.y || p.y - radius > v.y + v.height;
-			return c;
+			return p.x + radius < v.x || p.x - radius > v.x + v.width || p.y + radius < v.y || p.y - radius > v.y + v.height;
 		}
 		
 		private void ModeUpdate()

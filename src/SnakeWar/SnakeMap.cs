@@ -173,22 +173,22 @@ namespace SnakeWar
             {
                 return;
             }
-            RenderMap.Ins.GetRegionKey(food.position.x, food.position.y, out var regionKeyX, out var regionKeyZ);
-            var regionKey = $"{regionKeyX + 1}_{regionKeyZ + 1}";
+            RenderMap.Ins.GetRegionKey(food.position.x, food.position.y, out var regionKeyX, out var regionKeyY);
+            var regionKey = $"{regionKeyX + 1}_{regionKeyY + 1}";
             regions[regionKey].AddFood(food);
         }
 
         public void AddBodyToRegion(SnakeBody body)
         {
-            RenderMap.Ins.GetRegionKey(body.position.x, body.position.y, out var regionKeyX, out var regionKeyZ, body.entityId);
-            var regionKey = $"{regionKeyX + 1}_{regionKeyZ + 1}";
+            RenderMap.Ins.GetRegionKey(body.position.x, body.position.y, out var regionKeyX, out var regionKeyY, body.entityId);
+            var regionKey = $"{regionKeyX + 1}_{regionKeyY + 1}";
             regions[regionKey].AddBody(body);
         }
 
         public void RemoveSnakeFromRegion(SnakeEntity node)
         {
-            RenderMap.Ins.GetRegionKey(node.position.x, node.position.y, out var regionKeyX, out var regionKeyZ);
-            var regionKey = $"{regionKeyX + 1}_{regionKeyZ + 1}";
+            RenderMap.Ins.GetRegionKey(node.position.x, node.position.y, out var regionKeyX, out var regionKeyY);
+            var regionKey = $"{regionKeyX + 1}_{regionKeyY + 1}";
             regions[regionKey].RemoveEntityFromCurrentRegion(node);
         }
 
@@ -206,8 +206,8 @@ namespace SnakeWar
         /// </summary>
         public void RefreshBodyRegion(SnakeBody body)
         {
-            RenderMap.Ins.GetRegionKey(body.position.x, body.position.y, out var num, out var num2, body.entityId);
-            if (body.currentRegion.gridX != num || body.currentRegion.gridY != num2)
+            RenderMap.Ins.GetRegionKey(body.position.x, body.position.y, out var gridX, out var gridY, body.entityId);
+            if (body.currentRegion.gridX != gridX || body.currentRegion.gridY != gridY)
             {
                 RemoveSnakeFromRegion(body);
                 AddBodyToRegion(body);

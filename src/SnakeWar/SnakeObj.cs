@@ -693,10 +693,10 @@ namespace SnakeWar
 			this.DirChgInterval = DirChg + this.lvl * 0.5f;
 		}
 
-		private int BuildLvl(int nature)
+		private int BuildLvl(int nutrition)
 		{
 			int i = SnakeObj.GrowUpNutrition.Count - 1;
-			while (i > 0 && nature < SnakeObj.GrowUpNutrition[i])
+			while (i > 0 && nutrition < SnakeObj.GrowUpNutrition[i])
 			{
 				i--;
 			}
@@ -763,15 +763,13 @@ namespace SnakeWar
 
 		public bool CheckBattleMove()
 		{
-			bool bbb;
-			bbb = default(bool);
 			Vector3 p = this.head.position;
 			if (!SnakeGame.Ins.InZone(p, EdgePad + this.Radius))
 			{
 				this.TurnDir(Mathf.Atan2(-p.y, -p.x) * Mathf.Rad2Deg);
-				bbb = true;
+				return true;
 			}
-			return bbb;
+			return false;
 		}
 
 		public void ObjUpdate()

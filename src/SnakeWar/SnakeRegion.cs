@@ -268,12 +268,11 @@ namespace SnakeWar
 				this.foods.Add(snakeFood);
 				return 0;
 			}
-			SnakeFood snakeDieBody = snakeFood;
-			snakeDieBody.OnShowHide(true);
-			snakeDieBody.render.transform.position = snakeDieBody.moveHead;
-			snakeDieBody.render.transform.eulerAngles = new Vector3(0f, 0f, snakeDieBody.rdmAngle + snakeDieBody.speed);
-			snakeDieBody.render.transform.SetParent(this.render.transform);
-			this.bodies.Add(snakeDieBody);
+			snakeFood.OnShowHide(true);
+			snakeFood.render.transform.position = snakeFood.moveHead;
+			snakeFood.render.transform.eulerAngles = new Vector3(0f, 0f, snakeFood.rdmAngle + snakeFood.speed);
+			snakeFood.render.transform.SetParent(this.render.transform);
+			this.bodies.Add(snakeFood);
 			return 0;
 		}
 
@@ -312,7 +311,7 @@ namespace SnakeWar
 			RenderMap map = RenderMap.Ins;
 			this.render = new GameObject(name).AddComponent<RenderRegion>();
 			this.render.transform.SetParent(map.transform);
-			this.render.transform.position = new Vector3(SnakeMap.MapLeft + (float)this.gridX * map.CellWidth, SnakeMap.MapTop - (float)(this.gridY + 1) * map.CellHeight);
+			this.render.transform.position = new Vector3(SnakeMap.MapLeft + this.gridX * map.CellWidth, SnakeMap.MapTop - (this.gridY + 1) * map.CellHeight);
 		}
 
 		public readonly int gridX;
