@@ -111,9 +111,5 @@ namespace I2.Loc
         }
 
         internal static ILocalizeTargetDescriptor FindTarget(Localize cmp) => targets.Find(d => d.CanLocalize(cmp));
-
-        // The prefab named by the translation, from Resources.
-        public static GameObject LocalizeFindObject(string type, string translation) =>
-            string.IsNullOrEmpty(translation) ? null : Resources.Load<GameObject>(translation);
     }
 }

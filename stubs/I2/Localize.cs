@@ -62,7 +62,6 @@ namespace I2.Loc
     {
         protected T mTarget;
         internal override void Bind(Localize cmp) => mTarget = cmp.GetComponent<T>();
-        public Sprite GetSpriteAsset(string name) => string.IsNullOrEmpty(name) ? null : Resources.Load<Sprite>(name);
     }
 
     public abstract class LocalizeTargetDesc<T> : ILocalizeTargetDescriptor where T : ILocalizeTarget, new()
@@ -84,8 +83,6 @@ namespace I2.Loc
     {
         public override bool CanLocalize(Localize cmp) => cmp.GetComponent<T>() != null;
     }
-
-    public class LocalizeTargetDesc_Sprite : LocalizeTargetDesc_Type<SpriteRenderer, LocalizeTarget_UnityStandard_SpriteRenderer> { }
 
     public abstract class LocalizeTarget_Object : LocalizeTarget<Transform>
     {
@@ -115,7 +112,7 @@ namespace I2.Loc
     public class LocalizeTarget_UnityStandard_Prefab : LocalizeTarget_Object
     {
         public override void DoLocalize(Localize cmp, string mainTranslation, string secondaryTranslation) =>
-            cmp.SetObjectValue("Prefab", LocalizationManager.LocalizeFindObject("Prefab", mainTranslation));
+            cmp.SetObjectValue("Prefab", cmp.FindTranslatedObject<GameObject>(mainTranslation));
     }
 
     public class FSMAdapter : MonoBehaviour { }

@@ -94,7 +94,7 @@ namespace I2.Loc
 
 		public override void DoLocalize(Localize cmp, string mainTranslation, string secondaryTranslation)
 		{
-			GameObject GO = LocalizationManager.LocalizeFindObject("Mesh:Prefab", mainTranslation);
+			GameObject GO = cmp.FindTranslatedObject<GameObject>(mainTranslation);
 			if (GO)
 			{
 				// When a translated prefab exists, it is used and the material swap below is
@@ -138,7 +138,7 @@ namespace I2.Loc
 		[UnityEngine.RuntimeInitializeOnLoadMethod]
 		static void AutoRegister()
 		{
-			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Sprite() { Name = "Sprite:Renderer", Priority = 0 });
+			LocalizationManager.RegisterTarget(new LocalizeTargetDesc_Type<SpriteRenderer, LocalizeTarget_UnityStandard_SpriteRenderer>() { Name = "Sprite:Renderer", Priority = 0 });
 		}
 		public override eTermType GetPrimaryTermType(Localize cmp) { return eTermType.Sprite; }
 		public override eTermType GetSecondaryTermType(Localize cmp) { return eTermType.Sprite; }
@@ -166,7 +166,7 @@ namespace I2.Loc
 		{
 			// The sprite value is set first; a match from SpritesLocalizationManager then
 			// overrides mTarget.sprite directly.
-			cmp.SetObjectValue("Sprite:Renderer", GetSpriteAsset(mainTranslation));
+			cmp.SetObjectValue("Sprite:Renderer", cmp.FindTranslatedObject<Sprite>(mainTranslation));
 
 			SpritesLocalizationManager spLocal = cmp.GetComponent<SpritesLocalizationManager>();
 			if (spLocal != null)
