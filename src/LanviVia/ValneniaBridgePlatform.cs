@@ -1,9 +1,5 @@
 namespace LanviVia;
 
-/// <summary>
-/// Every member is abstract, so each platform subclass must override all of them before it can
-/// compile.
-/// </summary>
 public abstract class ValneniaBridgePlatform
 {
 	public abstract void InitSdk();
@@ -32,10 +28,6 @@ public abstract class ValneniaBridgePlatform
 
 	public abstract int AppOSVersion();
 
-	/// <summary>
-	/// A default value is compiled into each call site, so changing it takes effect only where
-	/// callers are recompiled.
-	/// </summary>
 	public abstract void AnalysisLog(string category, string parameters = null);
 
 	public abstract void SocialRankUpload(string board, int score);

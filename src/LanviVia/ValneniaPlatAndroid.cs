@@ -3,8 +3,7 @@ using UnityEngine;
 namespace LanviVia;
 
 /// <summary>
-/// Android side of the platform bridge. Each member overrides an abstract one in
-/// ValneniaBridgePlatform, so any signature change must be made in both files.
+/// Android side of the platform bridge.
 /// </summary>
 public class ValneniaPlatAndroid : ValneniaBridgePlatform
 {
@@ -63,10 +62,6 @@ public class ValneniaPlatAndroid : ValneniaBridgePlatform
 		return default(int);
 	}
 
-	/// <summary>
-	/// A call made through a ValneniaBridgePlatform reference takes its parameters default from the
-	/// base declaration, not from this one.
-	/// </summary>
 	public override void AnalysisLog(string category, string parameters = null)
 	{
 	}

@@ -2,9 +2,6 @@ using System;
 
 namespace SnakeWar;
 
-/// <summary>
-/// Serializable lets Unity store this inside BodyConfig. Renaming a field loses its saved values.
-/// </summary>
 [Serializable]
 public class BodyCfgItem
 {

@@ -4,10 +4,6 @@ namespace AppBase.UI;
 
 public class CameraAdjustO : MonoBehaviour
 {
-	/// <summary>
-	/// This is private but serialized, so its value comes from the Inspector and is kept in the
-	/// scene data.
-	/// </summary>
 	[SerializeField]
 	private float expectedFieldWidth;
 
@@ -15,10 +11,6 @@ public class CameraAdjustO : MonoBehaviour
 
 	public float ManualHeight;
 
-	/// <summary>
-	/// Unity calls Start once, before the first frame update, and only while the component is
-	/// enabled.
-	/// </summary>
 	private void Start()
 	{
 		Camera camera = base.GetComponent<Camera>();

@@ -8,10 +8,6 @@ public class CameraAdjustP : MonoBehaviour
 
 	public float ManualHeight;
 
-	/// <summary>
-	/// Unity calls Start once, before the first frame update, and only while the component is
-	/// enabled.
-	/// </summary>
 	private void Start()
 	{
 		Camera camera = base.GetComponent<Camera>();

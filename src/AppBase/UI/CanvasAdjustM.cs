@@ -5,10 +5,6 @@ namespace AppBase.UI;
 
 public class CanvasAdjustM : MonoBehaviour
 {
-	/// <summary>
-	/// Unity calls Start once, before the first frame update, and only while the component is
-	/// enabled.
-	/// </summary>
 	private void Start()
 	{
 		CanvasScaler scaler = base.GetComponent<CanvasScaler>();

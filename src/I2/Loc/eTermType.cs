@@ -1,8 +1,5 @@
 namespace I2.Loc;
 
-/// <summary>
-/// Text is 0 and is the default. Append new kinds at the end to keep stored values valid.
-/// </summary>
 public enum eTermType
 {
 	Text,
