@@ -137,10 +137,6 @@ namespace SnakeWar
             AddBodyToRegion(body2);
         }
 
-        /// <summary>
-        /// foods and snakes must already hold a list for every region key, or the indexer throws
-        /// KeyNotFoundException.
-        /// </summary>
         public void InitMapInfo()
         {
             foreach (string key in RegionName.SelectMany(v => v))
@@ -267,7 +263,7 @@ namespace SnakeWar
         }
 
         /// <summary>
-        /// Empties the food and snake lists but keeps their keys, which InitMapInfo relies on.
+        /// Empties the food and snake lists but keeps their keys.
         /// Regions are removed entirely.
         /// </summary>
         public void EntityReset()
