@@ -42,10 +42,6 @@ namespace SnakeWar
 			this.LoadOwnInfo();
 		}
 
-		static SnakeData()
-		{
-		}
-
 		public PlayMode mode;
 
 		public int score;

@@ -382,7 +382,7 @@ namespace SnakeWar
 
         public float speed, speedLimit, beattracterDelta;
 
-        public int beAttracterId;
+        public int beattracterId;
 
         public bool alreadySleep;
 

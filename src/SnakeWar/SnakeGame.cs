@@ -674,11 +674,6 @@ namespace SnakeWar
 			}
 		}
 
-		static SnakeGame()
-		{
-			
-		}
-
 		private bool top10Tip;
 
 		private readonly Dictionary<int, GameObject> diesPoint = new Dictionary<int, GameObject>();

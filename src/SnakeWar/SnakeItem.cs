@@ -24,20 +24,20 @@ public struct SnakeItem
   // Columns in field order; a Vector2Int is "x|y", a list is "x|y" pairs joined by ';'.
   public void FromCsv(string[] row)
   {
-    float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-    Vector2Int V(string s) { List<int> l = SeTools.GetCsvList(s); return new Vector2Int(l[0], l[1]); }
+    float ParseFloat(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    Vector2Int ParseVector(string s) { List<int> l = SeTools.GetCsvList(s); return new Vector2Int(l[0], l[1]); }
     name = int.Parse(row[0]);
     nutrition = int.Parse(row[1]);
     maxBody = int.Parse(row[2]);
-    safeRadius = F(row[3]);
-    judgeRadius = F(row[4]);
-    born = V(row[5]);
-    minMove = V(row[6]);
-    maxMove = V(row[7]);
+    safeRadius = ParseFloat(row[3]);
+    judgeRadius = ParseFloat(row[4]);
+    born = ParseVector(row[5]);
+    minMove = ParseVector(row[6]);
+    maxMove = ParseVector(row[7]);
     style = int.Parse(row[8]);
-    avoidWeight = row[9].Split(';').Select(V).ToList();
-    avoidParam = row[10].Split(';').Select(s => s.Split('|')).Select(p => new Vector2(F(p[0]), F(p[1]))).ToList();
-    attackProb = F(row[11]);
-    attackCD = F(row[12]);
+    avoidWeight = row[9].Split(';').Select(ParseVector).ToList();
+    avoidParam = row[10].Split(';').Select(s => s.Split('|')).Select(p => new Vector2(ParseFloat(p[0]), ParseFloat(p[1]))).ToList();
+    attackProb = ParseFloat(row[11]);
+    attackCD = ParseFloat(row[12]);
   }
 }

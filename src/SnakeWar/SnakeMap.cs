@@ -126,15 +126,13 @@ namespace SnakeWar
             {
                 return;
             }
-            var body = (SnakeBody)obj;
-            if (body.isHead)
+            if (obj.isHead)
             {
-                var character = (SnakeHead)body;
+                var character = (SnakeHead)obj;
                 AddBodyToRegion(character);
                 return;
             }
-            var body2 = body;
-            AddBodyToRegion(body2);
+            AddBodyToRegion(obj);
         }
 
         public void InitMapInfo()

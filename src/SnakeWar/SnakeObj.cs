@@ -596,7 +596,7 @@ namespace SnakeWar
 			this.targetAngle = dir;
 		}
 
-		private void CheckDirector()
+		private void CheckDirection()
 		{
 			float cur = Mathf.Atan2(this.direction.y, this.direction.x) * Mathf.Rad2Deg;
 			float delta = Mathf.Repeat(this.targetAngle - cur + 180f, 360f) - 180f;
@@ -787,7 +787,7 @@ namespace SnakeWar
 			{
 				return;
 			}
-			this.CheckDirector();
+			this.CheckDirection();
 			if (v)
 			{
 				this.ObjUpdateVisible();

@@ -252,7 +252,7 @@ namespace SnakeWar
 				snakeFood.alreadySleep = true;
 				snakeFood.SetSpeed(body.speed);
 				snakeFood.speedLimit = body.speedLimit;
-				snakeFood.beAttracterId = body.beattracterId;
+				snakeFood.beattracterId = body.beattracterId;
 				snakeFood.beattracterDelta = body.beattracterDelta;
 				if (body.isMove)
 				{
