@@ -43,11 +43,7 @@ namespace SnakeWar
 				return;
 			}
 			this.isBeEat = true;
-			bool isMax = false;
-			if (AttachController.Instance.isMax)
-			{
-				isMax = true;
-			}
+			bool isMax = AttachController.Instance.isMax;
 			int num;
 			if (isCharacter)
 			{
